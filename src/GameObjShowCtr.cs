@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// 游戏物体 显示控制器
+/// </summary>
+public class GameObjShowCtr : MonoBehaviour {
+
+    public GameScene.EnScene m_enSceneShow;
+
+    private void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+
+    void OnEnable()
+    {
+        Debug.Log("OnEnable");
+        if (GameScene.CheckScene(GameScene.GetSceneID(m_enSceneShow)))
+        {
+            Show(true);
+        }
+        else
+        {
+            Show(false);
+        }
+    }
+    void Show(bool bShow)
+    {
+        foreach (Transform trTemp in transform)
+        {
+            trTemp.gameObject.SetActive(bShow);
+        }
+    }
+}
