@@ -819,6 +819,8 @@ public class AssetsLoadCtr : MonoBehaviour {
     private void SaveSprite(Sprite sprite)
     {
         string name = sprite.name.Trim();
+        SpResItem item = s_liSpRes.Find(x => name.StartsWith(x.sStartStr));
+        if (item != null) AddToDictionary<string, Sprite>(name.Substring(item.sStartStr.Length), sprite, item.dty, item.sTag);
     }
     /// <summary>
     /// 添加到字典中

@@ -282,6 +282,18 @@ public class CMD_Plaza
     /// </summary>
     public const UInt16 SHOW_REDPACKETS_LOCKLEVEL = 14;
     public const UInt16 DIAMOND_UNLOCK_TIME = 60;
+    /// <summary>
+    /// Mail types and read/get flag bits (GlobalDef.emMailFlag), red packet status (GlobalDef.EnRedPacketsStatus)
+    /// and types (GlobalDef.enRedPacketsType) under the names DataGameDeal reads.
+    /// </summary>
+    public const UInt16 CMD_GP_SEND_USER_MAIL_ITEM_COUNT_DEFAULT = 2;
+    public const UInt16 CMD_GP_SEND_USER_MAIL_ITEM_COUNT_YULEI = 3;
+    public const UInt16 CMD_GP_MAIL_READ_MASK_READ = (UInt16)GlobalDef.emMailFlag.IS_READ;
+    public const UInt16 CMD_GP_MAIL_READ_MASK_GET = (UInt16)GlobalDef.emMailFlag.IS_GETPROP;
+    public const UInt16 RED_PACKET_STATUS_OPENING = (UInt16)GlobalDef.EnRedPacketsStatus.eRed_Unlocking;
+    public const UInt16 RED_PACKET_STATUS_CAN_OPEN = (UInt16)GlobalDef.EnRedPacketsStatus.eRed_Is_CanOpen;
+    public const UInt16 RED_PACKET_TYPE_PERSONINFO = (UInt16)GlobalDef.enRedPacketsType.enRP_Type_Free;
+    public const UInt16 RED_PACKET_TYPE_FISHROOM = (UInt16)GlobalDef.enRedPacketsType.enRP_Type_Boss;
 
     /// <summary>
     /// This struct has no StructLayout attribute, so C# lays it out sequentially with natural
@@ -1055,6 +1067,8 @@ public class CMD_Plaza
     /// </summary>
     public struct CMD_GP_ProvingContentList
     {
+        public const int CHAT_MESSAGE_LENGTH = 33;          //每条验证内容长度
+
         public Byte cbCount;
 
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 330)]

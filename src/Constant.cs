@@ -214,6 +214,15 @@ public class Constant
     public static Vector2 s_v2InSceneY = new Vector2(2, 72);
 
     public static bool s_bReverseView = false;//渔网界面是否反向
+
+    //玩家座位对象名（"Player" + 椅子号）
+    public enum _EnPlyName
+    {
+        Player0,
+        Player1,
+        Player2,
+        Player3,
+    }
     public static bool s_bIsFirstOpenTheDay = false;//当日第一次进入游戏
     public static bool s_bHasShowNotice = false;//是否已经显示过公告
 

@@ -1,10 +1,8 @@
-using U3D_Render.Common;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using System;
-using strings;
 using System.Runtime.InteropServices;
 using UnityEngine.SceneManagement;
 using UnityEngine.Networking;
@@ -16,8 +14,8 @@ public class DataGameDeal : MonoBehaviour
     private const string TAG = "DataGameDeal-> ";
     public static DataGameDeal instance = null;
 
-    private DataGameCache.DataGame m_DataGame = null;
-    private DataGameCache.SocketEventData m_SocketData = null;
+    private DataGameCache.DataGame m_DataGame;
+    private DataGameCache.SocketEventData m_SocketData;
     private byte m_bGameStatus = 0;
 
     //最大读取条数
@@ -867,7 +865,7 @@ public class DataGameDeal : MonoBehaviour
                         pUserData.szUnderWrite = pType;
                         break;
                     }
-                case GlobalField.DTP_GROUP_NAME:
+                case GlobalField.DTP_USER_GROUP_NAME:
                     {
                          pUserData.szGroupName = pType;
                         break;

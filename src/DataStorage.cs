@@ -243,7 +243,7 @@ public class DataStorage
 
     public static tagUserPropItem[] GetFishUserPropItemArr()
     {
-        return UserPropInfo.UserPropItem;
+        return UserPropItemDty.Values.ToArray();
     }
 
     private static ArrangeDictionary<int, tagUserPropItem> s_dtyUserPropItem;
@@ -292,7 +292,7 @@ public class DataStorage
         }
     }
 
-    public static void UpdateUserPropCount(tagPropItemInfo[] tagPropItemInfos, bool bReset)
+    public static void UpdateUserPropCount(tagPropItemInfo[] tagPropItemInfos, bool bReset = false)
     {
         foreach (var item in tagPropItemInfos)
         {
@@ -302,7 +302,7 @@ public class DataStorage
 
     public static List<tagPropItemInfo> ShareRewardList = new List<tagPropItemInfo>();
 
-    public static void UpdateUserPropCount(List<tagPropItemInfo> liPropItemInfos, bool bReset)
+    public static void UpdateUserPropCount(List<tagPropItemInfo> liPropItemInfos, bool bReset = false)
     {
         foreach (var item in liPropItemInfos)
         {
@@ -316,7 +316,7 @@ public class DataStorage
     /// <param name="nPropID"></param>
     /// <param name="nPropCount"></param>
     /// <param name="bReset">是否重置数值为指定值，false则为变更数值</param>
-    public static void UpdateUserPropCount(int nPropID, int nPropCount, bool bReset)
+    public static void UpdateUserPropCount(int nPropID, int nPropCount, bool bReset = false)
     {
         if (nPropID == (int)enUserProp.Gold)
         {

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Com.Calvevel.Vallenor.Entity;
 
 public class Fish
 {

@@ -19,7 +19,7 @@ public class FishCtr : MonoBehaviour {
     /// <summary>
     /// 鱼ID对应鱼对象
     /// </summary>
-    Dictionary<int, GameObject> m_dtyFishs = new Dictionary<int, GameObject>();
+    Dictionary<int, GameObject> m_dtyFishs = GameLogic.s_dtyFishs;
 
     void Awake()
     {

@@ -214,7 +214,7 @@ public class FishGameCfg
 
         int iStructSize = DataConvert.GetStructSize(typeof(GlobalDef.tagLockInfo));
 
-        for (int i = 0; i < iInfoSize; i++)
+        for (int i = 0; i < iInfoSize / iStructSize; i++)
         {
             if (pBuffer.Length >= ((i + 1) * iStructSize))
             {

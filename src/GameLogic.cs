@@ -265,7 +265,7 @@ public class GameLogic : MonoBehaviour
         PlayerCtr playerCtr = tfPlayer.GetComponent<PlayerCtr>();
         // The player is registered only if the scene object named for this chair is set to the
         // same chair ID. Otherwise the entry is ignored without any message.
-        if (playerCtr.ChairId == chairID)
+        if ((int)playerCtr.ChairId == chairID)
         {
             playerCtr.userData = user;
             playerCtr.m_nNowUnlockCannonType = (int)user.lGunLockLevel-1;
@@ -936,10 +936,9 @@ public class GameLogic : MonoBehaviour
             return;
         }
 
-        // Adds FishMove to the fish if it does not already have one, so the freeze can be applied
-        // to any tracked fish.
-        FishMove AddMeComponent = Util.AddAnyComponent<FishMove>(s_dtyFishs[birdID]);
-        AddMeComponent.SubsOpenfishfrozen(FreezeBird.freeze_left_time_ - fMsgTotalDelay);
+        // OneFish freezes the move and the animation and thaws them when the time is up.
+        OneFish AddMeComponent = Util.AddAnyComponent<OneFish>(s_dtyFishs[birdID]);
+        AddMeComponent.OpenFishFrozen(FreezeBird.freeze_left_time_ - fMsgTotalDelay);
     }
 
     public void Sub_Fast(CMD_GameScene.CMD_S_Fast Fast, float fMsgDelay)

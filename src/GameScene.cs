@@ -21,6 +21,27 @@ public class GameScene
     public const int c_iSceneHallID = 3;
     public const int c_iSceneGameID = 4;
 
+    // The same scene ids under the other names the code reads
+    public const int STARTUP = c_iSceneLoginID, ScenePreLogo = c_iSceneLoginID;
+    public const int Loading = c_iSceneLoadingID;
+    public const int Room = c_iSceneHallID, ScenePlaza = c_iSceneHallID;
+    public const int Game = c_iSceneGameID, SceneFish = c_iSceneGameID;
+
+    public static class EmSceneType
+    {
+        public const int Hall = c_iSceneHallID, Fishing = c_iSceneGameID;
+    }
+
+    public static class emType
+    {
+        public const int PlazaScene = c_iSceneHallID, GameScene = c_iSceneGameID;
+    }
+
+    public static class enScene
+    {
+        public const int RoomList = c_iSceneHallID, GameScene = c_iSceneGameID;
+    }
+
     static public int GetSceneID(EnScene enScene)
     {
         switch (enScene)
@@ -62,4 +83,9 @@ public class GameScene
 
     //场景加载  smallLoading
     static public int s_iLoadingTargetSceneID = c_iSceneHallID;
+}
+
+public static class SceneType
+{
+    public const int PLAZA_SENSE = GameScene.c_iSceneHallID, GAME_SENSE = GameScene.c_iSceneGameID;
 }

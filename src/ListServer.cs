@@ -1,4 +1,3 @@
-using NetModule;
 
 public class ListServer
 {

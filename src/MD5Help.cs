@@ -108,6 +108,95 @@ public class MD5Help
         m_dwSendPacketCount = 0;
         m_dwRecvPacketCount = 0;
     }
+
+    /// <summary>
+    /// Encrypts one packet (header + body, wDataSize bytes) in place and returns the size to send.
+    /// Bytes 0-3 stay readable except byte 1, the check code; from byte 4 on, each byte is mapped
+    /// and then xored word by word. The first packet of a connection also carries this side's
+    /// random key in 4 bytes put after the header, so buf is then replaced by a longer array.
+    /// </summary>
+    public ushort EncryptBuffer(ref byte[] buf, ushort wDataSize)
+    {
+        uint dwXorKey = m_dwSendXorKey;
+        if (m_dwSendPacketCount == 0)
+        {
+            dwXorKey = c_dwPacketKey;
+            m_dwSendXorKey = (uint)System.Random.Shared.Next();
+            byte[] cbKeyed = new byte[wDataSize + 4];
+            Array.Copy(buf, cbKeyed, GlobalFrame.SOCKET_HEAD);
+            BitConverter.GetBytes(m_dwSendXorKey).CopyTo(cbKeyed, GlobalFrame.SOCKET_HEAD);
+            Array.Copy(buf, GlobalFrame.SOCKET_HEAD, cbKeyed, GlobalFrame.SOCKET_HEAD + 4, wDataSize - GlobalFrame.SOCKET_HEAD);
+            buf = cbKeyed;
+            wDataSize += 4;
+        }
+        BitConverter.GetBytes(wDataSize).CopyTo(buf, 2);
+
+        byte cbCheckCode = 0;
+        for (int i = 4; i < wDataSize; i++)
+        {
+            cbCheckCode += buf[i];
+            buf[i] = MapSendByte(buf[i]);
+        }
+        buf[1] = (byte)(~cbCheckCode + 1);
+
+        dwXorKey = XorBuffer(buf, wDataSize, dwXorKey, true);
+        if (m_dwSendPacketCount++ > 0)
+        {
+            m_dwSendXorKey = dwXorKey;
+        }
+        return wDataSize;
+    }
+
+    /// <summary>
+    /// Decrypts one received packet in place (the twin of EncryptBuffer) and returns its size
+    /// without the key of a first packet; 0 when the check code does not match.
+    /// </summary>
+    public ushort CrevasseBuffer(ref byte[] buf, ushort wDataSize)
+    {
+        uint dwXorKey = XorBuffer(buf, wDataSize, m_dwRecvPacketCount == 0 ? c_dwPacketKey : m_dwRecvXorKey, false);
+
+        byte cbCheckCode = buf[1];
+        for (int i = 4; i < wDataSize; i++)
+        {
+            buf[i] = MapRecvByte(buf[i]);
+            cbCheckCode += buf[i];
+        }
+
+        if (m_dwRecvPacketCount++ == 0)
+        {
+            dwXorKey = BitConverter.ToUInt32(buf, GlobalFrame.SOCKET_HEAD);
+            wDataSize -= 4;
+            Array.Copy(buf, GlobalFrame.SOCKET_HEAD + 4, buf, GlobalFrame.SOCKET_HEAD, wDataSize - GlobalFrame.SOCKET_HEAD);
+            BitConverter.GetBytes(wDataSize).CopyTo(buf, 2);
+        }
+        m_dwRecvXorKey = dwXorKey;
+        return cbCheckCode == 0 ? wDataSize : (ushort)0;
+    }
     #endregion
+
+    // Starting key of each direction's first packet.
+    private const uint c_dwPacketKey = 0xA55AA55A;
+
+    /// <summary>
+    /// Xors the bytes from offset 4 in 4-byte words. The key of each next word comes from the
+    /// word's cipher text through SeedRandMap (bytes past wDataSize count as zero). Returns the key
+    /// that follows the last word.
+    /// </summary>
+    private static uint XorBuffer(byte[] buf, ushort wDataSize, uint dwXorKey, bool bEncrypt)
+    {
+        for (int i = 4; i < wDataSize; i += 4)
+        {
+            uint dwCipher = 0;
+            for (int j = 0; j < 4 && i + j < wDataSize; j++)
+            {
+                byte cbKey = (byte)(dwXorKey >> (8 * j));
+                byte cbCipher = bEncrypt ? (byte)(buf[i + j] ^ cbKey) : buf[i + j];
+                buf[i + j] ^= cbKey;
+                dwCipher |= (uint)cbCipher << (8 * j);
+            }
+            dwXorKey = ((uint)SeedRandMap((ushort)dwCipher) | ((uint)SeedRandMap((ushort)(dwCipher >> 16)) << 16)) ^ c_dwPacketKey;
+        }
+        return dwXorKey;
+    }
 
 }

@@ -20,6 +20,7 @@ public class MouseStyle : MonoBehaviour
         Transform trMouse = transform.FindChild("Mouse");
         rectMouse = trMouse.GetComponent<RectTransform>();
         animator = trMouse.GetComponent<Animator>();
+        rectCent = trMouse.FindChild("Cent").GetComponent<RectTransform>();
         // The system cursor stays visible only in the Windows editor; elsewhere the sprite
         // replaces it.
         if(Application.platform == RuntimePlatform.WindowsEditor)

@@ -2,9 +2,7 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Utils;
 using System.Collections;
-using MSNetwork;
 
 /// <summary>
 /// Receives in-game messages from the room connection and passes each to GameLogic. It also handles
@@ -523,6 +521,24 @@ public class MsgGameDeal : MonoBehaviour
                     Debug.Log(TAG + "游戏消息：其他玩家入座数据长度异常：" + wDataSize);
                 }
                 GameLogic.instance.Sub_PlayerSitDown((CMD_GameScene.CMD_S_Sit_Down)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Sit_Down), true));
+                break;
+            case GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_Small_Game:  //开启小游戏
+                GameLogic.instance.Sub_SendSmallGame((CMD_GameScene.CMD_S_Send_Small_Game)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Send_Small_Game), true));
+                break;
+            case GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_Small_Game_Open_Result:  //解锁小游戏
+                GameLogic.instance.Sub_SmallGameOpenResult((CMD_GameScene.CMD_S_Small_Game_Open_Result)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Small_Game_Open_Result), true));
+                break;
+            case GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_Mora_Start:  //猜拳开始
+                GameLogic.instance.Sub_MoraStart((CMD_GameScene.CMD_S_Mora_Start)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Mora_Start), true));
+                break;
+            case GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_Mora_Inning:  //开始一局
+                GameLogic.instance.Sub_MoraInning((CMD_GameScene.CMD_S_Mora_Inning)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Mora_Inning), true));
+                break;
+            case GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_Mora_Inning_Result:  //猜拳结果
+                GameLogic.instance.Sub_MoraInningResult((CMD_GameScene.CMD_S_Mora_Inning_Result)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Mora_Inning_Result), true));
+                break;
+            case GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_Mora_End:  //猜拳结束
+                GameLogic.instance.Sub_MoraEnd((CMD_GameScene.CMD_S_Mora_End)DataConvert.BytesToStruct(pBuffer, typeof(CMD_GameScene.CMD_S_Mora_End), true));
                 break;
             case GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_Chain_Shoot_Bird_Group:    //电鱼
                 break;

@@ -4,8 +4,7 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.EventSystems;
-using KEYS;
-using KBEngine;
+using static KEYS;
 
 /// <summary>
 /// 玩家类
@@ -1234,7 +1233,7 @@ public class PlayerCtr : MonoBehaviour
         }
     }
 
-    public void UpdateUIInfo(bool isEnter, Transform playerUI, string name)
+    public void UpdateUIInfo(bool isEnter, Transform playerUI, string name = null)
     {
         bool bOwneself = (int)ChairId == GameLogic.s_iSelfChairID;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GlobalDef;
 /// <summary>
 /// Empty component; nothing is done here, and it can only serve as a marker on objects.
 /// </summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Security.Cryptography;
-using Security;
 
 /// <summary>
 /// 渠道帮助类

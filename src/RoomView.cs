@@ -106,7 +106,7 @@ public class RoomView : CMD_Game, ITCPSocketSink
         // attempt. A login is sent only on success.
         DataGameCache.PushSocketEventData(DataGameCache.EnSocketType.Room, DataGameCache.SocketEventType.Link, (int)enCode);
 
-        if (enCode != SocketModule.EnLinkCode.enOperationSuccess)
+        if (enCode != SocketModule.EnLinkCode.Suc)
         {
             Debug.Log(TAG + "OnEventTCPSocketLink >>> : 连接失败......");
             return true;

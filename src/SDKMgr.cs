@@ -196,8 +196,7 @@ public class SDKMgr : MonoBehaviour
 	//获取手机卡运营商
 	public virtual int AN_Get_SIM_Provider()
 	{
-        SDKForAndroid.Instance.Get_SIM_Provider();
-		return -1;
+        return SDKForAndroid.Instance.Get_SIM_Provider();
 	}
 	#endregion
 
@@ -205,7 +204,7 @@ public class SDKMgr : MonoBehaviour
 	/// <summary>
 	/// Returns the native open result unchanged; false means the support window was not shown.
 	/// </summary>
-	public virtual bool QiYuKeFu_Open(string title, string sourceUrl, string sourceTitle, string customInformation)
+	public virtual bool QiYuKeFu_Open(string title, string sourceUrl, string sourceTitle, string customInformation = "")
 	{
         return SDKForAndroid.Instance.QiYuKeFu_Open(title, sourceUrl, sourceTitle, customInformation);
 	}

@@ -208,7 +208,7 @@ public partial class TCPSocket : ITCPSocket
     {
         if (m_threadCkeckConnect != null)
         {
-            m_threadCkeckConnect.Abort();
+            m_threadCkeckConnect.Interrupt();
             m_threadCkeckConnect = null;
         }
     }
@@ -245,7 +245,7 @@ public partial class TCPSocket : ITCPSocket
                 }
                 else
                 {
-                    Thread.Sleep(1000);
+                    try { Thread.Sleep(1000); } catch (ThreadInterruptedException) { break; }
                 }
             }
         }
@@ -324,9 +324,10 @@ public partial class TCPSocket : ITCPSocket
     {
         AsyncState state = (AsyncState)result.AsyncState;
         //结束读取
-        int nDataLen = state.m_TCPStream.EndRead(result);
-        // A zero-length read with no data pending means the peer closed; nothing is appended then.
-        if (m_TCPStream.DataAvailable || nDataLen > 0)
+        int nDataLen;
+        try { nDataLen = state.m_TCPStream.EndRead(result); } catch (Exception e) { UnityEngine.Debug.Log(TAG + "ReadCallBack >>> : " + e.Message); return; }
+        // A zero-length read means the peer closed; nothing is appended then and reading stops.
+        if (nDataLen > 0)
         {
             //先保存接收到的数据，等待被处理线程处理，不阻塞网络线程
             lock (m_cbRecvBuf)
@@ -348,8 +349,9 @@ public partial class TCPSocket : ITCPSocket
                 }
             }
         }
-        // Re-arms the read only while connected; after a close the callback chain stops here.
-        if (m_TCPClient.Connected && m_TCPStream != null)
+        // Re-arms the read only after data while connected; at end of stream or after a close the
+        // callback chain stops here.
+        if (nDataLen > 0 && m_TCPClient.Connected && m_TCPStream != null)
         {
 
             //继续接收数据
@@ -418,7 +420,7 @@ public partial class TCPSocket : ITCPSocket
 					case 10: {
                         //反馈网络连接命令
 							SendData((UInt16)0, (UInt16)10, cbDataBuffer, headInfo.CmdInfo.wPacketSize);
-							break;
+							continue;
 						}
 					default: {
 							UnityEngine.Debug.Log(TAG + "SplitBufferData >>>> : 无效命令......");
@@ -500,7 +502,7 @@ public partial class TCPSocket : ITCPSocket
     {
         NetworkStream m_TCPStream = (NetworkStream)result.AsyncState;
 
-        m_TCPStream.EndWrite(result);
+        try { m_TCPStream.EndWrite(result); } catch (Exception e) { UnityEngine.Debug.Log(TAG + "WriteCallBack >>> : " + e.Message); }
 
     }
 

@@ -103,7 +103,7 @@ public class UIBullet : MonoBehaviour
             }
             if (m_imgBullet2)
             {
-                m_imgBullet2.sprite = m_spBullets[m_iBullet3TexID++];
+                m_imgBullet2.sprite = m_spBullets[m_iBullet3TexID++ % m_iBullet3TexSize];
             }
         }
     }

@@ -1,4 +1,3 @@
-using JFrame;
 using System;
 using System.Collections;
 using UnityEngine;

@@ -217,7 +217,7 @@ public class UIGameItemYuLeiUse : MonoBehaviour
         }
         ShowPanelOther(true);
         ShowYuLeiMove(false);
-        GameLogic_DtyPlayer mDtyPlayer = GameLogic.s_dtyPlayers[nChairId];
+        PlayerCtr mDtyPlayer = GameLogic.s_dtyPlayers[nChairId];
         Vector3 v3StartPos = mDtyPlayer.PosPropsTar;
 
         // Default aim is the reticle centre converted to screen space. It is sent if the countdown

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataDefined;
 
 /// <summary>
 /// 【该类描述】：任务界面处理类

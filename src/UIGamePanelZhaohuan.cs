@@ -145,7 +145,7 @@ public class UIGamePanelZhaohuan : MonoBehaviour
     /// bReset sets the count outright; otherwise nCount is a delta (for example 3 plus -1 gives 2).
     /// The result never goes below 0.
     /// </summary>
-    public void UpdateCount(int nCount, bool bReset)
+    public void UpdateCount(int nCount, bool bReset = false)
     {
         m_nPropZhaohuanCount= bReset ? nCount : m_nPropZhaohuanCount + nCount;
         if (m_nPropZhaohuanCount < 0)

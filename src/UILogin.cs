@@ -311,6 +311,10 @@ public class UILogin : MonoBehaviour
             DCAccount.logout();
         }
         DataStorage.Clear_AllNeeded();
+        DelayCheckConfirm();
+        CheckUpdate();
+        CheckShowWXBtn();
+        ShowNotice();
     }
     //加载音效资源
     private void LoadAudio()

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using RENLADOR;
-using GlobalDef;
+using static GlobalDef;
 using DG.Tweening;
 
 /// <summary>

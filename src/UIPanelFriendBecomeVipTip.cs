@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GlobalDef;
 using DG.Tweening;
 
 /// <summary>

@@ -7,11 +7,8 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using DG.Tweening;
 using LitJson;
-using Common;
 using UnityEngine.EventSystems;
-using CMD_Plaza;
-using CMD_Game;
-using CMD_GameServer;
+using static CMD_Plaza;
 
 /// <summary>
 /// 每日登陆奖励

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MessageCMD;
 
 /// <summary>
 /// Confirms buying one minimum batch of a prop, paid in coins or diamonds according to the flag

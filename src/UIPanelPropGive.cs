@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MessageCMD;
 
 /// <summary>
 /// Sends some of an owned prop to another player ID, capped by both the day's remaining allowance

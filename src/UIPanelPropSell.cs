@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MessageCMD;
 
 /// <summary>
 /// Sells one minimum batch of an owned prop back to the system for coins.

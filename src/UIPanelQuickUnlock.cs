@@ -1,4 +1,3 @@
-using MessageCMD;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using CMD_Plaza;
+using static CMD_Plaza;
 using UnityEngine;
 using UnityEngine.UI;
 using System;

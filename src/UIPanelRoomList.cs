@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CMD_Plaza;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

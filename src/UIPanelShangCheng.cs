@@ -1,5 +1,5 @@
 using DG.Tweening;
-using GlobalDef;
+using static GlobalDef;
 using System;
 using System.Collections;
 using System.Collections.Generic;

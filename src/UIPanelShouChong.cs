@@ -47,7 +47,7 @@ public class UIPanelShouChong : UIPanelBase
         m_btnExit.onClick.AddListener(() => OnClick(m_btnExit));
         m_btnBlack.onClick.AddListener(() => OnClick(m_btnBlack));
 
-        Hide(false, null);
+        Hide(false);
 
         DataStorage.ShouChongPrice = 1;
         DataStorage.ShouChongRewardList.Clear();
@@ -112,7 +112,7 @@ public class UIPanelShouChong : UIPanelBase
     {
         UIPublicPanelOrderPay.instance.Set(UIPublicPanelOrderPay.EmItemType.Other, "首充礼包", DataStorage.ShouChongPrice, (UIPublicPanelOrderPay.EmPaySelect emPaySelect) => 
         {
-
+            UIPublicPanelOrderPay.instance.RequestOrder(emPaySelect, DataStorage.ShouChongPrice, (int)WebInterface.EmSubPayType.CZXG, PayResult);
         }).Show();
     }
 
@@ -142,7 +142,7 @@ public class UIPanelShouChong : UIPanelBase
 
     private void PaySuc()
     {
-        Hide(false, null);
+        Hide(false);
         UIPublicPanelOrderPay.instance.Hide(true);
         
         //刷新vip信息，兼容充值后vip等数据信息

@@ -132,6 +132,7 @@ public class UIPanelYueKaGuiZu : UIPanelBase
         }
         else if (goBtn == m_btnXuQi.gameObject)
         {
+            BuyYueKa();
         }
     }
 

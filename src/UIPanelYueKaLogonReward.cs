@@ -55,7 +55,7 @@ public class UIPanelYueKaLogonReward : UIPanelBase
     void OnClick(GameObject goBtn)
     {
         AudioCtr.instance.PlayKeySound();
-        if (goBtn = m_btnGet.gameObject)
+        if (goBtn == m_btnGet.gameObject)
         {
             // Hide, record, send the claim request, then run the hide callback last, since in the
             // lobby that callback opens the next pop-up.

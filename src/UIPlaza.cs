@@ -152,6 +152,7 @@ public class UIPlaza : MonoBehaviour
         //特惠、每日礼包
         Util.AddAnyComponent<UIPanelTeHui>(gameObject);
         Util.AddAnyComponent<UIPanelMeiRiLiBao>(gameObject);
+        Util.AddAnyComponent<UIPanelShouChong>(gameObject);
         Util.AddAnyComponent<UIPanelWXTeQuan>(gameObject);
 
         Util.AddAnyComponent<UIPanelHelp>(gameObject);

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using GlobalDef;
 using UnityEngine;
 using UnityEngine.UI;
 

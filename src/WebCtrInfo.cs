@@ -153,7 +153,7 @@ public class ClVIPDescribeInfo
 
         // Both branches replace the decoded descriptions for levels 1 to 7 with built-in text.
         // Other levels keep the decoded strings.
-        if (Constant.s_enAppVersionType == Constant.EMAPPVERSION.EM_OFFICIAL)
+        if (Constant.s_enAppVersionType == Constant.EnAppVersionType.Official)
         {
             SetOfficial();
         }

@@ -5,7 +5,6 @@ using System;
 using System.Text;
 using System.Linq;
 using System.Security.Cryptography;
-using Security;
 
 public class WebInterface : MonoBehaviour {
     private const string TAG = "WebInterface-> ";
@@ -165,7 +164,7 @@ public class WebInterface : MonoBehaviour {
         StartCoroutine(RequestUrl(new WWW(sb.ToString(), form), (sResult) =>
         {
             RequestPayResult emData = new RequestPayResult();
-            if (ReadJson.ReadObj<RequestPayResult>(sResult, out emData))
+            if (ReadJson.ReadObj<RequestPayResult>(sResult, ref emData))
             {
                 if (emData.Result == 10000)
                 {
@@ -215,7 +214,7 @@ public class WebInterface : MonoBehaviour {
         StartCoroutine(RequestUrl(new WWW(sb.ToString(), form), (sResult) =>
         {
             RequestPayResult emData = new RequestPayResult();
-            if (ReadJson.ReadObj<RequestPayResult>(sResult, out emData))
+            if (ReadJson.ReadObj<RequestPayResult>(sResult, ref emData))
             {
                 if (emData.Result == 10000)
                 {
@@ -255,7 +254,7 @@ public class WebInterface : MonoBehaviour {
         StartCoroutine(RequestUrl(new WWW(sb.ToString(), form), (sResult) =>
         {
             RequestALiOrderResult emData = new RequestALiOrderResult();
-            if (ReadJson.ReadObj<RequestALiOrderResult>(sResult, out emData))
+            if (ReadJson.ReadObj<RequestALiOrderResult>(sResult, ref emData))
             {
                 if (emData.Result == 10000)
                 {
@@ -314,7 +313,7 @@ public class WebInterface : MonoBehaviour {
         StartCoroutine(RequestUrl(new WWW(sb.ToString(), form), (sResult) =>
         {
             RequestPayResult emData = new RequestPayResult();
-            if (ReadJson.ReadObj<RequestPayResult>(sResult, out emData))
+            if (ReadJson.ReadObj<RequestPayResult>(sResult, ref emData))
             {
                 if (emData.Result == 10000)
                 {
@@ -359,7 +358,7 @@ public class WebInterface : MonoBehaviour {
         StartCoroutine(RequestUrl(new WWW(sb.ToString(), form), (sResult) =>
         {
             RequestWXOrderResult emData = new RequestWXOrderResult();
-            if (ReadJson.ReadObj<RequestWXOrderResult>(sResult, out emData))
+            if (ReadJson.ReadObj<RequestWXOrderResult>(sResult, ref emData))
             {
                 if (emData.Result == 10000)
                 {
@@ -590,7 +589,7 @@ public class WebInterface : MonoBehaviour {
         StartCoroutine(RequestUrl(new WWW(sb.ToString(), form), (sResult) =>
         {
             RequestPayResult emData = new RequestPayResult();
-            if (ReadJson.ReadObj<RequestPayResult>(sResult, out emData))
+            if (ReadJson.ReadObj<RequestPayResult>(sResult, ref emData))
             {
                 if (emData.Result == 10000)
                 {
@@ -656,7 +655,7 @@ public class WebInterface : MonoBehaviour {
         StartCoroutine(RequestUrl(new WWW(sb.ToString(), form), (sResult) =>
         {
             IsCheckResult emData = new IsCheckResult();
-            if (ReadJson.ReadObj<IsCheckResult>(sResult, out emData))
+            if (ReadJson.ReadObj<IsCheckResult>(sResult, ref emData))
             {
                 if (emData.Result == 10000)
                 {
@@ -709,7 +708,7 @@ public class WebInterface : MonoBehaviour {
             Debug.Log("WebInterface-> sResult:" + sResult);
 
             IsCheckGameUpdate emData = new IsCheckGameUpdate();
-            if (ReadJson.ReadObj<IsCheckGameUpdate>(sResult, out emData))
+            if (ReadJson.ReadObj<IsCheckGameUpdate>(sResult, ref emData))
             {
                 if (emData.Result == 10000)
                 {

@@ -5,8 +5,8 @@ using UnityEngine.UI;
 /// <summary>
 /// Waiting overlay kept as a single instance; a second copy returns early in Awake and stays unset.
 /// </summary>
-public class UICommonPanelKeepOut : UIPanelBase {
-    public static UICommonPanelKeepOut instance;
+public class UIPublicPanelKeepOut : UIPanelBase {
+    public static UIPublicPanelKeepOut instance;
 	Transform m_trSelfPanel;
     Text m_txTip;
     float m_fMaxHoldTime = 10;
