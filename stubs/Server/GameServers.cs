@@ -16,6 +16,7 @@ namespace Server
         {
             Hall = new HallService(State);
             Rooms = State.Rooms.Select(r => new RoomService(State, Hall, r)).ToList();
+            Hall.Rooms = Rooms;
             Web = new WebService(State);
         }
 

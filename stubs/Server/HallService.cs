@@ -16,6 +16,7 @@ namespace Server
         private readonly PacketListener m_Listener;
         private readonly Dictionary<uint, PacketHandler> m_dtyHandlers = new Dictionary<uint, PacketHandler>();
         private readonly Dictionary<uint, PacketLink> m_dtyOnline = new Dictionary<uint, PacketLink>();
+        public List<RoomService> Rooms = new List<RoomService>();
 
         public HallService(ServerState state)
         {
@@ -185,8 +186,9 @@ namespace Server
             link.Send(GlobalDef.MDM_GP_SERVER_LIST, GlobalDef.SUB_GP_LIST_KIND, kind);
             uint uLoopback = BitConverter.ToUInt32(IPAddress.Loopback.GetAddressBytes(), 0);
             List<byte> liServers = new List<byte>();
-            foreach (RoomConfig room in m_State.Rooms)
+            foreach (RoomService service in Rooms)
             {
+                RoomConfig room = service.Config;
                 GlobalDef.TagGameServer server = new GlobalDef.TagGameServer
                 {
                     wSortID = room.ServerID,
@@ -195,7 +197,7 @@ namespace Server
                     wServerPort = room.Port,
                     wMaxConnect = room.MaxConnect,
                     dwServerAddr = new uint[] { uLoopback, uLoopback, uLoopback },
-                    dwOnLineCount = (uint)RoomService.OnlineCount(room),
+                    dwOnLineCount = (uint)service.OnlineCount(),
                     lMatchDraw = room.MatchDraw,
                     lMatchDraw2 = room.MatchDraw2,
                     lMatchDraw3 = (int)room.MatchDraw3,
@@ -205,7 +207,7 @@ namespace Server
                 liServers.AddRange(DataConvert.StructToBytes(server));
             }
             link.Send(GlobalDef.MDM_GP_SERVER_LIST, GlobalDef.SUB_GP_LIST_SERVER, liServers.ToArray());
-            link.Send(GlobalDef.MDM_GP_SERVER_LIST, GlobalDef.SUB_GP_LIST_FINISH, BitConverter.GetBytes(m_State.Rooms.Count));
+            link.Send(GlobalDef.MDM_GP_SERVER_LIST, GlobalDef.SUB_GP_LIST_FINISH, BitConverter.GetBytes(Rooms.Count));
         }
 
         private void SendLevelList(PacketLink link)

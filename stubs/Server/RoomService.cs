@@ -18,11 +18,9 @@ namespace Server
     public class RoomService
     {
         private const string TAG = "RoomService-> ";
-        private static readonly Dictionary<RoomConfig, RoomService> s_dtyRooms = new Dictionary<RoomConfig, RoomService>();
-
         private readonly ServerState m_State;
         private readonly HallService m_Hall;
-        private readonly RoomConfig m_Config;
+        public readonly RoomConfig Config;
         private readonly PacketListener m_Listener;
         private readonly Dictionary<uint, PacketHandler> m_dtyHandlers = new Dictionary<uint, PacketHandler>();
         private readonly List<PacketLink[]> m_liTables = new List<PacketLink[]>();
@@ -31,8 +29,7 @@ namespace Server
         {
             m_State = state;
             m_Hall = hall;
-            m_Config = config;
-            s_dtyRooms[config] = this;
+            Config = config;
             m_dtyHandlers[PacketLink.Key(CMD_Game.MDM_GR_LOGON, CMD_Game.SUB_GR_LOGON_USERID)] = OnLogon;
             On(GlobalFrame.MDM_GF_FRAME, GlobalFrame.SUB_GF_INFO, OnGameInfo);
             OnGame(CMD_GameScene.SUB_C_SIT_DOWN, OnSitDown);
@@ -49,10 +46,9 @@ namespace Server
             m_Listener.Stop();
         }
 
-        public static int OnlineCount(RoomConfig config)
+        public int OnlineCount()
         {
-            RoomService room;
-            return s_dtyRooms.TryGetValue(config, out room) ? room.m_liTables.Sum(t => t.Count(l => l != null)) : 0;
+            return m_liTables.Sum(t => t.Count(l => l != null));
         }
 
         /// <summary>
@@ -105,15 +101,15 @@ namespace Server
                 {
                     sError = "用户信息错误，请重新登录！";
                 }
-                else if (m_State.GetLock(user.LockLevel).GunValue < m_Config.MatchDraw)
+                else if (m_State.GetLock(user.LockLevel).GunValue < Config.MatchDraw)
                 {
-                    sError = "您的炮台倍数不足" + m_Config.MatchDraw + "，不能进入本房间！";
+                    sError = "您的炮台倍数不足" + Config.MatchDraw + "，不能进入本房间！";
                 }
-                else if (user.Gold < m_Config.LessScore)
+                else if (user.Gold < Config.LessScore)
                 {
-                    sError = "进入本房间至少需要" + m_Config.LessScore + "鱼币！";
+                    sError = "进入本房间至少需要" + Config.LessScore + "鱼币！";
                 }
-                else if (link.Seat != null || OnlineCount(m_Config) >= m_Config.MaxConnect)
+                else if (link.Seat != null || OnlineCount() >= Config.MaxConnect)
                 {
                     sError = "房间人数已满，请稍后再试！";
                 }
@@ -125,7 +121,7 @@ namespace Server
                 }
                 link.User = user;
                 RoomSeat seat = TakeSeat(link);
-                Console.WriteLine(TAG + m_Config.ServerID + " logon " + user.Accounts + " table " + seat.Table + " chair " + seat.Chair);
+                Console.WriteLine(TAG + Config.ServerID + " logon " + user.Accounts + " table " + seat.Table + " chair " + seat.Chair);
                 link.Send(GlobalDef.MDM_GR_LOGON, GlobalDef.SUB_GR_LOGON_SUCCESS, new CMD_Game.CMD_GR_LogonSuccess { dwUserID = user.UserID });
                 byte[] aCome = UserCome(link);
                 foreach (PacketLink other in Table(seat).Where(l => l != null && l != link))
@@ -150,7 +146,7 @@ namespace Server
             ushort wChair = (ushort)Array.IndexOf(m_liTables[nTable], null);
             m_liTables[nTable][wChair] = link;
             int nUnlocked = m_State.GetLock(link.User.LockLevel).GunValue;
-            LockLevel top = m_State.LockLevels.Last(l => l.GunValue <= Math.Min(nUnlocked, m_Config.UpCannon));
+            LockLevel top = m_State.LockLevels.Last(l => l.GunValue <= Math.Min(nUnlocked, Config.UpCannon));
             RoomSeat seat = new RoomSeat { Table = nTable, Chair = wChair, CannonType = (ushort)(top.Level - 1) };
             link.Seat = seat;
             return seat;
@@ -237,13 +233,13 @@ namespace Server
                 fire_interval_ = 200,
                 fast_fire_interval_ = 100,
                 role_objects = aRoles,
-                scene_name = HallService.Text(m_Config.Name, 32),
+                scene_name = HallService.Text(Config.Name, 32),
                 scene_bigbird = HallService.Text(string.Empty, 128),
                 scene_hugebird = HallService.Text(string.Empty, 128),
                 scene_chestbird = HallService.Text(string.Empty, 128),
                 server_time_ = (uint)Environment.TickCount,
-                room_up_cannon_ = (ushort)m_Config.UpCannon,
-                room_down_cannon_ = (ushort)m_Config.MatchDraw,
+                room_up_cannon_ = (ushort)Config.UpCannon,
+                room_down_cannon_ = (ushort)Config.MatchDraw,
                 info_size_ = Math.Min(m_State.LockLevels.Count, aBuffer.Length / DataConvert.GetStructSize(typeof(GlobalDef.tagLockInfo))),
                 pBuffer = aBuffer,
             };

@@ -107,8 +107,9 @@ namespace UnityEngine
             go.layer = src.layer;
             Transform st = src.m_transform, t = go.m_transform;
             if (parent != null) t.SetParent(parent, false);
-            t.m_localPosition = st.m_localPosition;
-            t.m_localRotation = st.m_localRotation;
+            // the copy's root takes the original's world position and rotation, and its local scale
+            t.m_localPosition = parent == null ? st.position : st.m_localPosition;
+            t.m_localRotation = parent == null ? st.rotation : st.m_localRotation;
             t.m_localScale = st.m_localScale;
             if (st is RectTransform sr && t is RectTransform r)
             {

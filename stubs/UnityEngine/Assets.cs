@@ -14,6 +14,5 @@ namespace UnityEngine
         internal byte[] m_bytes = new byte[0];
 
         public string text { get { return System.Text.Encoding.UTF8.GetString(m_bytes); } }
-        public byte[] bytes { get { return m_bytes; } }
     }
 }

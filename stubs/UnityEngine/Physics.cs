@@ -62,21 +62,19 @@ namespace UnityEngine
     {
         Vector3 m_direction;
 
-        public Ray(Vector3 origin, Vector3 direction)
+        internal Ray(Vector3 origin, Vector3 direction)
         {
             this.origin = origin;
             m_direction = direction.normalized;
         }
 
-        public Vector3 origin { get; set; }
-        public Vector3 direction { get { return m_direction; } set { m_direction = value.normalized; } }
+        internal Vector3 origin { get; }
+        internal Vector3 direction { get { return m_direction; } }
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
@@ -119,7 +117,7 @@ namespace UnityEngine
                 }
                 if (miss || t0 >= best) continue;
                 best = t0;
-                hitInfo = new RaycastHit { collider = col, point = ray.origin + ray.direction * t0, distance = t0 };
+                hitInfo = new RaycastHit { collider = col };
             }
             return best < float.MaxValue;
         }
@@ -182,7 +180,7 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
+        const float nearClipPlane = 0.3f;
 
         // The enabled camera tagged MainCamera, else the first enabled camera.
         public static Camera main

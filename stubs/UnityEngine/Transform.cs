@@ -23,7 +23,7 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public Transform root
+        internal Transform root
         {
             get
             {
@@ -81,9 +81,8 @@ namespace UnityEngine
         }
 
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
-        public void SetSiblingIndex(int index)
+        internal void SetSiblingIndex(int index)
         {
             if (m_parent == null) return;
             List<Transform> list = m_parent.m_children;
@@ -151,8 +150,6 @@ namespace UnityEngine
         }
 
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public void Rotate(float xAngle, float yAngle, float zAngle) { m_localRotation = m_localRotation * Quaternion.Euler(xAngle, yAngle, zAngle); }
         public void Rotate(Vector3 axis, float angle) { m_localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis); }

@@ -70,10 +70,8 @@ namespace UnityEngine
             return www;
         }
 
-        public string url { get { return m_url; } }
         public bool isDone { get { return m_done; } }
         public string error { get { return m_done ? m_error : null; } }
-        public byte[] bytes { get { return m_done ? m_bytes : new byte[0]; } }
         public string text { get { return m_done ? Encoding.UTF8.GetString(m_bytes) : ""; } }
         public AssetBundle assetBundle { get { return m_bundle; } }
 

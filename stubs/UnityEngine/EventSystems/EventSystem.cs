@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.EventSystems: UIBehaviour, the event data (BaseEventData, PointerEventData,
 // RaycastResult), the handler interfaces, EventTrigger, ExecuteEvents, and EventSystem (current,
 // RaycastAll over the UI graphics, IsPointerOverGameObject).
-using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
 
@@ -63,10 +62,6 @@ namespace UnityEngine.EventSystems
         public static readonly EventFunction<IPointerClickHandler> pointerClickHandler = (h, d) => h.OnPointerClick((PointerEventData)d);
         public static readonly EventFunction<IPointerDownHandler> pointerDownHandler = (h, d) => h.OnPointerDown((PointerEventData)d);
         public static readonly EventFunction<IPointerUpHandler> pointerUpHandler = (h, d) => h.OnPointerUp((PointerEventData)d);
-        public static readonly EventFunction<IPointerEnterHandler> pointerEnterHandler = (h, d) => h.OnPointerEnter((PointerEventData)d);
-        public static readonly EventFunction<IPointerExitHandler> pointerExitHandler = (h, d) => h.OnPointerExit((PointerEventData)d);
-        public static readonly EventFunction<ISelectHandler> selectHandler = (h, d) => h.OnSelect(d);
-        public static readonly EventFunction<IUpdateSelectedHandler> updateSelectedHandler = (h, d) => h.OnUpdateSelected(d);
 
         static List<T> Handlers<T>(GameObject go) where T : IEventSystemHandler
         {

@@ -3,7 +3,6 @@
 // 1 second by default). Playing a clip runs its state for its length as time passes (at the state's
 // speed); queued clips start when the others have stopped (CompleteOthers) or at once (PlayNow).
 // The Animator keeps the parameters it is given.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine

@@ -119,18 +119,6 @@ namespace UnityEngine.UI
             set { SetNormalized(0, value.x); SetNormalized(1, value.y); }
         }
 
-        public float horizontalNormalizedPosition
-        {
-            get { return GetNormalized(0); }
-            set { SetNormalized(0, value); }
-        }
-
-        public float verticalNormalizedPosition
-        {
-            get { return GetNormalized(1); }
-            set { SetNormalized(1, value); }
-        }
-
         void LateUpdate()
         {
             Vector2 pos = normalizedPosition;
