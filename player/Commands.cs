@@ -117,6 +117,8 @@ namespace Player
         {
             bool inactive = rest == "-a" || rest.StartsWith("-a ");
             if (inactive) rest = rest.Substring(2).Trim();
+            s_bPositions = rest == "-p" || rest.StartsWith("-p ");
+            if (s_bPositions) rest = rest.Substring(2).Trim();
             StringBuilder sb = new StringBuilder();
             if (rest.Length == 0)
             {
@@ -128,11 +130,16 @@ namespace Player
             yield break;
         }
 
+        // show -p: each object's local position (and rotation when it has one), as the editor's inspector does.
+        static bool s_bPositions;
+
         static void Describe(GameObject go, int depth, bool inactive, StringBuilder sb)
         {
             sb.Append(' ', depth * 2).Append(go.name);
             List<string> items = new List<string>();
             if (!go.activeSelf) items.Add("active=false");
+            if (s_bPositions)
+                items.Add("Transform{localPosition=" + go.transform.localPosition + (go.transform.localEulerAngles == Vector3.zero ? "" : "; localEulerAngles=" + go.transform.localEulerAngles) + "}");
             foreach (Component c in EngineHost.ComponentsOf(go))
             {
                 if (c is Transform) continue;
@@ -141,6 +148,8 @@ namespace Player
                 if (c is InputField field) members.Add("text=" + Escape(field.text));
                 if (c is TextMesh mesh) members.Add("text=" + Escape(mesh.text));
                 if (c is Image image) members.Add("sprite=" + (image.sprite ? image.sprite.name : ""));
+                if (c is Image filled && filled.fillAmount < 1f) members.Add("fillAmount=" + filled.fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
+                if (c is Selectable sel && !sel.interactable) members.Add("interactable=false");
                 if (c is Behaviour b && !b.enabled) members.Add("enabled=false");
                 items.Add(c.GetType().Name + (members.Count > 0 ? "{" + string.Join("; ", members) + "}" : ""));
             }

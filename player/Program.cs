@@ -19,10 +19,7 @@ namespace Player
         public static int Main(string[] args)
         {
             RuntimePlatform platform = Setting("PLAYER_PLATFORM", RuntimePlatform.Android);
-            string data = Environment.GetEnvironmentVariable("PLAYER_DATA");
-            if (string.IsNullOrEmpty(data))
-                data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) is string home && home.Length > 0 ? home : Path.GetTempPath(), ".fishing-player");
-            EngineHost.Init(Path.GetFullPath(data), platform);
+            EngineHost.Init(Environment.GetEnvironmentVariable("PLAYER_DATA"), platform);
             AndroidPhone.JavaSide.Register();
             Application.version = Environment.GetEnvironmentVariable("PLAYER_VERSION") ?? Application.version;
             Application.bundleIdentifier = Environment.GetEnvironmentVariable("PLAYER_BUNDLE_ID") ?? "com.garsazo.fishjoy3d";

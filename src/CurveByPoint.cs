@@ -4,10 +4,12 @@ using UnityEngine;
 /// <summary>
 /// Editor helper of the path recorder (GetRouteByPoint): moves this object along a smooth curve
 /// (Catmull-Rom) through the points m_trPoints at m_fSpeed, in physics steps so the recorder
-/// samples evenly, and calls back at the last point.
+/// samples evenly, and calls back at the last point. Its menu item starts the recorder.
 /// </summary>
 public class CurveByPoint : MonoBehaviour
 {
+    private const string TAG = "CurveByPoint-> ";
+
     public Transform[] m_trPoints;
 
     // Segments per second.
@@ -16,6 +18,12 @@ public class CurveByPoint : MonoBehaviour
     private float m_fProgress;
     private bool m_bMoving;
     private Action AcDoneCallBack;
+
+    [ContextMenu("StartRun")]
+    private void StartRun()
+    {
+        GetComponent<GetRouteByPoint>().StartRun(() => Debug.Log(TAG + "route written:" + name));
+    }
 
     public void StartMove(Action AcDoneCallBack)
     {

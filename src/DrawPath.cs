@@ -122,7 +122,7 @@ public class DrawPath : MonoBehaviour {
 
     public Vector3 Interp(Vector3[] pts, float t)
     {
-        int numSections = pts.Length + 3 - 4;
+        int numSections = pts.Length - 3;
         // Min keeps t=1 inside the last section instead of starting a new one.
         int currPt = Mathf.Min(Mathf.FloorToInt(t * (float)numSections), numSections - 1);
         float u = t * (float)numSections - (float)currPt;

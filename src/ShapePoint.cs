@@ -21,7 +21,7 @@ public class ShapePoint
     {
         // Needs at least six comma-separated values; the seventh, the layer, is optional and
         // defaults to 1.
-        string[] sSplit = sValue.Split(new char[1] { ',' });
+        string[] sSplit = sValue.Trim().Trim('(', ')').Split(new char[1] { ',' });
 
         v3PosPix.x = float.Parse(sSplit[0]);
         v3PosPix.y = float.Parse(sSplit[1]);

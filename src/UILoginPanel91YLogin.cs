@@ -11,7 +11,6 @@ using UnityEngine.UI;
 /// </summary>
 public class UILoginPanel91YLogin : UIPanelBase
 {
-    const string TAG = "UILoginPanel91YLogin-> ";
     public static UILoginPanel91YLogin instance;
 
     private Transform m_trSelfPanel;

@@ -75,7 +75,7 @@ public class HallTests
     {
         for (int i = 0; i < 50; i++)
         {
-            if (player.Command("show " + c_sPublic).Contains("PanelTip :") && player.Command("show " + c_sPublic + "PanelTip").Contains(sText))
+            if (player.Command("show UIPublicMain/CanvasPublic").Contains("PanelTip :") && player.Command("show " + c_sPublic + "PanelTip").Contains(sText))
             {
                 return;
             }
@@ -92,6 +92,17 @@ public class HallTests
             uint uUserID = m_Servers.State.Users.Values.Single(u => u.Accounts == sAccount).UserID;
             return m_Servers.State.Orders.Values.Where(o => o.UserID == uUserID && o.SubPayType == nSubPayType).OrderBy(o => o.Time).Last().OrderNum;
         }
+    }
+
+    // Pays the order the chooser shows (the phone answers unpaid), then lets the payment arrive at
+    // the server and logs in again, so the hall reads the paid state.
+    private void PayThenLoginAgain(PlayerSession player, string sAccount, int nSubPayType)
+    {
+        player.Command("click " + c_sOrderPay + "ButtonPay");
+        WaitForTip(player, c_sUnpaid);
+        Assert.True(m_Servers.MarkOrderPaid(LastOrder(sAccount, nSubPayType)));
+        ExitHall(player);
+        Login(player);
     }
 
     [Fact]
@@ -176,7 +187,7 @@ public class HallTests
             player.Command("click UILogin/btnExit");
             player.Command("click " + c_sPublic + "PanelTipExit/PanelContent/ButtonCancel");
             player.Command("wait 0.5");
-            Assert.DoesNotContain("PanelTipExit :", player.Command("show " + c_sPublic));
+            Assert.DoesNotContain("PanelTipExit :", player.Command("show UIPublicMain/CanvasPublic"));
             player.Command("click UILogin/btnExit");
             player.Command("click " + c_sPublic + "PanelTipExit/PanelContent/ButtonSure");
             player.WaitFor(@"^\[player\] quit$");
@@ -253,11 +264,7 @@ public class HallTests
             player.Command("click UIPlaza/PanelFuncBtns1/Btn_3/Button");
             player.Command("click UIPlaza/PanelTeHui/PanelContent/ButtonPay");
             Assert.Contains("3元", player.Command("show " + c_sOrderPay + "TextPrice"));
-            player.Command("click " + c_sOrderPay + "ButtonPay");
-            WaitForTip(player, c_sUnpaid);
-            Assert.True(m_Servers.MarkOrderPaid(LastOrder("halloffer1", 4)));
-            ExitHall(player);
-            Login(player);
+            PayThenLoginAgain(player, "halloffer1", 4);
             player.Command("wait 1");
             string shown = player.Command("show UIPlaza/PanelFuncBtns1");
             Assert.DoesNotContain("Btn_3 :", shown);
@@ -277,11 +284,7 @@ public class HallTests
             RegisterAndLogin(player, "hallmonth1");
             player.Command("click UIPlaza/PanelFuncBtns1/Btn_1/Button");
             player.Command("click UIPlaza/PanelYueKaGuiZu/PanelContent/ButtonPay");
-            player.Command("click " + c_sOrderPay + "ButtonPay");
-            WaitForTip(player, c_sUnpaid);
-            Assert.True(m_Servers.MarkOrderPaid(LastOrder("hallmonth1", 3)));
-            ExitHall(player);
-            Login(player);
+            PayThenLoginAgain(player, "hallmonth1", 3);
             player.Command("click UIPlaza/PanelFuncBtns1/Btn_1/Button");
             player.Command("wait 0.5");
             Assert.Contains("天}", player.Command("show UIPlaza/PanelYueKaGuiZu/PanelContent/PanelXuQi"));
@@ -299,6 +302,26 @@ public class HallTests
             player.Command("click TempPool3DIsland/FatherRoomList/Island_1/Island");
             player.Command("wait 0.5");
             Assert.Contains("TextPao : Text{text=炮倍：", player.Command("show UIPlaza/PanelRoomMsg"));
+        }
+    }
+
+    [Fact]
+    public void LockedIslandWithTooFewDiamondsOffersTheShop()
+    {
+        using (PlayerSession player = StartLogin())
+        {
+            RegisterAndLogin(player, "hallunlock1");
+            player.Command("click TempPool3DIsland/FatherRoomList/Island_4/Island");
+            player.Command("wait 0.5");
+            player.Command("click TempPool3DIsland/FatherRoomList/Island_4/Island");
+            player.Command("wait 0.5");
+            player.Command("click UIPlaza/PanelQuickUnlock/PanelContent/ButtonSure");
+            string shown = player.Command("show " + c_sPublic + "PanelTipMore");
+            Assert.Matches(@"ButtonLeft : Button\n\s+Text : Text\{text=获得\}", shown);
+            Assert.Matches(@"ButtonRight : Button\n\s+Text : Text\{text=不了\}", shown);
+            player.Command("click " + c_sPublic + "PanelTipMore/PanelContent/ButtonLeft");
+            player.Command("wait 0.5");
+            Assert.Contains("PanelShangCheng :", player.Command("show UIPlaza/PanelShangCheng/PanelShangCheng"));
         }
     }
 

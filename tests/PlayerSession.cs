@@ -20,7 +20,7 @@ namespace Tests
         private readonly List<string> m_lines = new List<string>();
         private int m_cursor;
 
-        /// <summary>The player's persistentDataPath (a new temporary folder, deleted on Dispose).</summary>
+        /// <summary>The player's persistentDataPath and working folder (a new temporary folder, deleted on Dispose).</summary>
         public string DataPath { get; }
 
         /// <param name="env">Player settings, e.g. ("PLAYER_QUDAO", "0"); PLAYER_DATA is set here.</param>
@@ -37,6 +37,8 @@ namespace Tests
                 StandardOutputEncoding = Encoding.UTF8,
                 StandardErrorEncoding = Encoding.UTF8,
                 UseShellExecute = false,
+                // Files a tool writes relative to the working folder (the editor's project folder) land here too.
+                WorkingDirectory = DataPath,
             };
             psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Player.dll"));
             psi.Environment["PLAYER_DATA"] = DataPath;

@@ -166,8 +166,8 @@ namespace Server
             new PayItem { ID = "d6", SubPayType = 0, Rmb = 6, Get = 60 },
             new PayItem { ID = "d30", SubPayType = 0, Rmb = 30, Get = 300 },
             new PayItem { ID = "d98", SubPayType = 0, Rmb = 98, Get = 1000 },
-            new PayItem { ID = "first6", SubPayType = 2, Rmb = 6, Get = 120000 },
-            new PayItem { ID = "month30", SubPayType = 3, Rmb = 30, Get = 300000 },
+            new PayItem { ID = "first1", SubPayType = 2, Rmb = 1, Get = 20000 },
+            new PayItem { ID = "month28", SubPayType = 3, Rmb = 28, Get = 0 },
             new PayItem { ID = "offer3", SubPayType = 4, Rmb = 3, Get = 50000 },
             new PayItem { ID = "daily6", SubPayType = 5, Rmb = 6, Get = 80000 },
         };
@@ -286,11 +286,11 @@ namespace Server
                     user.Gold += item.Get;
                 }
                 user.Diamond += item.SendDiamond;
-                if (item.SubPayType == 3)
-                {
-                    DateTime dtFrom = user.MonthCardEnd > DateTime.Now ? user.MonthCardEnd : DateTime.Now;
-                    user.MonthCardEnd = dtFrom.AddDays(30);
-                }
+            }
+            if (order.SubPayType == 3)
+            {
+                DateTime dtFrom = user.MonthCardEnd > DateTime.Now ? user.MonthCardEnd : DateTime.Now;
+                user.MonthCardEnd = dtFrom.AddDays(30);
             }
             return true;
         }

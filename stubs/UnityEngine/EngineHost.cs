@@ -24,12 +24,13 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit (or the host); the host ends its frame loop.</summary>
         public static bool QuitRequested { get; set; }
 
-        /// <summary>Called once by the host on its main thread before the first scene loads.</summary>
+        /// <summary>Called by the host on its main thread before the first scene loads. persistentDataPath
+        /// null: $PLAYER_DATA, else ~/.fishing-player.</summary>
         public static void Init(string persistentDataPath, RuntimePlatform platform)
         {
             s_mainThread = Thread.CurrentThread;
-            System.IO.Directory.CreateDirectory(persistentDataPath);
-            Application.s_persistentDataPath = persistentDataPath.TrimEnd('/');
+            Application.s_persistentDataPath = null;
+            Application.s_persistentDataPathSet = persistentDataPath;
             Application.s_platform = platform;
             Time.Reset();
         }

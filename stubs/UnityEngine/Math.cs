@@ -143,7 +143,8 @@ namespace UnityEngine
         static float Deg360(float rad)
         {
             float d = rad * Mathf.Rad2Deg % 360f;
-            return d < 0f ? d + 360f : d;
+            if (d < 0f) d += 360f;
+            return d >= 360f || d == 0f ? 0f : d;
         }
 
         public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }

@@ -76,7 +76,7 @@ namespace UnityEngine
     public static class Application
     {
         static string s_dataPath;
-        internal static string s_persistentDataPath = "";
+        internal static string s_persistentDataPath, s_persistentDataPathSet;
         internal static RuntimePlatform s_platform = RuntimePlatform.Android;
         internal static LogCallback s_logCallback;
 
@@ -98,7 +98,19 @@ namespace UnityEngine
                 return s_dataPath;
             }
         }
-        public static string persistentDataPath { get { return s_persistentDataPath; } }
+        // The host's folder, else $PLAYER_DATA, else ~/.fishing-player; created if missing.
+        public static string persistentDataPath
+        {
+            get
+            {
+                if (s_persistentDataPath != null) return s_persistentDataPath;
+                string path = s_persistentDataPathSet ?? Environment.GetEnvironmentVariable("PLAYER_DATA");
+                if (string.IsNullOrEmpty(path)) path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".fishing-player");
+                Directory.CreateDirectory(path);
+                s_persistentDataPath = Path.GetFullPath(path).TrimEnd('/');
+                return s_persistentDataPath;
+            }
+        }
         public static RuntimePlatform platform { get { return s_platform; } }
 
         /// <summary>The build's version and package name (the host sets them from its settings).</summary>

@@ -1,7 +1,7 @@
 // Stands in for the channel SDK com.garsazo.fishjoy3d.ThirdSdk: sign-in gives the channel account
 // of this device, payment answers unpaid, metadata is the APK's channel settings. The channel build
-// never calls InitSDK, so results go to the object the game keeps its SDK component on (the
-// AssetLoad prefab's root) as AndroidCallBack(json).
+// never calls InitSDK, so results go to the object the game keeps its SDK component on (the login
+// scene's "SDKFunction") as AndroidCallBack(json).
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
@@ -12,13 +12,13 @@ namespace AndroidPhone
     public class ThirdSdk
     {
         private const string TAG = "Phone channel SDK: ";
-        public const string c_sSdkObject = "AssetLoad";
+        public const string c_sSdkObject = "SDKFunction";
         public const string c_sSdkMethod = "AndroidCallBack";
 
         // The <meta-data> of the channel build's manifest.
         public static Dictionary<string, string> s_dtyMetaData = new Dictionary<string, string>
         {
-            { "DC_CHANNEL", "164-688" },
+            { "DC_CHANNEL", "1001-1" },
             { "payType", "9999" },
             { "thowPayResult", "Yes" },
             { "developmentmodel", "release" },
