@@ -35,7 +35,7 @@ public class UIGameItemDropModelYulei : MonoBehaviour
         m_liItems.Clear();
         for (int i = 0; i < liItem.Count; i++)
         {
-            GameObject goItem = UIGameItemModel.Clone(m_goItemModel);
+            GameObject goItem = UIPanelBase.CloneItem(m_goItemModel);
             Util.AddAnyComponent<UIItemShareReward>(goItem).Set(i, (int)liItem[i].dwPropID, (int)liItem[i].dwCount);
             m_liItems.Add(goItem);
         }

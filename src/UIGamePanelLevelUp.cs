@@ -65,7 +65,7 @@ public class UIGamePanelLevelUp : UIPanelBase
         {
             return;
         }
-        GameObject goItem = UIGameItemModel.Clone(m_goItemModel);
+        GameObject goItem = CloneItem(m_goItemModel);
         Util.AddAnyComponent<UIItemShareReward>(goItem).Set(m_liItems.Count, nPropID, nCount);
         m_liItems.Add(goItem);
     }

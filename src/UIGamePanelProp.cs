@@ -60,7 +60,7 @@ public class UIGamePanelProp : MonoBehaviour
 
             if (!m_dtyItems.ContainsKey(nPropID))
             {
-                m_dtyItems.Add(nPropID, Util.AddAnyComponent<UIGameItemProp>(UIGameItemModel.Clone(m_goItemModel)));
+                m_dtyItems.Add(nPropID, Util.AddAnyComponent<UIGameItemProp>(UIPanelBase.CloneItem(m_goItemModel)));
             }
             m_dtyItems[nPropID].Set(nPropID, DataStorage.GetUserPropCount(nPropID), nPriceDiamond);
         }

@@ -278,7 +278,7 @@ public class UIPanelBase : MonoBehaviour
     /// <summary>
     /// A shown copy of a row template, placed under the template's parent.
     /// </summary>
-    protected static GameObject CloneItem(GameObject goItemModel)
+    public static GameObject CloneItem(GameObject goItemModel)
     {
         GameObject goItem = Instantiate(goItemModel);
         goItem.transform.SetParent(goItemModel.transform.parent);

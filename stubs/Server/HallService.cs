@@ -224,12 +224,14 @@ namespace Server
         #region requests
         private void OnVipExperienceList(PacketLink link, UserRecord user, byte[] aBody)
         {
+            // nExperience[i] is what reaching VIP i + 1 takes.
             int[] aExperience = new int[CMD_Plaza.MAX_VIP2_EXPERIENCE_CMD];
-            for (int i = 0; i < m_State.VipTiers.Count; i++)
+            List<VipTier> liTiers = m_State.VipTiers.Where(t => t.Level > 0).ToList();
+            for (int i = 0; i < liTiers.Count; i++)
             {
-                aExperience[i] = m_State.VipTiers[i].Experience;
+                aExperience[i] = liTiers[i].Experience;
             }
-            CMD_Plaza.CMD_GP_Vip2_Experience_List list = new CMD_Plaza.CMD_GP_Vip2_Experience_List { nCount = m_State.VipTiers.Count, nExperience = aExperience };
+            CMD_Plaza.CMD_GP_Vip2_Experience_List list = new CMD_Plaza.CMD_GP_Vip2_Experience_List { nCount = liTiers.Count, nExperience = aExperience };
             link.Send(GlobalDef.MDM_GP_LOGON, GlobalDef.SUB_GP_GET_VIP2_EXPERIENCE_LIST_RESULT, list);
         }
 
@@ -244,7 +246,7 @@ namespace Server
                     nVipPlus = (uint)tier.Plus,
                     nAwardOneTimeGold = (uint)tier.Gold,
                     nAwardOneTimeDiamond = (uint)tier.Diamond,
-                    nTeQuanCount = 1,
+                    nTeQuanCount = (uint)(tier.Privilege.Length > 0 ? 1 : 0),
                     szTeQuanDescribe = Text(tier.Privilege, 128 * 10),
                     szSendYuLeiDescribe = Text(string.Empty, 128 * 5),
                 };

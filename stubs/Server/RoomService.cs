@@ -12,7 +12,6 @@ namespace Server
         public ushort Chair;
         public ushort CannonType;               // index into the lock levels, 0-based
         public ushort CannonModel;
-        public bool SatDown;
     }
 
     public class RoomService
@@ -109,7 +108,7 @@ namespace Server
                 {
                     sError = "进入本房间至少需要" + Config.LessScore + "鱼币！";
                 }
-                else if (link.Seat != null || OnlineCount() >= Config.MaxConnect)
+                else if (link.Seat == null && OnlineCount() >= Config.MaxConnect)
                 {
                     sError = "房间人数已满，请稍后再试！";
                 }
@@ -120,7 +119,7 @@ namespace Server
                     return;
                 }
                 link.User = user;
-                RoomSeat seat = TakeSeat(link);
+                RoomSeat seat = link.Seat as RoomSeat ?? TakeSeat(link);      // a logon again keeps the seat
                 Console.WriteLine(TAG + Config.ServerID + " logon " + user.Accounts + " table " + seat.Table + " chair " + seat.Chair);
                 link.Send(GlobalDef.MDM_GR_LOGON, GlobalDef.SUB_GR_LOGON_SUCCESS, new CMD_Game.CMD_GR_LogonSuccess { dwUserID = user.UserID });
                 byte[] aCome = UserCome(link);
@@ -240,7 +239,7 @@ namespace Server
                 server_time_ = (uint)Environment.TickCount,
                 room_up_cannon_ = (ushort)Config.UpCannon,
                 room_down_cannon_ = (ushort)Config.MatchDraw,
-                info_size_ = Math.Min(m_State.LockLevels.Count, aBuffer.Length / DataConvert.GetStructSize(typeof(GlobalDef.tagLockInfo))),
+                info_size_ = Math.Min(aLocks.Length, aBuffer.Length),
                 pBuffer = aBuffer,
             };
         }
@@ -251,6 +250,7 @@ namespace Server
             return new CMD_GameScene.Role_Net_Object
             {
                 chair_id_ = seat.Chair,
+                catch_gold_ = (uint)link.User.Gold,         // added to the seat's zeroed balance
                 cannon_type_ = seat.CannonType,
                 cannon_level_ = seat.CannonModel,
                 cannon_value_ = (ushort)m_State.LockLevels[seat.CannonType].GunValue,
@@ -262,7 +262,6 @@ namespace Server
         // SUB_C_SIT_DOWN: the table learns the newcomer's seat.
         private void OnSitDown(PacketLink link, RoomSeat seat, byte[] aBody)
         {
-            seat.SatDown = true;
             CMD_GameScene.CMD_S_Sit_Down sit = new CMD_GameScene.CMD_S_Sit_Down
             {
                 chair_id_ = seat.Chair,

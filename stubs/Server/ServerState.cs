@@ -133,6 +133,7 @@ namespace Server
 
         public readonly List<VipTier> VipTiers = new List<VipTier>
         {
+            new VipTier { Level = 0, Experience = 0, Plus = 0, Gold = 0, Diamond = 0, Privilege = string.Empty },
             new VipTier { Level = 1, Experience = 6, Plus = 1, Gold = 10000, Diamond = 0, Privilege = "炮台加成1%" },
             new VipTier { Level = 2, Experience = 30, Plus = 2, Gold = 30000, Diamond = 10, Privilege = "炮台加成2%" },
             new VipTier { Level = 3, Experience = 100, Plus = 3, Gold = 80000, Diamond = 30, Privilege = "炮台加成3%" },
@@ -149,6 +150,7 @@ namespace Server
             new PropDef { ID = 5, Name = "狂暴", Price = 3, GoldPrice = 3000, SalePrice = 1500 },
             new PropDef { ID = 6, Name = "急速", Price = 3, GoldPrice = 3000, SalePrice = 1500 },
             new PropDef { ID = 7, Name = "号角", Price = 10, GoldPrice = 10000, SalePrice = 5000 },
+            new PropDef { ID = 15, Name = "普通鱼雷", Price = 5, GoldPrice = 5000, SalePrice = 2500 },
             new PropDef { ID = 9, Name = "青铜鱼雷", Price = 10, GoldPrice = 10000, SalePrice = 5000 },
             new PropDef { ID = 10, Name = "白银鱼雷", Price = 50, GoldPrice = 50000, SalePrice = 25000 },
             new PropDef { ID = 11, Name = "黄金鱼雷", Price = 100, GoldPrice = 100000, SalePrice = 50000 },
@@ -232,7 +234,7 @@ namespace Server
 
         public int GetVipLevel(UserRecord user)
         {
-            return VipTiers.Count(t => user.VipExperience >= t.Experience);
+            return VipTiers.Where(t => user.VipExperience >= t.Experience).Max(t => t.Level);
         }
 
         public uint NewMailID()
