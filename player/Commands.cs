@@ -67,6 +67,7 @@ namespace Player
                 case "show": return Show(rest);
                 case "click": return Click(Find(rest, false));
                 case "type": return Type(rest);
+                case "scroll": return Scroll(rest);
                 case "key": return Key(rest);
                 case "mouse": return Mouse(rest);
                 case "wait": return Wait(float.Parse(rest, CultureInfo.InvariantCulture));
@@ -191,6 +192,17 @@ namespace Player
             if (field == null) throw new CommandError("no InputField on " + path);
             if (!field.Type(text)) throw new CommandError("InputField can't be edited: " + path);
             yield break;
+        }
+
+        // ---- scroll <path> <x> <y>: drags the object's ScrollRect to that normalized position (y 1 top, 0 bottom) ----
+        static IEnumerator Scroll(string rest)
+        {
+            string[] words = rest.Split(' ');
+            if (words.Length != 3) throw new CommandError("scroll <path> <x> <y>");
+            ScrollRect scroll = EngineHost.ComponentsOf(Find(words[0], false)).OfType<ScrollRect>().FirstOrDefault();
+            if (scroll == null) throw new CommandError("no ScrollRect on " + words[0]);
+            scroll.normalizedPosition = new Vector2(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
+            yield return null;
         }
 
         // ---- key <KeyCode>: down during the next frame ----

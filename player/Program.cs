@@ -21,6 +21,7 @@ namespace Player
             RuntimePlatform platform = Setting("PLAYER_PLATFORM", RuntimePlatform.Android);
             EngineHost.Init(Environment.GetEnvironmentVariable("PLAYER_DATA"), platform);
             AndroidPhone.JavaSide.Register();
+            Time.fixedDeltaTime = 0.065f;       // the project's fixed timestep: FishMove steps one path point per 0.065 s
             Application.version = Environment.GetEnvironmentVariable("PLAYER_VERSION") ?? Application.version;
             Application.bundleIdentifier = Environment.GetEnvironmentVariable("PLAYER_BUNDLE_ID") ?? "com.garsazo.fishjoy3d";
             string qudao = Environment.GetEnvironmentVariable("PLAYER_QUDAO");
@@ -59,6 +60,7 @@ namespace Player
                 if (wait > 0) Thread.Sleep(TimeSpan.FromSeconds(wait));
                 else next = clock.Elapsed.TotalSeconds;
             }
+            commands.Step(); // acknowledges a command during which the game quit
             EngineHost.SendApplicationQuit();
             Console.WriteLine(TAG + "quit");
             Console.Out.Flush();

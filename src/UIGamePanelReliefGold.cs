@@ -143,6 +143,7 @@ public class UIGamePanelReliefGold : MonoBehaviour
     //领取成功 出现领取成功
     public void ShowGot(uint uGoldCount)
     {
+        m_goSelfPanel.SetActive(true);
         m_goPanelWait.SetActive(false);
         m_goPanelGot.SetActive(true);
         m_goPanelTimer.SetActive(false);

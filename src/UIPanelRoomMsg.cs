@@ -53,7 +53,7 @@ public class UIPanelRoomMsg : UIPanelBase
     {
         m_txPao.text = "炮倍：" + lMatchDraw + "-" + lMatchDraw2;
         m_txLessScore.text = "入场：" + lLessScore;
-        m_txMaxScore.text = "上限：" + lMaxScore;
+        m_txMaxScore.text = "上限：" + (lMaxScore > 0 ? lMaxScore.ToString() : "无");
         if (m_dtyIslandScreenPos.ContainsKey(nIslandID))
         {
             m_trContent.position = m_dtyIslandScreenPos[nIslandID];

@@ -57,7 +57,7 @@ public class FishingTests
     /// <summary>
     /// Entering a room shows the local seat, the prop bar (lock, freeze, power, speed), the fish
     /// species list of the menu (names and prices from GameCfg), the chat picker (ChatConfig
-    /// emoticons) and the torpedo list.
+    /// emoticons; a pick comes back from the room and shows at the seat) and the torpedo list.
     /// </summary>
     [Fact]
     public void FishingRoomComesUpWithItsPanels()
@@ -79,6 +79,9 @@ public class FishingTests
             player.Command("click " + sSeat + "/PanelHasPlayer/PanelPlayerInfoSelf/PanelChat/ButtonChat");
             player.Command("wait 0.5");
             Assert.Contains("Item(Clone) : Image{sprite=121_1} Button", player.Command("show UICtr/PanelChat"));
+            player.Command("click UICtr/PanelChat/PanelContent/ScrollViewEmoticon/Viewport/Content/Item(Clone)");
+            player.Command("wait 1");
+            Assert.Contains("ItemEmoticon(Clone) : Image{sprite=121_1}", player.Command("show UICtr/PanelChatShow"));
 
             player.Command("click UICtr/PanelYuLei/ButtonYuLei");
             Assert.Contains("ImageIcon : Image{sprite=14_9}", player.Command("show UICtr/PanelYuLei/PanelYuLeiList"));

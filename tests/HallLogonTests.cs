@@ -65,7 +65,7 @@ public class HallLogonTests
     }
 
     // The form WebInterface.MakeNormalRegist posts.
-    private static string Register(string sAccounts, string sNickName, string sPassword)
+    internal static string Register(string sAccounts, string sNickName, string sPassword)
     {
         string sMd5 = MD5Help.GetMD5Code1(sPassword);
         Dictionary<string, string> form = new Dictionary<string, string>

@@ -51,6 +51,23 @@ namespace Tests
             m_process.BeginErrorReadLine();
         }
 
+        /// <summary>Starts the player at the login screen of a build (PLAYER_QUDAO: "1" channel, "0" own)
+        /// and waits until the screen is up.</summary>
+        public static PlayerSession AtLogin(string qudao)
+        {
+            PlayerSession player = new PlayerSession(("PLAYER_QUDAO", qudao));
+            player.WaitFor("^Loading scene 1$");
+            player.Command("wait 0.5");
+            return player;
+        }
+
+        /// <summary>Waits until the hall scene is loaded and its start-up requests are answered.</summary>
+        public void WaitForHall()
+        {
+            WaitFor("^Loading scene 3$", 60);
+            Command("wait 1");
+        }
+
         private void Add(string line)
         {
             if (line == null) return;

@@ -83,7 +83,14 @@ public class SdkTests
     {
         using (PlayerSession player = StartLogin("1"))
         {
-            player.Command("key Escape");
+            try
+            {
+                player.Command("key Escape");
+            }
+            catch (TimeoutException)
+            {
+                // The game quits within the key's frame, before the player acknowledges the key.
+            }
             player.WaitFor("^\\[player\\] quit$");
         }
     }

@@ -17,6 +17,7 @@ namespace Server
         private readonly Dictionary<uint, PacketHandler> m_dtyHandlers = new Dictionary<uint, PacketHandler>();
         private readonly Dictionary<uint, PacketLink> m_dtyOnline = new Dictionary<uint, PacketLink>();
         public List<RoomService> Rooms = new List<RoomService>();
+        public event Action<PacketLink, UserRecord> LoggedOn;      // other hall jobs' pushes, before the logon finish
 
         public HallService(ServerState state)
         {
@@ -30,6 +31,13 @@ namespace Server
             On(CMD_Plaza.MDM_GP_FRIEND, CMD_Plaza.SUB_GP_FRIEND_LIST, OnFriendList);
             On(CMD_Plaza.MDM_GP_FRIEND, CMD_Plaza.SUB_GP_PROVING_CONTENT_LIST, OnProvingTexts);
             On(CMD_Plaza.MDM_GP_MAIL, CMD_Plaza.SUB_GP_MAIL_LIST, OnMailList);
+            HallVip.Register(this, m_State);
+            HallDaily.Register(this, m_State);
+            HallBag.Register(this, m_State);
+            HallMail.Register(this, m_State);
+            HallFriend.Register(this, m_State);
+            HallRank.Register(this, m_State);
+            HallShop.Register(this, m_State);
             m_Listener = new PacketListener(c_nPort, m_dtyHandlers, OnClosed);
         }
 
@@ -120,6 +128,9 @@ namespace Server
                     dwExperience = (uint)user.Experience,
                     lGameGold = user.Gold,
                     lRedPackage = user.RedPackage,
+                    nDayFlag = HallDaily.DayFlag(user),
+                    bGetVipMonthRewardFlag = (byte)(HallDaily.MonthRewardDue(user) ? 1 : 0),
+                    dwShared = user.Shared ? 2u : 0u,
                 };
                 byte[] aSuccess = DataConvert.StructToBytes(success);
                 byte[] aDescribe = Describe(GlobalField.DTP_USER_ACCOUNTS, user.Accounts).Concat(Describe(GlobalField.DTP_USER_NICKNAME, user.NickName)).ToArray();
@@ -127,6 +138,7 @@ namespace Server
                 link.Send(GlobalDef.MDM_GP_LOGON, GlobalDef.SUB_GP_GET_FISH_PARAM_RESULT, FishParam(user));
                 SendServerList(link);
                 SendLevelList(link);
+                LoggedOn?.Invoke(link, user);
                 link.Send(GlobalDef.MDM_GP_LOGON, GlobalDef.SUB_GP_LOGON_FINISH, BitConverter.GetBytes(user.UserID));
             }
         }
@@ -156,7 +168,6 @@ namespace Server
         public CMD_Plaza.CMD_GP_Fish_Param_Result FishParam(UserRecord user)
         {
             LockLevel cannon = m_State.GetLock(user.LockLevel);
-            LockLevel next = m_State.LockLevels.FirstOrDefault(l => l.Level == user.LockLevel + 1);
             bool bMonthCard = user.MonthCardEnd > DateTime.Now;
             return new CMD_Plaza.CMD_GP_Fish_Param_Result
             {
@@ -166,10 +177,10 @@ namespace Server
                 nLockLevel = user.LockLevel,
                 nVipMonth = bMonthCard ? 1 : 0,
                 Viptime = new DateTimeOffset(user.MonthCardEnd).ToUnixTimeSeconds(),
-                nVipOrder = bMonthCard ? 1 : 0,
+                nVipOrder = m_State.GetVipLevel(user),      // the VIP tier the hall's VIP pages show
                 nUpValue = user.Level <= m_State.LevelUpExp.Length ? m_State.LevelUpExp[user.Level - 1] : 0,
-                nLockCost = next == null ? 0 : next.Cost,
-                nLockAward = next == null ? 0 : next.Award,
+                nLockCost = cannon.Cost,
+                nLockAward = cannon.Award,
                 nBulletValue = cannon.GunValue,
                 nVip2 = m_State.GetVipLevel(user),
                 nVip2Experience = user.VipExperience,
@@ -199,10 +210,12 @@ namespace Server
                     dwServerAddr = new uint[] { uLoopback, uLoopback, uLoopback },
                     dwOnLineCount = (uint)service.OnlineCount(),
                     lMatchDraw = room.MatchDraw,
-                    lMatchDraw2 = room.MatchDraw2,
+                    lMatchDraw2 = room.UpCannon,                // UIPanelRoomMsg: the room's cannon range
+                    lMaxScore = (int)room.MatchDraw3,           // and its most gold (the novice room's)
                     lMatchDraw3 = (int)room.MatchDraw3,
                     lLessScore = (int)room.LessScore,
                     szServerName = Text(room.Name, 32),
+                    dwAttributeEx = room.AttributeEx,
                 };
                 liServers.AddRange(DataConvert.StructToBytes(server));
             }
@@ -330,7 +343,7 @@ namespace Server
             List<UserRecord> liFriends = user.Friends.Select(m_State.FindUser).Where(u => u != null).Take(aInfo.Length).ToList();
             for (int i = 0; i < liFriends.Count; i++)
             {
-                aInfo[i] = FriendInfo(liFriends[i]);
+                aInfo[i] = HallFriend.Info(m_State, user, liFriends[i]);
             }
             link.Send(GlobalDef.MDM_GP_FRIEND, GlobalDef.MDM_FRIEND_LIST_GET, new CMD_Plaza.CMD_GP_FriendList { dwFriendCount = (uint)liFriends.Count, FriendInfo = aInfo });
         }

@@ -61,6 +61,14 @@ namespace Server
             Send(wMain, wSub, DataConvert.StructToBytes(data));
         }
 
+        /// <summary>
+        /// For tests only: the connection drops (the hall's error exit). The server itself never closes a link.
+        /// </summary>
+        public void Close()
+        {
+            m_Client.Close();
+        }
+
         // Reads packets until the client goes; the server never closes a client's socket itself.
         public async Task Run(Dictionary<uint, PacketHandler> dtyHandlers, Action<PacketLink> acClosed)
         {

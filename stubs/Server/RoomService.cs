@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace Server
 {
-    public class RoomSeat
+    public partial class RoomSeat
     {
         public int Table;
         public ushort Chair;
@@ -14,7 +14,7 @@ namespace Server
         public ushort CannonModel;
     }
 
-    public class RoomService
+    public partial class RoomService
     {
         private const string TAG = "RoomService-> ";
         private readonly ServerState m_State;
@@ -32,6 +32,13 @@ namespace Server
             m_dtyHandlers[PacketLink.Key(CMD_Game.MDM_GR_LOGON, CMD_Game.SUB_GR_LOGON_USERID)] = OnLogon;
             On(GlobalFrame.MDM_GF_FRAME, GlobalFrame.SUB_GF_INFO, OnGameInfo);
             OnGame(CMD_GameScene.SUB_C_SIT_DOWN, OnSitDown);
+            RegisterFish();
+            RegisterFire();
+            RegisterCannon();
+            new RoomProps(this, m_State);
+            new RoomTorpedo(this, m_State);
+            Rewards = new RoomRewards(this, m_State);
+            Social = new RoomSocial(this, m_State);
             m_Listener = new PacketListener(config.Port, m_dtyHandlers, OnClosed);
         }
 
@@ -48,6 +55,15 @@ namespace Server
         public int OnlineCount()
         {
             return m_liTables.Sum(t => t.Count(l => l != null));
+        }
+
+        // Whether the user sits at one of this room's tables now.
+        public bool Seated(uint uUserID)
+        {
+            lock (m_State)
+            {
+                return m_liTables.Any(t => t.Any(l => l != null && l.User != null && l.User.UserID == uUserID));
+            }
         }
 
         /// <summary>
@@ -121,14 +137,20 @@ namespace Server
                 link.User = user;
                 RoomSeat seat = link.Seat as RoomSeat ?? TakeSeat(link);      // a logon again keeps the seat
                 Console.WriteLine(TAG + Config.ServerID + " logon " + user.Accounts + " table " + seat.Table + " chair " + seat.Chair);
-                link.Send(GlobalDef.MDM_GR_LOGON, GlobalDef.SUB_GR_LOGON_SUCCESS, new CMD_Game.CMD_GR_LogonSuccess { dwUserID = user.UserID });
-                byte[] aCome = UserCome(link);
+                link.Send(GlobalDef.MDM_GR_LOGON, GlobalDef.SUB_GR_LOGON_SUCCESS, Rewards.LogonSuccess(link));
+                Rewards.SendOnlineConfig(link);
+                // The user itself first: RoomView.OnPerpareGame seats the users in the order they came,
+                // and the own seat turns the view (ViewPointCtr) before the others take their places.
+                // The others learn the newcomer standing, then see it sit down (the client seats a
+                // player at its table on a status change, DataGameDeal.OnSocketSubStatusRoom).
+                link.Send(GlobalDef.MDM_GR_USER, GlobalDef.SUB_GR_USER_ENTER, UserCome(link));
+                byte[] aCome = UserCome(link, false);
                 foreach (PacketLink other in Table(seat).Where(l => l != null && l != link))
                 {
                     link.Send(GlobalDef.MDM_GR_USER, GlobalDef.SUB_GR_USER_ENTER, UserCome(other));
                     other.Send(GlobalDef.MDM_GR_USER, GlobalDef.SUB_GR_USER_ENTER, aCome);
+                    other.Send(GlobalDef.MDM_GR_USER, GlobalDef.SUB_GR_USER_STATUS, UserStatus(user, (ushort)seat.Table, seat.Chair, GlobalDef.US_PLAYING));
                 }
-                link.Send(GlobalDef.MDM_GR_USER, GlobalDef.SUB_GR_USER_ENTER, aCome);
                 link.Send(GlobalDef.MDM_GR_LOGON, GlobalDef.SUB_GR_LOGON_FINISH, BitConverter.GetBytes(user.UserID));
             }
         }
@@ -160,21 +182,22 @@ namespace Server
                 {
                     return;
                 }
+                Left?.Invoke(link, seat);
                 Table(seat)[seat.Chair] = null;
                 link.Seat = null;
-                CMD_Game.CMD_GR_UserStatus status = new CMD_Game.CMD_GR_UserStatus
-                {
-                    dwUserID = link.User.UserID,
-                    wTableID = GlobalDef.INVALID_TABLE,
-                    wChairID = GlobalDef.INVALID_CHAIR,
-                    cbUserStatus = GlobalDef.US_NULL,
-                };
-                SendTable(seat, GlobalDef.MDM_GR_USER, GlobalDef.SUB_GR_USER_STATUS, status);
+                // Stood up (the others clear its seat), then gone from the room.
+                SendTable(seat, GlobalDef.MDM_GR_USER, GlobalDef.SUB_GR_USER_STATUS, UserStatus(link.User, GlobalDef.INVALID_TABLE, GlobalDef.INVALID_CHAIR, GlobalDef.US_FREE));
+                SendTable(seat, GlobalDef.MDM_GR_USER, GlobalDef.SUB_GR_USER_STATUS, UserStatus(link.User, GlobalDef.INVALID_TABLE, GlobalDef.INVALID_CHAIR, GlobalDef.US_NULL));
             }
         }
 
-        // SUB_GR_USER_COME: the user's head and nickname, seated at its table and chair.
-        private byte[] UserCome(PacketLink link)
+        private static CMD_Game.CMD_GR_UserStatus UserStatus(UserRecord user, ushort wTable, ushort wChair, byte cbStatus)
+        {
+            return new CMD_Game.CMD_GR_UserStatus { dwUserID = user.UserID, wTableID = wTable, wChairID = wChair, cbUserStatus = cbStatus };
+        }
+
+        // SUB_GR_USER_COME: the user's head and nickname, seated at its table and chair (or standing).
+        private byte[] UserCome(PacketLink link, bool bSeated = true)
         {
             UserRecord user = link.User;
             RoomSeat seat = (RoomSeat)link.Seat;
@@ -183,9 +206,9 @@ namespace Server
             {
                 dwUserID = user.UserID,
                 dwGameID = user.GameID,
-                wTableID = (ushort)seat.Table,
-                wChairID = seat.Chair,
-                cbUserStatus = GlobalDef.US_PLAYING,
+                wTableID = bSeated ? (ushort)seat.Table : GlobalDef.INVALID_TABLE,
+                wChairID = bSeated ? seat.Chair : GlobalDef.INVALID_CHAIR,
+                cbUserStatus = bSeated ? GlobalDef.US_PLAYING : GlobalDef.US_FREE,
                 cbGender = user.Gender,
                 wFaceID = user.FaceID,
                 lGameLevel = user.Level,
@@ -227,7 +250,7 @@ namespace Server
             Array.Copy(aLocks, aBuffer, Math.Min(aLocks.Length, aBuffer.Length));
             return new CMD_GameScene.CMD_S_StatusFree
             {
-                scene_ = 0,
+                scene_ = Fish.Scene(seat),
                 cell_score_ = 1,
                 fire_interval_ = 200,
                 fast_fire_interval_ = 100,
@@ -256,6 +279,7 @@ namespace Server
                 cannon_value_ = (ushort)m_State.LockLevels[seat.CannonType].GunValue,
                 unlock_cannon_type_ = (ushort)link.User.LockLevel,
                 diamond_ = (uint)link.User.Diamond,
+                vip_plus_ = seat.VipLevel,
             };
         }
 
@@ -269,6 +293,7 @@ namespace Server
                 cannon_type_ = seat.CannonType,
                 cannon_level_ = seat.CannonModel,
                 diamond_ = (uint)link.User.Diamond,
+                vip_plus_ = seat.VipLevel,
             };
             SendTable(seat, GlobalDef.MDM_GF_GAME, GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_SIT_DOWN, sit);
         }

@@ -227,7 +227,7 @@ namespace Server
             {
                 VipMonth = bMonthCard ? "1" : "0",
                 VipTime = user.MonthCardEnd.ToString("yyyy-M-d H:m:s"),
-                VipOrder = bMonthCard ? "1" : "0",
+                VipOrder = m_State.GetVipLevel(user).ToString(),     // the VIP tier, as the hall logon sends it
                 Vip2 = m_State.GetVipLevel(user).ToString(),
                 Vip2Experience = user.VipExperience.ToString(),
             };

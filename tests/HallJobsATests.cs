@@ -1,0 +1,371 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Server;
+using Tests;
+using Xunit;
+
+/// <summary>
+/// Logging in to the hall in both builds and the hall's first jobs as a player does them, against
+/// the servers' stand-in: the header, the rooms of the islands, the shop and the pay packs.
+/// </summary>
+[Collection("Server")]
+public class HallJobsATests
+{
+    private const string c_sLogin = "UILogin/Panel91YLogin/PanelContent/";
+    private const string c_sRegister = "UILogin/Panel91YRegister/PanelContent/";
+    private const string c_sPublic = "UIPublicMain/CanvasPublic/";
+    private const string c_sOrderPay = c_sPublic + "PanelOrderPay/PanelContent/";
+    private const string c_sShop = "UIPlaza/PanelShangCheng/PanelShangCheng/PanelContent/";
+    private const string c_sIslands = "TempPool3DIsland/FatherRoomList/";
+    private const string c_sPassword = "pw-hallA";
+
+    private readonly GameServers m_Servers;
+
+    public HallJobsATests(ServerFixture fixture)
+    {
+        m_Servers = fixture.Servers;
+    }
+
+    // Types the account and password into the account panel and logs in.
+    internal static void LoginTyped(PlayerSession player, string sAccount, string sPassword)
+    {
+        player.Command("click UILogin/LoginBtns/Btn91YLogin");
+        player.Command("type " + c_sLogin + "InputFieldAccount " + sAccount);
+        player.Command("type " + c_sLogin + "InputFieldPwd " + sPassword);
+        player.Command("click " + c_sLogin + "ButtonLogin");
+    }
+
+    // A new account registered on the web (as the register panel does), set up on the server, then
+    // logged in from the account panel of the own build: the player waits in the hall.
+    private PlayerSession EnterHall(string sAccount, Action<UserRecord> acSetUp = null)
+    {
+        Assert.Contains("10000", HallLogonTests.Register(sAccount, "昵称" + sAccount, c_sPassword));
+        if (acSetUp != null)
+        {
+            lock (m_Servers.State)
+            {
+                acSetUp(m_Servers.State.FindAccount(sAccount));
+            }
+        }
+        PlayerSession player = PlayerSession.AtLogin("0");
+        LoginTyped(player, sAccount, c_sPassword);
+        player.WaitForHall();
+        return player;
+    }
+
+    private T Read<T>(string sAccount, Func<UserRecord, T> read)
+    {
+        lock (m_Servers.State)
+        {
+            return read(m_Servers.State.FindAccount(sAccount));
+        }
+    }
+
+    // The header shows the server's record of the account.
+    private void AssertHeader(PlayerSession player, string sAccount)
+    {
+        string shown = player.Command("show UIPlaza/PanelPersonInfo");
+        UserRecord user = Read(sAccount, u => u);
+        Assert.Contains("TextName : Text{text=" + user.NickName + "}", shown);
+        Assert.Contains("TextLevel : Text{text=Lv." + user.Level + "}", shown);
+        Assert.Matches(@"PanelGold\n\s+TextNum : Text\{text=" + user.Gold + @"\}", shown);
+        Assert.Matches(@"PanelDiamond\n\s+TextNum : Text\{text=" + user.Diamond + @"\}", shown);
+    }
+
+    // Waits for the fishing scene and checks the server seated the user in that room.
+    private void AssertEntered(PlayerSession player, string sAccount, ushort wServerID)
+    {
+        player.WaitFor("^Loading scene 4$", 60);
+        player.Command("wait 1");
+        uint uUserID = Read(sAccount, u => u.UserID);
+        Assert.True(m_Servers.Rooms.Single(r => r.Config.ServerID == wServerID).Seated(uUserID));
+    }
+
+    private static void Click2(PlayerSession player, string sPath)
+    {
+        player.Command("click " + sPath);
+        player.Command("wait 0.5");
+        player.Command("click " + sPath);
+        player.Command("wait 0.5");
+    }
+
+    // Waits until the shared canvas shows the panel with a text containing sText.
+    private static void WaitForTip(PlayerSession player, string sPanel, string sText)
+    {
+        Regex re = new Regex(sPanel + @" :[^\n]*\n(\s+.*\n)*?\s+Text : Text\{text=[^}]*" + Regex.Escape(sText));
+        for (int i = 0; i < 50 && !re.IsMatch(player.Command("show UIPublicMain/CanvasPublic")); i++)
+        {
+            player.Command("wait 0.2");
+        }
+        Assert.Matches(re, player.Command("show UIPublicMain/CanvasPublic"));
+    }
+
+    private string LastOrderOf(string sAccount, int nSubPayType, int nRmb)
+    {
+        lock (m_Servers.State)
+        {
+            uint uUserID = m_Servers.State.FindAccount(sAccount).UserID;
+            OrderRecord order = m_Servers.State.Orders.Values.Where(o => o.UserID == uUserID && o.SubPayType == nSubPayType && o.Rmb == nRmb).LastOrDefault();
+            Assert.NotNull(order);
+            Assert.False(order.Paid);
+            return order.OrderNum;
+        }
+    }
+
+    // Issue 6 item 5, as shipped: the channel SDK's sign-in reaches the hall with the account the
+    // server keeps for that device.
+    [Fact]
+    public void ChannelSignInShowsItsAccountInTheHallHeader()
+    {
+        using (PlayerSession player = PlayerSession.AtLogin("1"))
+        {
+            player.Command("click UILogin/LoginBtns/BtnQuDaoLogin");
+            string sAccount = player.WaitFor(@"\\""Account\\"":\\""(u8[0-9a-f]+)\\""").Groups[1].Value;
+            player.WaitForHall();
+            AssertHeader(player, sAccount);
+        }
+    }
+
+    // Issue 6 item 5, own build: a new account from the register panel; a wrong password gets the
+    // server's refusal on the login screen, the right one reaches the hall with the server's record.
+    [Fact]
+    public void RegisteredAccountIsRefusedAWrongPasswordAndLogsInWithTheRightOne()
+    {
+        using (PlayerSession player = PlayerSession.AtLogin("0"))
+        {
+            player.Command("click UILogin/LoginBtns/Btn91YLogin");
+            player.Command("click " + c_sLogin + "ButtonRegister");
+            player.Command("type " + c_sRegister + "InputFieldAccount hallalogin1");
+            player.Command("type " + c_sRegister + "InputFieldNickName 注册一号");
+            player.Command("type " + c_sRegister + "InputFieldPwd right1");
+            player.Command("type " + c_sRegister + "InputFieldPwd2 right1");
+            player.Command("click " + c_sRegister + "ButtonRegister");
+            player.WaitFor("注册成功：hallalogin1");
+
+            player.Command("type " + c_sLogin + "InputFieldPwd wrong1");
+            player.Command("click " + c_sLogin + "ButtonLogin");
+            WaitForTip(player, "PanelTip", "账号或密码错误");
+            Assert.Contains("Panel91YLogin :", player.Command("show UILogin"));
+
+            player.Command("click " + c_sPublic + "PanelTip/PanelContent/ButtonSure");
+            player.Command("type " + c_sLogin + "InputFieldPwd right1");
+            player.Command("click " + c_sLogin + "ButtonLogin");
+            player.WaitForHall();
+            Assert.Equal("注册一号", Read("hallalogin1", u => u.NickName));
+            AssertHeader(player, "hallalogin1");
+        }
+    }
+
+    // Job 1: the header shows the server's name, level bar, gold and diamonds; after a change on the
+    // server, 6/106 (sent when the activity panel closes) brings the new values.
+    [Fact]
+    public void HeaderShowsTheServersRecordAndRefreshesAfterAChange()
+    {
+        using (PlayerSession player = EnterHall("hallahead1", u => { u.Level = 2; u.Experience = 2000; u.Gold = 123456; u.Diamond = 77; }))
+        {
+            AssertHeader(player, "hallahead1");
+            Assert.Contains("ImageLevel : Image{sprite=; fillAmount=0.5}", player.Command("show UIPlaza/PanelPersonInfo/PanelInfo"));
+
+            Read("hallahead1", u => { u.Gold += 1000; u.Diamond -= 7; return u; });
+            player.Command("click UIPlaza/PanelFuncBtns2/Btn_0/Button");
+            player.Command("click UIPlaza/PanelActivity/PanelContent/ButtonExit");
+            player.Command("wait 0.5");
+            AssertHeader(player, "hallahead1");
+            Assert.Contains("TextNum : Text{text=124456}", player.Command("show UIPlaza/PanelPersonInfo/PanelGold"));
+        }
+    }
+
+    // Job 2: the first click on an island shows its room's limits; the second asks for the cannon it
+    // lacks, whose unlock the server sells for diamonds (and refuses while it holds too few); then the
+    // island enters its room.
+    [Fact]
+    public void IslandShowsItsLimitsUnlocksItsCannonForDiamondsAndEnters()
+    {
+        using (PlayerSession player = EnterHall("hallaroom1"))
+        {
+            player.Command("click " + c_sIslands + "Island_2/Island");
+            player.Command("wait 0.5");
+            string shown = player.Command("show UIPlaza/PanelRoomMsg");
+            Assert.Contains("TextPao : Text{text=炮倍：30-200}", shown);
+            Assert.Contains("TextLessScore : Text{text=入场：10000}", shown);
+
+            // The hall shows 20 diamonds; the server holds 3 and refuses the unlock for 20.
+            Read("hallaroom1", u => u.Diamond = 3);
+            player.Command("click " + c_sIslands + "Island_2/Island");
+            player.Command("wait 0.5");
+            Assert.Contains("TextDiamond : Text{text=x20}", player.Command("show UIPlaza/PanelQuickUnlock"));
+            player.Command("click UIPlaza/PanelQuickUnlock/PanelContent/ButtonSure");
+            WaitForTip(player, "PanelSmallTip", "云钻不足，解锁失败！");
+            Assert.Equal((1, 3L), Read("hallaroom1", u => (u.LockLevel, u.Diamond)));
+
+            // The island stays chosen: each click now enters. (Sure takes one click per 0.5 s.)
+            Read("hallaroom1", u => u.Diamond = 20);
+            player.Command("click " + c_sIslands + "Island_2/Island");
+            player.Command("wait 0.5");
+            player.Command("click UIPlaza/PanelQuickUnlock/PanelContent/ButtonSure");
+            player.Command("wait 1");
+            Assert.Equal((12, 0L), Read("hallaroom1", u => (u.LockLevel, u.Diamond)));
+            AssertHeader(player, "hallaroom1");
+            // The award of the levels gained, 10400 gold, in the reward pop-up's digits.
+            Assert.Matches(@"sprite=104_1\}\s+Num\(Clone\) : Image\{sprite=104_0\}\s+Num\(Clone\) : Image\{sprite=104_4\}", player.Command("show " + c_sPublic + "PanelGetItem"));
+
+            player.Command("click " + c_sPublic + "PanelGetItem/PanelContent/ButtonSure");
+            player.Command("click " + c_sIslands + "Island_2/Island");
+            AssertEntered(player, "hallaroom1", 8002);
+        }
+    }
+
+    // Job 2, the mistake: too little gold for a room offers the gold shop; quick start then picks
+    // the room the user can enter.
+    [Fact]
+    public void TooLittleGoldOffersTheShopAndQuickStartPicksTheRoomThatFits()
+    {
+        using (PlayerSession player = EnterHall("hallaroom2", u => { u.LockLevel = 12; u.Gold = 5000; }))
+        {
+            Click2(player, c_sIslands + "Island_2/Island");
+            Assert.Contains("进入此房间至少需要10000鱼币", player.Command("show " + c_sPublic + "PanelTipMore"));
+            player.Command("click " + c_sPublic + "PanelTipMore/PanelContent/ButtonLeft");
+            player.Command("wait 0.5");
+            Assert.Contains("ScrollView_1 : ScrollRect", player.Command("show " + c_sShop + "PanelScrollViewList"));
+            player.Command("click " + c_sShop + "ButtonExit");
+
+            player.Command("click UIPlaza/ButtonQuickStart");
+            AssertEntered(player, "hallaroom2", 8001);
+        }
+    }
+
+    // Job 3: the gold and diamond tabs list the server's prices; a row goes to the order chooser,
+    // the server records the order, the pay SDK answers unpaid and the shop says so.
+    [Fact]
+    public void ShopListsTheServersPricesAndItsPaymentEndsUnpaid()
+    {
+        using (PlayerSession player = EnterHall("hallashop1"))
+        {
+            player.Command("click UIPlaza/PanelPersonInfo/PanelGold/ButtonAddGold");
+            player.Command("wait 1");
+            string shown = player.Command("show " + c_sShop + "PanelScrollViewList/ScrollView_1");
+            Assert.Matches(@"TextName : Text\{text=30万\}\n\s+PanelGiving\n\s+TextCount : Text\{text=赠送 .*5万.*鱼币\}\n\s+ButtonBuy : Button\n\s+TextCost : Text\{text=30 元\}", shown);
+            player.Command("click " + c_sShop + "PanelBtnList/Button_0");
+            player.Command("wait 1");
+            Assert.Contains("TextName : Text{text=1000 云钻}", player.Command("show " + c_sShop + "PanelScrollViewList/ScrollView_0"));
+
+            player.Command("click " + c_sShop + "PanelScrollViewList/ScrollView_0/Viewport/Content/Item(Clone)[2]/ButtonBuy");
+            Assert.Contains("TextPrice : Text{text=98元}", player.Command("show " + c_sPublic + "PanelOrderPay"));
+            player.Command("click " + c_sOrderPay + "ButtonPay");
+            WaitForTip(player, "PanelTip", "支付未完成");
+            LastOrderOf("hallashop1", 0, 98);
+            Assert.Equal(20L, Read("hallashop1", u => u.Diamond));
+        }
+    }
+
+    // Job 3: props bought with diamonds (shop) or with gold (the bag's gold-only prop) change the
+    // balance and the bag as the server computed.
+    [Fact]
+    public void PropsBoughtWithDiamondsOrGoldChangeTheBalanceAndTheBag()
+    {
+        using (PlayerSession player = EnterHall("hallashop2", u => u.Gold = 120000))
+        {
+            player.Command("click UIPlaza/PanelPersonInfo/PanelDiamond/ButtonAddDiamond");
+            player.Command("click " + c_sShop + "PanelBtnList/Button_2");
+            player.Command("wait 0.5");
+            player.Command("click " + c_sShop + "PanelScrollViewList/ScrollView_2/Viewport/Content/Item(Clone)[0]/ButtonBuy");
+            Assert.Contains("TextPrice2 : Text{text=2云钻}", player.Command("show UIPlaza/PanelShangCheng/PanelShangChengPropBuy"));
+            player.Command("click UIPlaza/PanelShangCheng/PanelShangChengPropBuy/PanelContent/ButtonBuy");
+            WaitForTip(player, "PanelSmallTip", "购买成功！");
+            Assert.Equal((18L, 1u), Read("hallashop2", u => (u.Diamond, u.Props[3])));
+            player.Command("click " + c_sShop + "ButtonExit");
+
+            player.Command("click UIPlaza/PanelPersonInfo/PanelInfo/ButtonHead");
+            player.Command("wait 0.5");
+            const string c_sBag = "UIPlaza/PanelPackage/PanelPackage/PanelContent/ScrollViewProp/Viewport/Content";
+            Assert.Matches(@"ImageProp : Image\{sprite=14_3\}\n\s+TextCount : Text\{text=1\}", player.Command("show " + c_sBag));
+            player.Command("click " + c_sBag + "/Item(Clone)[14]/ButtonProp");
+            player.Command("click UIPlaza/PanelPackage/PanelPropInfo/PanelContent/PanelBtns/ButtonBuy");
+            Assert.Contains("TextPrice2 : Text{text=5万鱼币}", player.Command("show UIPlaza/PanelPackage/PanelPropBuy"));
+            player.Command("click UIPlaza/PanelPackage/PanelPropBuy/PanelContent/ButtonBuy");
+            player.Command("wait 1");
+            Assert.Equal((70000L, 1u), Read("hallashop2", u => (u.Gold, u.Props[16])));
+            AssertHeader(player, "hallashop2");
+            Assert.Matches(@"ImageProp : Image\{sprite=14_16\}\n\s+TextCount : Text\{text=1\}", player.Command("show " + c_sBag));
+        }
+    }
+
+    // Job 3, the mistake: a prop beyond the diamonds is refused by the shop itself, and one the
+    // server's balance no longer covers by the server; nothing changes.
+    [Fact]
+    public void PropPurchaseBeyondTheBalanceIsRefused()
+    {
+        using (PlayerSession player = EnterHall("hallashop3"))
+        {
+            player.Command("click UIPlaza/PanelPersonInfo/PanelDiamond/ButtonAddDiamond");
+            player.Command("click " + c_sShop + "PanelBtnList/Button_2");
+            player.Command("wait 0.5");
+            player.Command("click " + c_sShop + "PanelScrollViewList/ScrollView_2/Viewport/Content/Item(Clone)[9]/ButtonBuy");
+            player.Command("click UIPlaza/PanelShangCheng/PanelShangChengPropBuy/PanelContent/ButtonBuy");
+            WaitForTip(player, "PanelSmallTip", "云钻不足！");
+            player.Command("click UIPlaza/PanelShangCheng/PanelShangChengPropBuy/PanelContent/ButtonExit");
+
+            // The hall shows 20 diamonds; the server holds 1.
+            Read("hallashop3", u => u.Diamond = 1);
+            player.Command("click " + c_sShop + "PanelScrollViewList/ScrollView_2/Viewport/Content/Item(Clone)[0]/ButtonBuy");
+            player.Command("click UIPlaza/PanelShangCheng/PanelShangChengPropBuy/PanelContent/ButtonBuy");
+            WaitForTip(player, "PanelSmallTip", "云钻不足，购买失败！");
+            Assert.Equal((1L, false), Read("hallashop3", u => (u.Diamond, u.Props.ContainsKey(3))));
+        }
+    }
+
+    // Job 4: the first-charge pack and the special offer open with their rewards; each pay places
+    // an order that the pay SDK leaves unpaid.
+    [Fact]
+    public void FirstChargeAndSpecialOfferShowTheirRewardsAndTheirPayEndsUnpaid()
+    {
+        using (PlayerSession player = EnterHall("hallapack1"))
+        {
+            player.Command("click UIPlaza/PanelFuncBtns1/Btn_2/Button");
+            Assert.Contains("TextName : Text{text=云钻 50个}", player.Command("show UIPlaza/PanelShouChong"));
+            player.Command("click UIPlaza/PanelShouChong/PanelContent/ButtonPay");
+            player.Command("click " + c_sOrderPay + "ButtonPay");
+            WaitForTip(player, "PanelTip", "支付未完成");
+            LastOrderOf("hallapack1", 2, 1);
+            player.Command("click " + c_sPublic + "PanelTip/PanelContent/ButtonSure");
+            player.Command("click " + c_sOrderPay + "ButtonExit");
+            player.Command("click UIPlaza/PanelShouChong/PanelContent/ButtonExit");
+
+            player.Command("click UIPlaza/PanelFuncBtns1/Btn_3/Button");
+            Assert.Contains("TextCount : Text{text=x30000}", player.Command("show UIPlaza/PanelTeHui"));
+            player.Command("click UIPlaza/PanelTeHui/PanelContent/ButtonPay");
+            player.Command("click " + c_sOrderPay + "PanelPaySelect/ItemWX");
+            player.Command("click " + c_sOrderPay + "ButtonPay");
+            WaitForTip(player, "PanelTip", "支付未完成");
+            LastOrderOf("hallapack1", 4, 3);
+            Assert.Equal((20000L, 20L), Read("hallapack1", u => (u.Gold, u.Diamond)));
+        }
+    }
+
+    // Job 4: with the special offer paid and a month card on the server, the daily pack offers
+    // itself (its pay ends unpaid) and the month card shows the days it has left.
+    [Fact]
+    public void DailyPackAndMonthCardFollowTheServersPayData()
+    {
+        using (PlayerSession player = EnterHall("hallapack2", u =>
+        {
+            u.MonthCardEnd = DateTime.Now.AddDays(10).AddHours(1);
+            Assert.True(m_Servers.MarkOrderPaid(m_Servers.State.CreateOrder(u.UserID, 17, 3, 688, 4).OrderNum));
+        }))
+        {
+            player.Command("click UIPlaza/PanelFuncBtns1/Btn_1/Button");
+            player.Command("wait 0.5");
+            Assert.Contains("TextLeftTime : Text{text=10天}", player.Command("show UIPlaza/PanelYueKaGuiZu/PanelContent/PanelXuQi"));
+            player.Command("click UIPlaza/PanelYueKaGuiZu/PanelContent/ButtonExit");
+
+            Assert.DoesNotContain("Btn_3 :", player.Command("show UIPlaza/PanelFuncBtns1"));
+            player.Command("click UIPlaza/PanelFuncBtns1/Btn_4/Button");
+            Assert.Contains("TextPrice : Text{text=6元}", player.Command("show UIPlaza/PanelMeiRiLiBao"));
+            player.Command("click UIPlaza/PanelMeiRiLiBao/PanelContent/ButtonPay");
+            player.Command("click " + c_sOrderPay + "ButtonPay");
+            WaitForTip(player, "PanelTip", "支付未完成");
+            LastOrderOf("hallapack2", 5, 6);
+        }
+    }
+}
