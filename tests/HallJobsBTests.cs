@@ -410,6 +410,7 @@ public class HallJobsBTests
             Assert.Equal(new[] { asker.UserID }, OnServer(s => other.Friends.ToArray()));
             Assert.Empty(OnServer(s => other.Requests.ToArray()));
 
+            player.Command("wait 0.5");
             player.Command("click " + c_sFriendList + "PanelBtnAddAndDel/ButtonAdd");
             player.Command("wait 0.6");
             player.Command("click " + c_sAddFriend + "ButtonSearch");

@@ -17,7 +17,7 @@ using Xunit;
 public class RoomJobsATests
 {
     private const string c_sPassword = "pw-roomA";
-    private const string c_sTip = "UIPublicMain/CanvasPublic/PanelSmallTip/PanelContent/Text";
+    private const string c_sTip = "UIPublicMain/CanvasPublic/PanelSmallTip";
 
     private readonly GameServers m_Servers;
     private RoomService m_Room;             // the room of the last player that entered
@@ -58,11 +58,22 @@ public class RoomJobsATests
         }
     }
 
-    // Shows a path until its listing has the text.
+    // Shows a path until it is there and its listing has the text.
     private static string ShowUntil(PlayerSession player, string sPath, string sText, double fSeconds = 10)
     {
         string sShown = null;
-        Until(() => (sShown = player.Command("show " + sPath)).Contains(sText), fSeconds);
+        Until(() =>
+        {
+            try
+            {
+                sShown = player.Command("show " + sPath);
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
+            }
+            return sShown.Contains(sText);
+        }, fSeconds);
         return sShown;
     }
 
@@ -290,9 +301,34 @@ public class RoomJobsATests
             {
                 user.Diamond = 0;
             }
+            player.Command("wait 2");       // the button's click cooldown
             player.Command("click UICtr/PanelUnlockParent/popupParent/HideParent/PanelPresent/ButtonUnlockAlready");
             ShowUntil(player, c_sTip, "云钻不足");
             Assert.Equal(14, user.LockLevel);
+        }
+    }
+
+    [Fact]
+    public void ScratchBossRing()
+    {
+        using (PlayerSession player = EnterRoom("roomascratch1", out UserRecord user, u => u.Gold = 900000))
+        {
+            RoomSeat seat = m_Room.SeatOf(user.UserID);
+            List<CaughtFish> liCaught = new List<CaughtFish>();
+            m_Room.Caught += (link, s, fish) => { if (s == seat) liCaught.AddRange(fish); };
+            SwimFish fish;
+            lock (m_Servers.State) { fish = m_Room.Fish.Spawn(seat, 60, CMD_GameScene.PATH_TYPE_HUGE, 0); }
+            Until(() => Read(() => fish.OnScreen(RoomService.Now + 1000)), 20);
+            string sShown = "";
+            for (int i = 0; i < 150 && !liCaught.Any(c => c.Type == 60); i++)
+            {
+                Vector2 v2Aim = Screen(seat, Read(() => fish.PositionAt(RoomService.Now + 700)));
+                player.Command(Mouse(v2Aim, "down"));
+                player.Command("wait 0.3");
+            }
+            player.Command(Mouse(new Vector2(10,10), "up"));
+            for (int i = 0; i < 10; i++) { sShown += player.Command("show " + Seat(seat)) + player.Command("show UICtr/TipNumParent") + player.Command("show -a GameLogic/CoinsModel"); player.Command("wait 0.3"); }
+            System.IO.File.WriteAllText("/tmp/roomA/boss.txt", string.Join(";", liCaught.Select(c => c.Type + ":" + c.Gold)) + "\n" + sShown + player.Output);
         }
     }
 }

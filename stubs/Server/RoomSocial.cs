@@ -47,7 +47,7 @@ namespace Server
             {
                 if (liFish.Any(f => f.Price >= c_nMoraBigFish))
                 {
-                    OfferMora(link, seat);
+                    OfferMora(seat);
                 }
             };
         }
@@ -84,7 +84,7 @@ namespace Server
         /// <summary>
         /// Offers the seat a mora game it may open within c_nMoraOfferSeconds (the button of 160).
         /// </summary>
-        public void OfferMora(PacketLink link, RoomSeat seat)
+        public void OfferMora(RoomSeat seat)
         {
             if (seat.MoraInning >= 0 || seat.MoraOfferUntil > RoomService.Now)
             {
@@ -92,7 +92,7 @@ namespace Server
             }
             seat.MoraOfferUntil = RoomService.Now + c_nMoraOfferSeconds * 1000u;
             CMD_GameScene.CMD_S_Send_Small_Game offer = new CMD_GameScene.CMD_S_Send_Small_Game { chair_id_ = seat.Chair, type_ = CMD_GameScene.SMALL_GAME_TYPE_MORA, over_time_ = c_nMoraOfferSeconds };
-            link.Send(GlobalDef.MDM_GF_GAME, GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_Small_Game, offer);
+            m_Room.Table(seat)[seat.Chair].Send(GlobalDef.MDM_GF_GAME, GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_Small_Game, offer);
         }
 
         // The reward of inning i, in gold: grows with the inning and with the room's cannon.
