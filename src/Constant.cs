@@ -215,7 +215,7 @@ public class Constant
 
     public static bool s_bReverseView = false;//渔网界面是否反向
 
-    //玩家座位对象名（"Player" + 椅子号）
+    //seat object names ("Player" + chair id)
     public enum _EnPlyName
     {
         Player0,

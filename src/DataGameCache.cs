@@ -38,7 +38,7 @@ public class DataGameCache
         Hall = 0, Room = 1,
     }
 
-    //Socket事件码：连接结果（与GameFrame推送的事件码相同）、关闭
+    //socket event codes: link result (the code GameFrame pushes), close
     public static class SocketEventType
     {
         public const int Link = GlobalDef.SOCKET_STATUS_MESSAGE, Close = 1;

@@ -8,19 +8,19 @@ using System.Runtime.InteropServices;
 /// </summary>
 public class GlobalDef
 {
-    #region 包头
+    #region Packet header
 
     public struct CMD_Info
     {
-        public byte cbVersion;                  //版本标识
-        public byte cbCheckCode;                //效验字段
-        public ushort wPacketSize;              //数据大小（含包头）
+        public byte cbVersion;                  //version
+        public byte cbCheckCode;                //check code
+        public ushort wPacketSize;              //packet size (header included)
     }
 
     public struct CMD_Command
     {
-        public ushort wMainCmdID;               //主命令码
-        public ushort wSubCmdID;                //子命令码
+        public ushort wMainCmdID;               //main command
+        public ushort wSubCmdID;                //sub command
     }
 
     public struct CMD_Head
@@ -31,7 +31,7 @@ public class GlobalDef
 
     #endregion
 
-    #region 常量
+    #region Constants
 
     public const ushort INVALID_TABLE = 0xFFFF;
     public const ushort INVALID_CHAIR = 0xFFFF;
@@ -39,29 +39,29 @@ public class GlobalDef
 
     public const int LEN_PASSWORD = 33;
 
-    //用户状态
+    //User status
     public const byte US_NULL = 0x00;
     public const byte US_FREE = 0x01;
     public const byte US_PLAYING = 0x05;
 
-    //Socket事件：事件码 SOCKET_STATUS_MESSAGE，结果码为连接码
+    //Socket event: event code SOCKET_STATUS_MESSAGE, result = the link code
     public const int SOCKET_STATUS_MESSAGE = 0;
     public const int GAME_SOCKET_EVENT_CONNECTING = (int)SocketModule.EnLinkCode.Suc;
     public const int GAME_SOCKET_EVENT_CONNECT = (int)SocketModule.EnLinkCode.Fail;
     public const int GAME_SOCKET_EVENT_SHUT = (int)SocketModule.EnLinkCode.Interrupt;
 
-    //消息类型
+    //Message types
     public const ushort SMT_POP = 0x0100;
     public const ushort SMT_CLOSE_GAME = 0x0200;
     public const ushort SMT_CLOSE_ROOM = CMD_Game.SMT_CLOSE_ROOM;
 
-    //金币、云钻的道具ID
+    //Prop ids of gold and diamonds
     public const uint PROP_INGOT = (uint)enUserProp.Gold;
     public const uint PROP_DIAMOND = (uint)enUserProp.Diamond;
 
     #endregion
 
-    #region 房间命令
+    #region Room commands
 
     public static class MainCmdID
     {
@@ -124,7 +124,7 @@ public class GlobalDef
 
     #endregion
 
-    #region 大厅命令
+    #region Hall commands
 
     public const ushort MDM_GP_LOGON = CMD_Plaza.MDM_GP_LOGON;
     public const ushort MDM_GP_SERVER_LIST = CMD_Plaza.MDM_GP_SERVER_LIST;
@@ -137,7 +137,7 @@ public class GlobalDef
     public const ushort MDM_GP_MAIL = CMD_Plaza.MDM_GP_MAIL;
     public const ushort MDM_C_REDPACKET = CMD_Plaza.MDM_GP_REDPACKETS;
 
-    //登录
+    //Logon
     public const ushort SUB_GP_LOGON_SUCCESS = CMD_Plaza.SUB_GP_LOGON_SUCCESS;
     public const ushort SUB_GP_LOGON_ERROR = CMD_Plaza.SUB_GP_LOGON_ERROR;
     public const ushort SUB_GP_LOGON_FINISH = CMD_Plaza.SUB_GP_LOGON_FINISH;
@@ -158,7 +158,7 @@ public class GlobalDef
     public const ushort SUB_GP_GET_SHARE_REWARD_RESULT_RESULT = CMD_Plaza.SUB_GP_GETSHAREREWARD_RESULT;
     public const ushort SUB_GP_UPDATE_NOTIFY = 900;
 
-    //房间列表
+    //Room list
     public const ushort SUB_GP_LIST_TYPE = CMD_Plaza.SUB_GP_LIST_TYPE;
     public const ushort SUB_GP_LIST_KIND = CMD_Plaza.SUB_GP_LIST_KIND;
     public const ushort SUB_GP_LIST_SERVER = CMD_Plaza.SUB_GP_LIST_SERVER;
@@ -169,12 +169,12 @@ public class GlobalDef
     public const ushort SUB_GP_LIST_NODE = 901;
     public const ushort SUB_GP_SERVER_FINISH = 902;
 
-    //系统
+    //System
     public const ushort SUB_GP_VERSION = CMD_Plaza.SUB_GP_VERSION;
     public const ushort SUB_GP_SYSTEM_MESSAGE = CMD_Plaza.SUB_SP_SYSTEM_MSG;
     public const ushort SUB_GP_SKIN = 903;
 
-    //用户
+    //User
     public const ushort SUB_GP_TOP_GET = CMD_Plaza.SUB_GP_TOP_GET;
     public const ushort SUB_GP_GET_VIP_REWARD_RESULT = CMD_Plaza.SUB_GP_GET_VIP_REWARD_RESULT;
     public const ushort SUB_GP_GET_FISH_LEVEL_RESULT = CMD_Plaza.SUB_GP_GET_FISHGAMELEVELLIST;
@@ -192,16 +192,16 @@ public class GlobalDef
     public const ushort SUB_GP_BIND_TIP = 914;
     public const ushort SUB_GP_GET_ALM_MESSAGE = 915;
 
-    //密保
+    //Security questions
     public const ushort SUB_GP_PHONE_VERIFY_PASS = 916;
     public const ushort SUB_GP_PHONE_BIND_SUCCESS = 917;
     public const ushort SUB_GP_PHONE_BIND_FAILURE = 918;
 
-    //银行
+    //Bank
     public const ushort SUB_GP_BANK_PHONE_STORAGE_RESUL = CMD_Plaza.SUB_GP_BANK_STORAGE_GET_RESULT;
     public const ushort SUB_GP_BANK_USERINFO_RESUL = 919;
 
-    //道具
+    //Props
     public const ushort SUB_GP_PROP_INFO = CMD_Plaza.SUB_GP_PROPINFO;
     public const ushort SUB_GP_PROP_TYPE_ITEM = CMD_Plaza.SUB_GP_PROPTYPELIST;
     public const ushort SUB_GP_PROP_ITEM = CMD_Plaza.SUB_GP_PROPITEMLIST;
@@ -218,7 +218,7 @@ public class GlobalDef
     public const ushort MDM_USER_PROP_ADD_GET = CMD_Plaza.SUB_GP_USERPROP_ADD_GET;
     public const ushort MDM_USER_PROP_ERROR = CMD_Plaza.SUB_GP_PROP_ERROR;
 
-    //好友
+    //Friends
     public const ushort MDM_FRIEND_LIST_GET = CMD_Plaza.SUB_GP_FRIEND_LIST;
     public const ushort MDM_FRIEND_ADD_GET = CMD_Plaza.SUB_GP_FRIEND_ADD;
     public const ushort MDM_FRIEND_DELETE_GET = CMD_Plaza.SUB_GP_FRIEND_DELETE;
@@ -232,7 +232,7 @@ public class GlobalDef
     public const ushort MDM_FRIEND_PROVING_IGNORE = CMD_Plaza.SUB_GP_FRIEND_PROVING_IGNORE;
     public const ushort MDM_ERRORMSG_RESULT = CMD_Plaza.SUB_GP_ERROR_MSG;
 
-    //邮件
+    //Mail
     public const ushort MDM_MAIL_LIST_GET = CMD_Plaza.SUB_GP_MAIL_LIST;
     public const ushort MDM_MAIL_SEND_RESULT = CMD_Plaza.SUB_GP_MAIL_SEND;
     public const ushort MDM_MAIL_READ_GET = CMD_Plaza.SUB_GP_MAIL_READ;
@@ -242,7 +242,7 @@ public class GlobalDef
     public const ushort MDM_MAIL_RECEIVE_RESULT = CMD_Plaza.SUB_GP_MAIL_RECV;
     public const ushort MDM_MAIL_ERRORMSG_RESULT = CMD_Plaza.SUB_GP_MAIL_ERROR_MSG;
 
-    //红包
+    //Red packets
     public const ushort MDM_REDPACKETS_LIST = CMD_Plaza.SUB_GP_REDPACKETS_LIST;
     public const ushort MDM_REDPACKETS_UNLOCK_RESULT = CMD_Plaza.SUB_GP_REDPACKETS_UNLOCK;
     public const ushort MDM_REDPACKETS_OPEN_RESULT = CMD_Plaza.SUB_GP_REDPACKETS_OPEN;
@@ -252,7 +252,7 @@ public class GlobalDef
 
     #endregion
 
-    #region 游戏命令
+    #region Game commands
 
     /// <summary>
     /// Game messages (main MDM_GF_GAME) by the names MsgGameDeal switches on.
@@ -344,9 +344,9 @@ public class GlobalDef
 
     #endregion
 
-    #region 枚举
+    #region Enums
 
-    //道具ID：0 鱼币，1 云钻，2 红包
+    //Prop ids: 0 gold, 1 diamonds, 2 red packet money
     public enum enUserProp
     {
         Gold,
@@ -361,7 +361,6 @@ public class GlobalDef
 
     public enum PROPSTATUS
     {
-        uNormal = (int)enPropStatus.uNormal,
     }
 
     public enum enPropPos
@@ -369,7 +368,7 @@ public class GlobalDef
         uService,
     }
 
-    //邮件读取领取标志位：0 未读未领；1 已读未领；2 未读已领；3 已读已领
+    //Mail read/get flag bits: 0 unread, not got; 1 read, not got; 2 unread, got; 3 read, got
     public enum emMailFlag
     {
         IS_READ = 1,
@@ -399,7 +398,7 @@ public class GlobalDef
 
     #endregion
 
-    #region 全局数组
+    #region Global arrays
 
     /// <summary>
     /// Byte map of the socket cipher; g_RecvByteMap is its inverse.
@@ -450,7 +449,7 @@ public class GlobalDef
 
     #endregion
 
-    #region 用户
+    #region User
 
     /// <summary>
     /// A room user as the client keeps it (not sent on the wire).
@@ -575,7 +574,7 @@ public class GlobalDef
 
     #endregion
 
-    #region 房间列表
+    #region Room list
 
     public struct TagGameType
     {
@@ -595,7 +594,7 @@ public class GlobalDef
         public ushort wServerID;
         public ushort wServerPort;
         public ushort wMaxConnect;
-        //服务器地址，按运营商：0 默认，1、2 （高字节为最后一段，127.0.0.1 = 0x0100007F）
+        //server address by SIM operator: 0 default, 1, 2 (high byte = last part, 127.0.0.1 = 0x0100007F)
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 3)]
         public uint[] dwServerAddr;
         public uint dwOnLineCount;
@@ -618,17 +617,17 @@ public class GlobalDef
     {
         public uint dwPropID;
         public uint dwCount;
-        public uint dwOnlineTime;               //秒
-        public ushort wType;                    //0 累计在线，1 定时
+        public uint dwOnlineTime;               //seconds
+        public ushort wType;                    //0 time online, 1 time of day
     }
 
     #endregion
 
-    #region 道具
+    #region Props
 
     public struct tagPropInfo
     {
-        public uint dwPropVersion;              //道具配置版本
+        public uint dwPropVersion;              //prop config version
     }
 
     public struct tagPropType
@@ -729,7 +728,7 @@ public class GlobalDef
         public uint nAwardOneTimeGold;
         public uint nAwardOneTimeDiamond;
         public uint nTeQuanCount;
-        //128 字节一条
+        //128 bytes each
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 128 * 10)]
         public byte[] szTeQuanDescribe;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 128 * 5)]
@@ -738,7 +737,7 @@ public class GlobalDef
 
     #endregion
 
-    #region 好友、邮件、红包
+    #region Friends, mail, red packets
 
     public struct tagFriendInfo
     {
@@ -773,7 +772,7 @@ public class GlobalDef
         public long iSendTime;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
         public tagPropItemInfo[] PropItem;
-        //标题 21 字节，内容 256 字节
+        //title 21 bytes, text 256 bytes
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 277)]
         public byte[] szMailTitleContant;
     }

@@ -5,16 +5,16 @@ public class GlobalUnits
 {
     public static GlobalFrame.TagGlobalUserData s_gUserData;
 
-    //大厅连接
+    //hall connection
     public static TCPSocket userLogin;
-    //房间连接
+    //room connection
     public static TCPSocket roomLogin;
 
     private static GlobalUnits s_Instance;
 
     private ServerListManager m_ServerListManager = new ServerListManager();
 
-    //渠道号（登录成功时服务器返回）
+    //channel id (the server sends it with the logon success)
     public uint ChannelID { get; set; }
 
     public static GlobalUnits Instance()

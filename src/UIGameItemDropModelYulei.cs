@@ -35,7 +35,7 @@ public class UIGameItemDropModelYulei : MonoBehaviour
         m_liItems.Clear();
         for (int i = 0; i < liItem.Count; i++)
         {
-            GameObject goItem = UIPanelBase.CloneItem(m_goItemModel);
+            GameObject goItem = UtilExtension.CloneItem(m_goItemModel);
             Util.AddAnyComponent<UIItemShareReward>(goItem).Set(i, (int)liItem[i].dwPropID, (int)liItem[i].dwCount);
             m_liItems.Add(goItem);
         }

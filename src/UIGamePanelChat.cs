@@ -107,7 +107,7 @@ public class UIGamePanelChat : UIPanelBase
         {
             int nID = dtyEmoticonVip.Keys[i];
             int nVip = dtyEmoticonVip.Values[i];
-            GameObject goItem = CloneItem(m_goItemEmoticon);
+            GameObject goItem = UtilExtension.CloneItem(m_goItemEmoticon);
             Util.MatchingSpriteFromDty(goItem.GetComponent<Image>(), nID.ToString(), AssetsLoadCtr.s_dtyChatEmoticons);
             goItem.GetComponent<Button>().onClick.AddListener(() => { OnItemClick(EnChatType.Emoticon, nID, nVip); });
         }
@@ -117,7 +117,7 @@ public class UIGamePanelChat : UIPanelBase
         {
             int nID = dtyPhrases.Keys[i];
             int nVip = AssetsLoadCtr.s_dtyChatPhrasesVip.ContainsKey(nID) ? AssetsLoadCtr.s_dtyChatPhrasesVip[nID] : 0;
-            GameObject goItem = CloneItem(m_goItemPhrase);
+            GameObject goItem = UtilExtension.CloneItem(m_goItemPhrase);
             goItem.transform.FindChild("Text").GetComponent<Text>().text = dtyPhrases.Values[i];
             goItem.GetComponent<Button>().onClick.AddListener(() => { OnItemClick(EnChatType.Phrases, nID, nVip); });
         }

@@ -56,7 +56,7 @@ public class UIGamePanelChatShow : MonoBehaviour
         {
             Destroy(m_dtyShowing[nChairID]);
         }
-        GameObject goItem = UIPanelBase.CloneItem(goModel);
+        GameObject goItem = UtilExtension.CloneItem(goModel);
         goItem.transform.position = v3Pos;
         m_dtyShowing[nChairID] = goItem;
         Destroy(goItem, m_fShowTime);

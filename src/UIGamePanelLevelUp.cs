@@ -65,7 +65,7 @@ public class UIGamePanelLevelUp : UIPanelBase
         {
             return;
         }
-        GameObject goItem = CloneItem(m_goItemModel);
+        GameObject goItem = UtilExtension.CloneItem(m_goItemModel);
         Util.AddAnyComponent<UIItemShareReward>(goItem).Set(m_liItems.Count, nPropID, nCount);
         m_liItems.Add(goItem);
     }

@@ -60,7 +60,7 @@ public class UIGamePanelProp : MonoBehaviour
 
             if (!m_dtyItems.ContainsKey(nPropID))
             {
-                m_dtyItems.Add(nPropID, Util.AddAnyComponent<UIGameItemProp>(UIPanelBase.CloneItem(m_goItemModel)));
+                m_dtyItems.Add(nPropID, Util.AddAnyComponent<UIGameItemProp>(UtilExtension.CloneItem(m_goItemModel)));
             }
             m_dtyItems[nPropID].Set(nPropID, DataStorage.GetUserPropCount(nPropID), nPriceDiamond);
         }

@@ -36,7 +36,7 @@ public class UIGamePanelPropIDEffect : MonoBehaviour
         {
             return;
         }
-        GameObject goItem = UIPanelBase.CloneItem(m_goItemModel);
+        GameObject goItem = UtilExtension.CloneItem(m_goItemModel);
         goItem.transform.position = v3Pos;
         Image imgIcon = goItem.GetComponent<Image>();
         Util.MatchingSpriteFromDty(imgIcon, nPropID.ToString(), AssetsLoadCtr.s_dtyPropIconSp);

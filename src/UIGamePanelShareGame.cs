@@ -60,7 +60,7 @@ public class UIGamePanelShareGame : UIPanelBase
         List<GlobalDef.tagPropItemInfo> liReward = DataStorage.ShareRewardList;
         for (int i = 0; i < liReward.Count; i++)
         {
-            GameObject goItem = CloneItem(m_goItemModel);
+            GameObject goItem = UtilExtension.CloneItem(m_goItemModel);
             Util.AddAnyComponent<UIItemShareReward>(goItem).Set(i, (int)liReward[i].dwPropID, (int)liReward[i].dwCount);
             m_liItems.Add(goItem);
         }

@@ -51,7 +51,7 @@ public class UIGamePanelShowGetGold : MonoBehaviour
         float fChangeTime = m_fFirstChangeTime;
         for (int i = 0; i < sGold.Length; i++)
         {
-            GameObject goItem = UIPanelBase.CloneItem(m_goItemNumModel);
+            GameObject goItem = UtilExtension.CloneItem(m_goItemNumModel);
             Util.AddAnyComponent<UIGameItemShowGetGold>(goItem).Set(sGold[i] - '0', fChangeTime);
             m_liItemNum.Add(goItem);
             fChangeTime += m_fChangeTimeAdd;

@@ -47,7 +47,7 @@ public class UIGamePanelYuLei : MonoBehaviour
         List<int> liYuLei = Util.YuLeiList;
         for (int i = 0; i < liYuLei.Count; i++)
         {
-            UIGameItemYuLei item = Util.AddAnyComponent<UIGameItemYuLei>(UIPanelBase.CloneItem(m_goItemModel));
+            UIGameItemYuLei item = Util.AddAnyComponent<UIGameItemYuLei>(UtilExtension.CloneItem(m_goItemModel));
             item.SetTypeYuLei(i, liYuLei[i], OnYuLeiClick);
             m_liItems.Add(item);
         }

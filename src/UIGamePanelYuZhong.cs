@@ -71,7 +71,7 @@ public class UIGamePanelYuZhong : UIPanelBase
 
         foreach (int nType in liFishType)
         {
-            Transform trItem = CloneItem(m_goItemModel).transform;
+            Transform trItem = UtilExtension.CloneItem(m_goItemModel).transform;
             Util.MatchingSpriteFromDty(trItem.FindChild("ImageIcon").GetComponent<Image>(), nType.ToString(), AssetsLoadCtr.s_dtyFishTypeSp);
             string sName;
             AssetsLoadCtr.s_dtyFishName.TryGetValue(nType.ToString(), out sName);

@@ -94,7 +94,7 @@ public class UILoginPanel91YLogin : UIPanelBase
         List<SavedAccount> liSaved = GetSavedAccount();
         for (int i = 0; i < liSaved.Count; i++)
         {
-            GameObject goItem = CloneItem(m_goItemModel);
+            GameObject goItem = UtilExtension.CloneItem(m_goItemModel);
             goItem.name = "Item" + i;
             UILoginItemAccount item = Util.AddAnyComponent<UILoginItemAccount>(goItem);
             item.SetItem(i.ToString(), liSaved[i], OnDelAccount, OnChooseAccount);

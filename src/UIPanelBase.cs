@@ -276,18 +276,6 @@ public class UIPanelBase : MonoBehaviour
     }
 
     /// <summary>
-    /// A shown copy of a row template, placed under the template's parent.
-    /// </summary>
-    public static GameObject CloneItem(GameObject goItemModel)
-    {
-        GameObject goItem = Instantiate(goItemModel);
-        goItem.transform.SetParent(goItemModel.transform.parent);
-        goItem.transform.localScale = Vector3.one;
-        goItem.SetActive(true);
-        return goItem;
-    }
-
-    /// <summary>
     /// Only content tweens are killed; backdrop colour tweens are left running.
     /// </summary>
     void OnDestroy()

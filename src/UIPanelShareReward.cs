@@ -56,7 +56,7 @@ public class UIPanelShareReward : UIPanelBase
         List<GlobalDef.tagPropItemInfo> liReward = DataStorage.ShareRewardList;
         for (int i = 0; i < liReward.Count; i++)
         {
-            GameObject goItem = CloneItem(m_goItemModel);
+            GameObject goItem = UtilExtension.CloneItem(m_goItemModel);
             Util.AddAnyComponent<UIItemShareReward>(goItem).Set(i, (int)liReward[i].dwPropID, (int)liReward[i].dwCount);
             m_liItemObj.Add(goItem);
         }

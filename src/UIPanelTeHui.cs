@@ -46,7 +46,7 @@ public class UIPanelTeHui : UIPanelListBase
         m_liItem.Add(Util.CreateAnPropItemInfo(4, 3));
         for (int i = 0; i < m_liItem.Count; i++)
         {
-            GameObject goItem = CloneItem(m_goItemModel);
+            GameObject goItem = UtilExtension.CloneItem(m_goItemModel);
             Util.AddAnyComponent<UIItemTeHui>(goItem).Set(i, (int)m_liItem[i].dwPropID, (int)m_liItem[i].dwCount);
         }
     }

@@ -55,7 +55,7 @@ public class UIPublicPanelGetItem : UIPanelBase
         m_liItemObj.Clear();
         for (int i = 0; i < aryPropItemInfo.Length; i++)
         {
-            GameObject goItem = CloneItem(m_goItemModel);
+            GameObject goItem = UtilExtension.CloneItem(m_goItemModel);
             Util.AddAnyComponent<UIPublicItemGetItem>(goItem).Set(i, (int)aryPropItemInfo[i].dwPropID, (int)aryPropItemInfo[i].dwCount);
             m_liItemObj.Add(goItem);
         }

@@ -19,4 +19,16 @@ public static class UtilExtension
     {
         return Util.AddChildListComponent(obj);
     }
+
+    /// <summary>
+    /// A shown copy of a row template, placed under the template's parent.
+    /// </summary>
+    public static GameObject CloneItem(GameObject goItemModel)
+    {
+        GameObject goItem = Object.Instantiate(goItemModel);
+        goItem.transform.SetParent(goItemModel.transform.parent);
+        goItem.transform.localScale = Vector3.one;
+        goItem.SetActive(true);
+        return goItem;
+    }
 }

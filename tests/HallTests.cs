@@ -208,7 +208,7 @@ public class HallTests
     }
 
     [Fact]
-    public void HallOpensWithTheNoticeAndClosingItBringsTheSpecialOffer()
+    public void HallStartQueueOpensTheNoticeThenTheSignInThenTheSpecialOffer()
     {
         using (PlayerSession player = StartLogin())
         {
@@ -218,6 +218,9 @@ public class HallTests
             Assert.Contains("Notice_1", player.Command("show UIPlaza/PanelNotice/PanelContent/PanelNoticeList"));
             Assert.DoesNotContain("PanelTeHui :", player.Command("show UIPlaza"));
             player.Command("click UIPlaza/PanelNotice/PanelContent/ButtonExit");
+            player.Command("wait 0.5");
+            Assert.Contains("第1天", player.Command("show UIPlaza/PanelMeiRiLogonReward"));
+            player.Command("click UIPlaza/PanelMeiRiLogonReward/PanelContent/ButtonExit");
             player.Command("wait 0.5");
             Assert.Contains("TextName : Text{text=鱼币}", player.Command("show UIPlaza/PanelTeHui"));
         }

@@ -30,11 +30,11 @@ public class RoomJobsATests
     // A new account, set up on the server, logged in from the account panel and quick-started (the
     // highest room its cannon and gold let it in); returns once the client is in the fishing scene and
     // has asked for the table's fish.
-    private PlayerSession EnterRoom(string sAccount, out UserRecord user, Action<UserRecord> acSetUp = null)
+    internal static PlayerSession EnterRoom(GameServers servers, string sAccount, out UserRecord user, out RoomService room, Action<UserRecord> acSetUp = null)
     {
-        lock (m_Servers.State)
+        lock (servers.State)
         {
-            user = m_Servers.State.CreateUser(sAccount, MD5Help.GetMD5Code1(c_sPassword), null);
+            user = servers.State.CreateUser(sAccount, MD5Help.GetMD5Code1(c_sPassword), null);
             acSetUp?.Invoke(user);
         }
         PlayerSession player = PlayerSession.AtLogin("0");
@@ -43,12 +43,19 @@ public class RoomJobsATests
         player.Command("click UIPlaza/ButtonQuickStart");
         player.WaitFor("^Loading scene 4$", 60);
         uint uUserID = user.UserID;
-        Until(() => (m_Room = m_Servers.Rooms.FirstOrDefault(r => r.SeatOf(uUserID) != null)) != null && m_Room.SeatOf(uUserID).FishSent, 30);
+        RoomService found = null;
+        Until(() => (found = servers.Rooms.FirstOrDefault(r => r.SeatOf(uUserID) != null)) != null && found.SeatOf(uUserID).FishSent, 30);
+        room = found;
         player.Command("wait 0.5");
         return player;
     }
 
-    private static void Until(Func<bool> done, double fSeconds = 10)
+    private PlayerSession EnterRoom(string sAccount, out UserRecord user, Action<UserRecord> acSetUp = null)
+    {
+        return EnterRoom(m_Servers, sAccount, out user, out m_Room, acSetUp);
+    }
+
+    internal static void Until(Func<bool> done, double fSeconds = 10)
     {
         DateTime end = DateTime.UtcNow.AddSeconds(fSeconds);
         while (!done())
@@ -59,7 +66,7 @@ public class RoomJobsATests
     }
 
     // Shows a path until it is there and its listing has the text.
-    private static string ShowUntil(PlayerSession player, string sPath, string sText, double fSeconds = 10)
+    internal static string ShowUntil(PlayerSession player, string sPath, string sText, double fSeconds = 10)
     {
         string sShown = null;
         Until(() =>
@@ -86,18 +93,18 @@ public class RoomJobsATests
     }
 
     // The seat object of a chair: the client names its seat objects after the chairs.
-    private static string Seat(RoomSeat seat)
+    internal static string Seat(RoomSeat seat)
     {
         return "UICtr/Players/Player" + seat.Chair + "/PanelHasPlayer";
     }
 
     // A point of the wire frame (y down) on this seat's screen: chairs 0 and 1 see the table turned.
-    private static Vector2 Screen(RoomSeat seat, Vector2 v2Wire)
+    internal static Vector2 Screen(RoomSeat seat, Vector2 v2Wire)
     {
         return seat.Chair < 2 ? new Vector2(1280 - v2Wire.x, v2Wire.y) : new Vector2(v2Wire.x, 738 - v2Wire.y);
     }
 
-    private static string Mouse(Vector2 v2Screen, string sAction)
+    internal static string Mouse(Vector2 v2Screen, string sAction)
     {
         return string.Format(CultureInfo.InvariantCulture, "mouse {0:0} {1:0} {2}", v2Screen.x, v2Screen.y, sAction);
     }
@@ -224,8 +231,9 @@ public class RoomJobsATests
     }
 
     /// <summary>
-    /// Catching: shots at a fish the server placed open nets on it; the server catches it from its
-    /// own positions, the coins fly and the gold shown rises to what the server computed.
+    /// Catching: shots at a fish the server placed (worn down to its last hit) open nets on it; the
+    /// server catches it from its own positions, the coins fly with the "+N", the fish's colour ring
+    /// shows the server's gold and the gold shown rises to what the server computed.
     /// </summary>
     [Fact]
     public void ShotsAtAFishCatchItAndTheGoldRisesByTheServersCatch()
@@ -242,18 +250,23 @@ public class RoomJobsATests
                 lock (m_Servers.State)
                 {
                     fish = m_Room.Fish.Spawn(seat, 15, CMD_GameScene.PATH_TYPE_BIG, 1);
+                    fish.Damage = fish.Price - 1;
                 }
                 Until(() => Read(() => fish.OnScreen(RoomService.Now + 1000)));
-                for (int i = 0; i < 40 && liCaught.Count == 0; i++)
+                for (int i = 0; i < 40 && !Read(() => liCaught.Any(c => c.Id == fish.Id)); i++)
                 {
                     Vector2 v2Aim = Screen(seat, Read(() => fish.PositionAt(RoomService.Now + 700)));
                     player.Command(Mouse(v2Aim, "down"));
-                    player.Command("wait 0.2");
+                    player.Command("wait 0.1");
                     player.Command(Mouse(v2Aim, "up"));
-                    player.Command("wait 0.3");
+                    player.Command("wait 0.4");
                 }
-                Assert.NotEmpty(liCaught);
+                CaughtFish got = Read(() => liCaught.Single(c => c.Id == fish.Id));
+                Assert.Equal(30, got.Gold);                                  // price 30 x gun value 1
                 Assert.Contains("TipGoldNum", player.Command("show UICtr/TipNumParent"));
+                string sRing = ShowUntil(player, "UICtr/PanelColorRing", "ColorRingFish");
+                Assert.Contains("sprite=118_3", sRing);
+                Assert.Contains("sprite=118_0", sRing);
                 Until(() => player.Command("show " + Seat(seat) + "/PanelPlayerInfoSelf/TextGold").Contains("text=" + Read(() => user.Gold) + "}"));
             }
             finally
@@ -305,30 +318,6 @@ public class RoomJobsATests
             player.Command("click UICtr/PanelUnlockParent/popupParent/HideParent/PanelPresent/ButtonUnlockAlready");
             ShowUntil(player, c_sTip, "云钻不足");
             Assert.Equal(14, user.LockLevel);
-        }
-    }
-
-    [Fact]
-    public void ScratchBossRing()
-    {
-        using (PlayerSession player = EnterRoom("roomascratch1", out UserRecord user, u => u.Gold = 900000))
-        {
-            RoomSeat seat = m_Room.SeatOf(user.UserID);
-            List<CaughtFish> liCaught = new List<CaughtFish>();
-            m_Room.Caught += (link, s, fish) => { if (s == seat) liCaught.AddRange(fish); };
-            SwimFish fish;
-            lock (m_Servers.State) { fish = m_Room.Fish.Spawn(seat, 60, CMD_GameScene.PATH_TYPE_HUGE, 0); }
-            Until(() => Read(() => fish.OnScreen(RoomService.Now + 1000)), 20);
-            string sShown = "";
-            for (int i = 0; i < 150 && !liCaught.Any(c => c.Type == 60); i++)
-            {
-                Vector2 v2Aim = Screen(seat, Read(() => fish.PositionAt(RoomService.Now + 700)));
-                player.Command(Mouse(v2Aim, "down"));
-                player.Command("wait 0.3");
-            }
-            player.Command(Mouse(new Vector2(10,10), "up"));
-            for (int i = 0; i < 10; i++) { sShown += player.Command("show " + Seat(seat)) + player.Command("show UICtr/TipNumParent") + player.Command("show -a GameLogic/CoinsModel"); player.Command("wait 0.3"); }
-            System.IO.File.WriteAllText("/tmp/roomA/boss.txt", string.Join(";", liCaught.Select(c => c.Type + ":" + c.Gold)) + "\n" + sShown + player.Output);
         }
     }
 }

@@ -113,7 +113,8 @@ namespace Server
                 vip_plus_ = seat.VipLevel,
             };
             SendTable(seat, GlobalDef.MDM_GF_GAME, GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_Send_Bullet, bullet);
-            PendingHit hit = Fly(seat, v2Cannon, fire.rote_, uStart, fire.locking_bird_id_);
+            // Homing only while the seat's lock prop lasts (RoomProps).
+            PendingHit hit = Fly(seat, v2Cannon, fire.rote_, uStart, (int)(seat.LockUntil - uNow) > 0 ? fire.locking_bird_id_ : -1);
             if (hit != null)
             {
                 hit.Link = link;
@@ -123,7 +124,6 @@ namespace Server
                 hit.Vip = seat.VipLevel;
                 hit.Power = wPower;
                 m_liHits.Add(hit);
-                Console.WriteLine("DEBUG hit " + bullet.id_ + " at " + hit.Point.x + "," + hit.Point.y + " after " + (int)(hit.Due - uStart) + " angle " + fire.rote_);
             }
             Fired?.Invoke(link, seat, true);
         }

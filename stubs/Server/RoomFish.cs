@@ -338,7 +338,8 @@ namespace Server
         }
         #endregion
 
-        // 204: the client's clock against ours (111); the first one also brings it the table's fish.
+        // 204: the client's clock against ours (111); the first one also brings it the table's fish,
+        // and those still frozen (152).
         public void OnTimeCheck(PacketLink link, RoomSeat seat, byte[] aBody)
         {
             CMD_GameScene.CMD_C_TimeCheck check = (CMD_GameScene.CMD_C_TimeCheck)DataConvert.BytesToStruct(aBody, typeof(CMD_GameScene.CMD_C_TimeCheck), true);
@@ -358,6 +359,10 @@ namespace Server
                 else
                 {
                     link.Send(GlobalDef.MDM_GF_GAME, GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_Send_Path_Bird, PathBird(fish));
+                }
+                if ((int)(fish.HoldUntil - uNow) > 0)
+                {
+                    link.Send(GlobalDef.MDM_GF_GAME, GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_StatusFree_Freeze_Bird, new CMD_GameScene.CMD_S_StatusFree_Freeze_Bird { bird_id_ = fish.Id, time_ = uNow, freeze_left_time_ = (fish.HoldUntil - uNow) / 1000f });
                 }
             }
         }

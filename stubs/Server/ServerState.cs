@@ -135,6 +135,9 @@ namespace Server
         public readonly Dictionary<uint, UserRecord> Users = new Dictionary<uint, UserRecord>();
         public readonly Dictionary<string, OrderRecord> Orders = new Dictionary<string, OrderRecord>();
         public readonly Dictionary<string, CardRecord> Cards = new Dictionary<string, CardRecord>();
+        public string ReleaseVersion = string.Empty;            // checkgameupdate: the newest release ("" = none published)
+        public bool ForceUpdate;
+        public string ReviewVersion = string.Empty;             // gameischeck: the version under store review
         private uint m_uNextUserID = 10001;
         private uint m_uNextMailID = 1;
         private int m_nNextOrder = 1;

@@ -202,17 +202,17 @@ namespace Server
             {
                 return Json(1, "签名错误");
             }
-            return new { Result = c_nOK, Message = string.Empty, isCheck = "0" };
+            return new { Result = c_nOK, Message = string.Empty, isCheck = m_State.ReviewVersion.Length > 0 && form["gameversion"] == m_State.ReviewVersion ? "1" : "0" };
         }
 
-        // No release is newer than the one asking, so the answer names the caller's own version.
+        // Names the newest release the server holds; the client compares it with its own version.
         private object CheckGameUpdate(NameValueCollection form)
         {
             if (!Signed(form, "gameid", "gameversion", "siteid", "unionid"))
             {
                 return Json(1, "签名错误");
             }
-            return new { Result = c_nOK, Message = string.Empty, Version = form["gameversion"], IsforceUpdate = "0", URL = string.Empty, ContentDescription = string.Empty };
+            return new { Result = c_nOK, Message = string.Empty, Version = m_State.ReleaseVersion, IsforceUpdate = m_State.ForceUpdate ? "1" : "0", URL = string.Empty, ContentDescription = string.Empty };
         }
 
         private object GetUserVip(NameValueCollection form)
