@@ -76,8 +76,7 @@ public class HallJobsBTests
         player.Command("type " + c_sLogin + "InputFieldAccount " + sAccount);
         player.Command("type " + c_sLogin + "InputFieldPwd " + c_sPassword);
         player.Command("click " + c_sLogin + "ButtonLogin");
-        player.WaitFor("^Loading scene 3$", 60);
-        player.Command("wait 1");
+        player.WaitForHall();
     }
 
     // Closes the hall's first-entry pop-ups one after the other.
@@ -547,8 +546,7 @@ public class HallJobsBTests
             player.WaitFor("^Loading scene 1$");
             player.Command("wait 0.5");
             player.Command("click UILogin/LoginBtns/BtnWXLogin");
-            player.WaitFor("^Loading scene 3$", 60);
-            player.Command("wait 1");
+            player.WaitForHall();
             ClosePopUps(player);
             string sName = Regex.Match(player.Command("show UIPlaza/PanelPersonInfo"), @"TextName : Text\{text=微信玩家(\d+)\}").Groups[1].Value;
             UserRecord user = OnServer(s => s.FindGameID(uint.Parse(sName)));

@@ -54,10 +54,11 @@ public class RoomJobsBTests
         return "UICtr/PanelProp/PanelList/Item(Clone)[" + nIndex + "]";
     }
 
-    // Fires at a fish (aiming where it will be) until bDone or the tries run out.
+    // Fires at a fish (aiming where it will be), one hit short of its catch, until bDone or the
+    // tries run out.
     private void ShootAt(PlayerSession player, RoomSeat seat, Func<SwimFish> target, Func<bool> bDone)
     {
-        for (int i = 0; i < 40 && !Read(bDone); i++)
+        for (int i = 0; i < 60 && !Read(bDone); i++)
         {
             SwimFish fish = Read(target);
             if (fish == null)
@@ -65,6 +66,7 @@ public class RoomJobsBTests
                 player.Command("wait 0.3");
                 continue;
             }
+            Write(() => fish.Damage = Math.Max(fish.Damage, fish.Price - 1));
             Vector2 v2Aim = RoomJobsATests.Screen(seat, Read(() => fish.PositionAt(RoomService.Now + 700)));
             player.Command(RoomJobsATests.Mouse(v2Aim, "down"));
             player.Command("wait 0.2");
@@ -183,7 +185,6 @@ public class RoomJobsBTests
     {
         using (PlayerSession player = EnterRoom("roombdrops1", out UserRecord user, out RoomSeat seat, u => { u.Experience = 999; u.CatchCount = 9; }))
         {
-            Write(() => m_Room.Fish.Listed(seat).ForEach(f => f.Damage = f.Price - 1));
             ShootAt(player, seat, () => Middle(seat, f => f.Price < 10), () => user.CatchCount > 9);
             RoomJobsATests.ShowUntil(player, "UICtr/PanelLevelUp", "您已升到2级");
             string sMission = RoomJobsATests.ShowUntil(player, "UICtr/PanelMission", "TextDescribe : Text{text=捕获5条");
@@ -195,7 +196,6 @@ public class RoomJobsBTests
             lock (m_Servers.State)
             {
                 boss = m_Room.Fish.Spawn(seat, 60, CMD_GameScene.PATH_TYPE_HUGE, 0);
-                boss.Damage = boss.Price - 1;
             }
             RoomJobsATests.Until(() => Read(() => Inside(boss.PositionAt(RoomService.Now))), 30);
             long lDiamond = Read(() => user.Diamond);
@@ -213,12 +213,11 @@ public class RoomJobsBTests
             Write(() =>
             {
                 seat.MissionCaught = 4;
-                m_Room.Fish.Listed(seat).ForEach(f => f.Damage = f.Price - 1);
                 lGoldBefore = user.Gold;
             });
             ShootAt(player, seat, () => Middle(seat, f => f.Type == wType), () => seat.Mission.mission_bird_count_ == 0);
             RoomJobsATests.ShowUntil(player, "UICtr/PanelMission", "ImageBaoXiang");
-            Assert.True(Read(() => user.Gold) >= lGoldBefore + lReward - 40);
+            Assert.True(Read(() => user.Gold) >= lGoldBefore + lReward - 60);       // a shot costs 1
         }
     }
 

@@ -21,18 +21,13 @@ namespace Server
             hall.On(CMD_Plaza.MDM_GP_PROPS, CMD_Plaza.SUB_GP_USERPROP_LARGESS, (link, user, aBody) => OnGive(state, hall, link, user, aBody));
         }
 
-        public static GlobalDef.tagUserPropItem UserPropItem(uint uPropID, uint uCount)
-        {
-            return new GlobalDef.tagUserPropItem { dwPropID = uPropID, dwPropCount = uCount, dwPropStatus = (uint)GlobalDef.enPropStatus.uNormal };
-        }
-
         public static void SendBag(PacketLink link, UserRecord user)
         {
             List<KeyValuePair<uint, uint>> liOwned = user.Props.Where(p => p.Value > 0).ToList();
             link.Send(GlobalDef.MDM_GP_PROP, GlobalDef.SUB_GP_QUERY_BAG_OK, new CMD_Plaza.CMD_GP_UserPropInfo { dwUserID = user.UserID, dwItemCount = (uint)liOwned.Count });
             if (liOwned.Count > 0)
             {
-                link.Send(GlobalDef.MDM_GP_PROP, GlobalDef.SUB_GP_GET_USER_PROP_ITEM, liOwned.SelectMany(p => DataConvert.StructToBytes(new CMD_Plaza.CMD_GP_GetUserPropItem { dwUserID = user.UserID, UserPropItem = UserPropItem(p.Key, p.Value) })).ToArray());
+                link.Send(GlobalDef.MDM_GP_PROP, GlobalDef.SUB_GP_GET_USER_PROP_ITEM, liOwned.SelectMany(p => DataConvert.StructToBytes(new CMD_Plaza.CMD_GP_GetUserPropItem { dwUserID = user.UserID, UserPropItem = HallShop.UserPropItem(user, p.Key) })).ToArray());
             }
         }
 
@@ -82,11 +77,6 @@ namespace Server
             });
         }
 
-        public static void SendPropError(PacketLink link, string sText)
-        {
-            link.Send(GlobalDef.MDM_GP_PROP, GlobalDef.MDM_USER_PROP_ERROR, new CMD_Plaza.CMD_GP_PropError { lErrorCode = 1, szErrorDescribe = HallService.Text(sText, 128) });
-        }
-
         private static void OnSell(ServerState state, PacketLink link, UserRecord user, byte[] aBody)
         {
             CMD_Plaza.CMD_GP_UserPropSaleSys sale = (CMD_Plaza.CMD_GP_UserPropSaleSys)DataConvert.BytesToStruct(aBody, typeof(CMD_Plaza.CMD_GP_UserPropSaleSys), false);
@@ -95,7 +85,7 @@ namespace Server
             user.Props.TryGetValue(sale.dwPropID, out uHave);
             if (prop == null || prop.SalePrice <= 0 || sale.dwPropCount == 0 || sale.dwPropCount > uHave)
             {
-                SendPropError(link, "道具数量不足，无法出售！");
+                HallShop.SendPropError(link, "道具数量不足，无法出售！");
                 return;
             }
             int nMoney = prop.SalePrice * (int)sale.dwPropCount;
@@ -121,12 +111,12 @@ namespace Server
             UserRecord receiver = state.FindGameID(gift.dwToUserID);
             if (receiver == null || receiver == user)
             {
-                SendPropError(link, "受赠玩家不存在，请检查ID！");
+                HallShop.SendPropError(link, "受赠玩家不存在，请检查ID！");
                 return;
             }
             if (!TakeGift(state, user, gift.dwPropID, gift.dwLargessPropCount))
             {
-                SendPropError(link, "道具数量或当日剩余可赠送数量不足！");
+                HallShop.SendPropError(link, "道具数量或当日剩余可赠送数量不足！");
                 return;
             }
             HallService.AddProp(receiver, gift.dwPropID, gift.dwLargessPropCount);
