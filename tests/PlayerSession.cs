@@ -52,13 +52,20 @@ namespace Tests
         }
 
         /// <summary>Starts the player at the login screen of a build (PLAYER_QUDAO: "1" channel, "0" own)
-        /// and waits until the screen is up.</summary>
-        public static PlayerSession AtLogin(string qudao)
+        /// and waits until the screen is up; dataPath, when given, is the persistentDataPath to keep.</summary>
+        public static PlayerSession AtLogin(string qudao, string dataPath = null)
         {
-            PlayerSession player = new PlayerSession(("PLAYER_QUDAO", qudao));
-            player.WaitFor("^Loading scene 1$");
-            player.Command("wait 0.5");
-            return player;
+            PlayerSession player = dataPath == null ? new PlayerSession(("PLAYER_QUDAO", qudao))
+                : new PlayerSession(("PLAYER_QUDAO", qudao), ("PLAYER_DATA", dataPath));
+            return player.WaitForLogin();
+        }
+
+        /// <summary>Waits until the login screen is up.</summary>
+        public PlayerSession WaitForLogin()
+        {
+            WaitFor("^Loading scene 1$");
+            Command("wait 0.5");
+            return this;
         }
 
         /// <summary>Waits until the hall scene is loaded and its start-up requests are answered.</summary>
@@ -66,6 +73,32 @@ namespace Tests
         {
             WaitFor("^Loading scene 3$", 60);
             Command("wait 1");
+        }
+
+        /// <summary>The listing of `show path`, or empty when the object is not shown.</summary>
+        public string Show(string path)
+        {
+            try
+            {
+                return Command("show " + path);
+            }
+            catch (InvalidOperationException)
+            {
+                return string.Empty;
+            }
+        }
+
+        /// <summary>Waits until `show path` lists the text (e.g. a reply arrived); returns the listing.</summary>
+        public string WaitShown(string path, string text, double timeoutSeconds = 10)
+        {
+            DateTime end = DateTime.UtcNow.AddSeconds(timeoutSeconds);
+            while (true)
+            {
+                string shown = Show(path);
+                if (shown.Contains(text)) return shown;
+                if (DateTime.UtcNow > end) throw new TimeoutException(path + " never showed " + text + "\n" + shown);
+                Command("wait 0.2");
+            }
         }
 
         private void Add(string line)

@@ -65,12 +65,12 @@ namespace Server
             {
                 aItems[0] = (ushort)(3 + user.CatchCount / 10 % 4);
                 aItems[1] = 1;
+                HallService.AddProp(user, aItems[0], 1);
             }
             ushort wDiamond = (ushort)(fish.Price / 10);
             if (wDiamond > 0 || aItems[1] > 0)
             {
                 user.Diamond += wDiamond;
-                HallService.AddProp(user, aItems[0], aItems[1]);
                 CMD_GameScene.CMD_S_Drop_Diamond_Item drop = new CMD_GameScene.CMD_S_Drop_Diamond_Item { chair_id_ = seat.Chair, bird_id_ = fish.Id, drop_diamond_count_ = wDiamond, drop_item_ = aItems };
                 m_Room.SendTable(seat, GlobalDef.MDM_GF_GAME, GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_Drop_Diamond_Item, drop);
             }
