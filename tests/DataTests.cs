@@ -26,46 +26,10 @@ public class DataTests
     }
 
     /// <summary>
-    /// Every path the server may send reads into points that enter the screen, stay on it for
-    /// more than two steps and leave it again.
-    /// </summary>
-    [Fact]
-    public void EveryPathCrossesTheScreen()
-    {
-        string[] arrFile = Files("path_", "*.txt");
-        Assert.NotEmpty(arrFile);
-        foreach (string sFile in arrFile)
-        {
-            List<PathPointItem> liPath = ReadTextAsset.ReadPath(File.ReadAllText(sFile));
-            Assert.True(liPath.Count(OnScreen) >= 3, sFile);
-            Assert.False(OnScreen(liPath[0]) || OnScreen(liPath[liPath.Count - 1]), sFile);
-        }
-    }
-
-    /// <summary>
-    /// Every formation point names a scene path (type 4) and a fish type that the bundles hold.
-    /// </summary>
-    [Fact]
-    public void EveryFormationPointHasItsScenePathAndFish()
-    {
-        string[] arrFile = Files("textasset_", "shape_*.txt");
-        Assert.NotEmpty(arrFile);
-        foreach (string sFile in arrFile)
-        {
-            Shape shape = new Shape(0, File.ReadAllText(sFile));
-            Assert.NotEmpty(shape.liShapePoint);
-            foreach (ShapePoint point in shape.liShapePoint)
-            {
-                Assert.Single(Files("path_", "4_" + point.iPathID + ".txt"));
-                Assert.Single(Files("prefabfish_", "Fish" + point.iType + ".prefab"));
-            }
-        }
-    }
-
-    /// <summary>
     /// AssetsLoadCtr reads resversion.ver and the manifest, then loads every bundle for the hall:
-    /// a path per path file, a formation per shape file, a prefab, price and name per fish type,
-    /// and the digit sprites of the spritenum_ bundle.
+    /// a path per path file, each entering the screen, staying on it for more than two steps and
+    /// leaving it; a formation per shape file, each point naming a scene path (type 4) and a fish
+    /// that were loaded; a prefab, price and name per fish type; the digit sprites of spritenum_.
     /// </summary>
     [Fact]
     public void AssetsLoadCtrLoadsEveryBundle()
@@ -85,13 +49,25 @@ public class DataTests
         RunFramesUntil(() => ctr.m_iResLoadedCount == ctr.m_iResCount);
 
         Assert.Equal(Directory.GetDirectories(Path.Combine(Application.dataPath, "StreamingAssets"), "*_*").Length, ctr.m_iResCount);
-        foreach (string sFile in Files("path_", "*.txt"))
+        string[] arrPath = Files("path_", "*.txt");
+        Assert.NotEmpty(arrPath);
+        foreach (string sFile in arrPath)
         {
-            Assert.True(AssetsLoadCtr.s_dtyPaths.ContainsKey(Path.GetFileNameWithoutExtension(sFile)), sFile);
+            List<PathPointItem> liPath = AssetsLoadCtr.s_dtyPaths[Path.GetFileNameWithoutExtension(sFile)];
+            Assert.True(liPath.Count(OnScreen) >= 3, sFile);
+            Assert.False(OnScreen(liPath[0]) || OnScreen(liPath[liPath.Count - 1]), sFile);
         }
-        foreach (string sFile in Files("textasset_", "shape_*.txt"))
+        string[] arrShape = Files("textasset_", "shape_*.txt");
+        Assert.NotEmpty(arrShape);
+        foreach (string sFile in arrShape)
         {
-            Assert.True(AssetsLoadCtr.s_dtyShape.ContainsKey(int.Parse(Path.GetFileNameWithoutExtension(sFile).Substring(6))), sFile);
+            Shape shape = AssetsLoadCtr.s_dtyShape[int.Parse(Path.GetFileNameWithoutExtension(sFile).Substring(6))];
+            Assert.NotEmpty(shape.liShapePoint);
+            foreach (ShapePoint point in shape.liShapePoint)
+            {
+                Assert.True(AssetsLoadCtr.s_dtyPaths.ContainsKey("4_" + point.iPathID), sFile + " path " + point.iPathID);
+                Assert.True(AssetsLoadCtr.s_dtyFishPrefabs.ContainsKey("Fish" + point.iType), sFile + " fish " + point.iType);
+            }
         }
         foreach (string sFile in Files("prefabfish_", "Fish*.prefab"))
         {
@@ -132,9 +108,8 @@ public class LoadingSceneTests
     [Fact]
     public void LogonGoesThroughTheLoadingSceneToTheHall()
     {
-        using (PlayerSession player = new PlayerSession(("PLAYER_QUDAO", "0")))
+        using (PlayerSession player = PlayerSession.AtLogin("0"))
         {
-            player.Command("wait 1");
             player.Command("click UILogin/LoginBtns/BtnWXLogin");
             player.WaitFor("^Loading scene 2$");
             List<int> liShown = new List<int>();

@@ -6,8 +6,9 @@ using Tests;
 using Xunit;
 
 /// <summary>
-/// Logging in to the hall in both builds and the hall's first jobs as a player does them, against
-/// the servers' stand-in: the header, the rooms of the islands, the shop and the pay packs.
+/// Logging in to the hall with an account and the hall's first jobs as a player does them, against
+/// the servers' stand-in: the header, the rooms of the islands, the shop and the pay packs. Its
+/// static helpers (a hall user, logging in to the hall, the header) serve the other hall tests too.
 /// </summary>
 [Collection("Server")]
 public class HallJobsATests
@@ -18,7 +19,7 @@ public class HallJobsATests
     private const string c_sOrderPay = c_sPublic + "PanelOrderPay/PanelContent/";
     private const string c_sShop = "UIPlaza/PanelShangCheng/PanelShangCheng/PanelContent/";
     private const string c_sIslands = "TempPool3DIsland/FatherRoomList/";
-    private const string c_sPassword = "pw-hallA";
+    internal const string c_sPassword = "pw-hall";
 
     private readonly GameServers m_Servers;
 
@@ -36,22 +37,32 @@ public class HallJobsATests
         player.Command("click " + c_sLogin + "ButtonLogin");
     }
 
-    // A new account registered on the web (as the register panel does), set up on the server, then
-    // logged in from the account panel of the own build: the player waits in the hall.
-    private PlayerSession EnterHall(string sAccount, Action<UserRecord> acSetUp = null)
+    // A hall user made on the server, signed in today already (the sign-in pops up only where a
+    // test asks for it).
+    internal static UserRecord NewUser(GameServers servers, string sAccount, string sNickName, Action<UserRecord> acSetUp = null)
     {
-        Assert.Contains("10000", HallLogonTests.Register(sAccount, "昵称" + sAccount, c_sPassword));
-        if (acSetUp != null)
+        lock (servers.State)
         {
-            lock (m_Servers.State)
-            {
-                acSetUp(m_Servers.State.FindAccount(sAccount));
-            }
+            UserRecord user = servers.State.CreateUser(sAccount, MD5Help.GetMD5Code1(c_sPassword), sNickName);
+            user.LastSign = DateTime.Today;
+            acSetUp?.Invoke(user);
+            return user;
         }
-        PlayerSession player = PlayerSession.AtLogin("0");
-        LoginTyped(player, sAccount, c_sPassword);
+    }
+
+    // Logs a started own-build player in with a NewUser account from the account panel; it waits
+    // in the hall (its pop-ups still open).
+    internal static PlayerSession EnterHall(PlayerSession player, string sAccount)
+    {
+        LoginTyped(player.WaitForLogin(), sAccount, c_sPassword);
         player.WaitForHall();
         return player;
+    }
+
+    private PlayerSession EnterHall(string sAccount, Action<UserRecord> acSetUp = null)
+    {
+        NewUser(m_Servers, sAccount, "昵称" + sAccount, acSetUp);
+        return EnterHall(new PlayerSession(("PLAYER_QUDAO", "0")), sAccount);
     }
 
     private T Read<T>(string sAccount, Func<UserRecord, T> read)
@@ -63,10 +74,14 @@ public class HallJobsATests
     }
 
     // The header shows the server's record of the account.
-    private void AssertHeader(PlayerSession player, string sAccount)
+    internal static void AssertHeader(GameServers servers, PlayerSession player, string sAccount)
     {
         string shown = player.Command("show UIPlaza/PanelPersonInfo");
-        UserRecord user = Read(sAccount, u => u);
+        UserRecord user;
+        lock (servers.State)
+        {
+            user = servers.State.FindAccount(sAccount);
+        }
         Assert.Contains("TextName : Text{text=" + user.NickName + "}", shown);
         Assert.Contains("TextLevel : Text{text=Lv." + user.Level + "}", shown);
         Assert.Matches(@"PanelGold\n\s+TextNum : Text\{text=" + user.Gold + @"\}", shown);
@@ -90,17 +105,6 @@ public class HallJobsATests
         player.Command("wait 0.5");
     }
 
-    // Waits until the shared canvas shows the panel with a text containing sText.
-    private static void WaitForTip(PlayerSession player, string sPanel, string sText)
-    {
-        Regex re = new Regex(sPanel + @" :[^\n]*\n(\s+.*\n)*?\s+Text : Text\{text=[^}]*" + Regex.Escape(sText));
-        for (int i = 0; i < 50 && !re.IsMatch(player.Command("show UIPublicMain/CanvasPublic")); i++)
-        {
-            player.Command("wait 0.2");
-        }
-        Assert.Matches(re, player.Command("show UIPublicMain/CanvasPublic"));
-    }
-
     private string LastOrderOf(string sAccount, int nSubPayType, int nRmb)
     {
         lock (m_Servers.State)
@@ -110,20 +114,6 @@ public class HallJobsATests
             Assert.NotNull(order);
             Assert.False(order.Paid);
             return order.OrderNum;
-        }
-    }
-
-    // Issue 6 item 5, as shipped: the channel SDK's sign-in reaches the hall with the account the
-    // server keeps for that device.
-    [Fact]
-    public void ChannelSignInShowsItsAccountInTheHallHeader()
-    {
-        using (PlayerSession player = PlayerSession.AtLogin("1"))
-        {
-            player.Command("click UILogin/LoginBtns/BtnQuDaoLogin");
-            string sAccount = player.WaitFor(@"\\""Account\\"":\\""(u8[0-9a-f]+)\\""").Groups[1].Value;
-            player.WaitForHall();
-            AssertHeader(player, sAccount);
         }
     }
 
@@ -145,7 +135,7 @@ public class HallJobsATests
 
             player.Command("type " + c_sLogin + "InputFieldPwd wrong1");
             player.Command("click " + c_sLogin + "ButtonLogin");
-            WaitForTip(player, "PanelTip", "账号或密码错误");
+            player.WaitShown(c_sPublic + "PanelTip", "账号或密码错误");
             Assert.Contains("Panel91YLogin :", player.Command("show UILogin"));
 
             player.Command("click " + c_sPublic + "PanelTip/PanelContent/ButtonSure");
@@ -153,26 +143,32 @@ public class HallJobsATests
             player.Command("click " + c_sLogin + "ButtonLogin");
             player.WaitForHall();
             Assert.Equal("注册一号", Read("hallalogin1", u => u.NickName));
-            AssertHeader(player, "hallalogin1");
+            AssertHeader(m_Servers, player, "hallalogin1");
         }
     }
 
     // Job 1: the header shows the server's name, level bar, gold and diamonds; after a change on the
-    // server, 6/106 (sent when the activity panel closes) brings the new values.
+    // server, the activity page's refresh message asks 6/106, which brings the new values. The page's
+    // charge message then opens the shop in place of the page.
     [Fact]
-    public void HeaderShowsTheServersRecordAndRefreshesAfterAChange()
+    public void HeaderShowsTheServersRecordAndTheActivityPageRefreshesIt()
     {
         using (PlayerSession player = EnterHall("hallahead1", u => { u.Level = 2; u.Experience = 2000; u.Gold = 123456; u.Diamond = 77; }))
         {
-            AssertHeader(player, "hallahead1");
+            AssertHeader(m_Servers, player, "hallahead1");
             Assert.Contains("ImageLevel : Image{sprite=; fillAmount=0.5}", player.Command("show UIPlaza/PanelPersonInfo/PanelInfo"));
 
-            Read("hallahead1", u => { u.Gold += 1000; u.Diamond -= 7; return u; });
             player.Command("click UIPlaza/PanelFuncBtns2/Btn_0/Button");
-            player.Command("click UIPlaza/PanelActivity/PanelContent/ButtonExit");
-            player.Command("wait 0.5");
-            AssertHeader(player, "hallahead1");
-            Assert.Contains("TextNum : Text{text=124456}", player.Command("show UIPlaza/PanelPersonInfo/PanelGold"));
+            player.WaitFor("^Phone web view: loaded ");
+            Read("hallahead1", u => { u.Gold += 1000; u.Diamond -= 7; return u; });
+            player.Command("phone tap 刷新鱼币");
+            player.WaitShown("UIPlaza/PanelPersonInfo/PanelGold", "TextNum : Text{text=124456}");
+            AssertHeader(m_Servers, player, "hallahead1");
+
+            player.Command("phone tap 充值");
+            player.WaitShown("UIPlaza/PanelShangCheng", "PanelShangCheng : ");
+            Assert.DoesNotContain("PanelActivity :", player.Command("show UIPlaza"));
+            Assert.Equal(string.Empty, player.Command("phone web").Trim());
         }
     }
 
@@ -196,7 +192,7 @@ public class HallJobsATests
             player.Command("wait 0.5");
             Assert.Contains("TextDiamond : Text{text=x20}", player.Command("show UIPlaza/PanelQuickUnlock"));
             player.Command("click UIPlaza/PanelQuickUnlock/PanelContent/ButtonSure");
-            WaitForTip(player, "PanelSmallTip", "云钻不足，解锁失败！");
+            player.WaitShown(c_sPublic + "PanelSmallTip", "云钻不足，解锁失败！");
             Assert.Equal((1, 3L), Read("hallaroom1", u => (u.LockLevel, u.Diamond)));
 
             // The island stays chosen: each click now enters. (Sure takes one click per 0.5 s.)
@@ -206,7 +202,7 @@ public class HallJobsATests
             player.Command("click UIPlaza/PanelQuickUnlock/PanelContent/ButtonSure");
             player.Command("wait 1");
             Assert.Equal((12, 0L), Read("hallaroom1", u => (u.LockLevel, u.Diamond)));
-            AssertHeader(player, "hallaroom1");
+            AssertHeader(m_Servers, player, "hallaroom1");
             // The award of the levels gained, 10400 gold, in the reward pop-up's digits.
             Assert.Matches(@"sprite=104_1\}\s+Num\(Clone\) : Image\{sprite=104_0\}\s+Num\(Clone\) : Image\{sprite=104_4\}", player.Command("show " + c_sPublic + "PanelGetItem"));
 
@@ -216,10 +212,11 @@ public class HallJobsATests
         }
     }
 
-    // Job 2, the mistake: too little gold for a room offers the gold shop; quick start then picks
+    // Job 2, the mistakes: too little gold for a room offers the gold shop, and an unlock the hall's
+    // diamonds don't cover offers the diamond shop (the tip's two buttons); quick start then picks
     // the room the user can enter.
     [Fact]
-    public void TooLittleGoldOffersTheShopAndQuickStartPicksTheRoomThatFits()
+    public void TooLittleGoldOrDiamondsOfferTheShopAndQuickStartPicksTheRoomThatFits()
     {
         using (PlayerSession player = EnterHall("hallaroom2", u => { u.LockLevel = 12; u.Gold = 5000; }))
         {
@@ -230,13 +227,24 @@ public class HallJobsATests
             Assert.Contains("ScrollView_1 : ScrollRect", player.Command("show " + c_sShop + "PanelScrollViewList"));
             player.Command("click " + c_sShop + "ButtonExit");
 
+            Click2(player, c_sIslands + "Island_4/Island");
+            player.Command("click UIPlaza/PanelQuickUnlock/PanelContent/ButtonSure");
+            string shown = player.Command("show " + c_sPublic + "PanelTipMore");
+            Assert.Contains("您的云钻不足", shown);
+            Assert.Matches(@"ButtonLeft : Button\n\s+Text : Text\{text=获得\}", shown);
+            Assert.Matches(@"ButtonRight : Button\n\s+Text : Text\{text=不了\}", shown);
+            player.Command("click " + c_sPublic + "PanelTipMore/PanelContent/ButtonLeft");
+            player.Command("wait 0.5");
+            Assert.Contains("ScrollView_0 : ScrollRect", player.Command("show " + c_sShop + "PanelScrollViewList"));
+            player.Command("click " + c_sShop + "ButtonExit");
+
             player.Command("click UIPlaza/ButtonQuickStart");
             AssertEntered(player, "hallaroom2", 8001);
         }
     }
 
     // Job 3: the gold and diamond tabs list the server's prices; a row goes to the order chooser,
-    // the server records the order, the pay SDK answers unpaid and the shop says so.
+    // the server records the order, Alipay (the shop's ALI choice) answers unpaid and the shop says so.
     [Fact]
     public void ShopListsTheServersPricesAndItsPaymentEndsUnpaid()
     {
@@ -252,8 +260,10 @@ public class HallJobsATests
 
             player.Command("click " + c_sShop + "PanelScrollViewList/ScrollView_0/Viewport/Content/Item(Clone)[2]/ButtonBuy");
             Assert.Contains("TextPrice : Text{text=98元}", player.Command("show " + c_sPublic + "PanelOrderPay"));
+            player.Command("click " + c_sOrderPay + "PanelPaySelect/ItemALI");
             player.Command("click " + c_sOrderPay + "ButtonPay");
-            WaitForTip(player, "PanelTip", "支付未完成");
+            player.WaitShown(c_sPublic + "PanelTip", "支付未完成");
+            Assert.Contains("Phone activity: Alipay order", player.Output);
             LastOrderOf("hallashop1", 0, 98);
             Assert.Equal(20L, Read("hallashop1", u => u.Diamond));
         }
@@ -272,7 +282,7 @@ public class HallJobsATests
             player.Command("click " + c_sShop + "PanelScrollViewList/ScrollView_2/Viewport/Content/Item(Clone)[0]/ButtonBuy");
             Assert.Contains("TextPrice2 : Text{text=2云钻}", player.Command("show UIPlaza/PanelShangCheng/PanelShangChengPropBuy"));
             player.Command("click UIPlaza/PanelShangCheng/PanelShangChengPropBuy/PanelContent/ButtonBuy");
-            WaitForTip(player, "PanelSmallTip", "购买成功！");
+            player.WaitShown(c_sPublic + "PanelSmallTip", "购买成功！");
             Assert.Equal((18L, 1u), Read("hallashop2", u => (u.Diamond, u.Props[3])));
             player.Command("click " + c_sShop + "ButtonExit");
 
@@ -286,7 +296,7 @@ public class HallJobsATests
             player.Command("click UIPlaza/PanelPackage/PanelPropBuy/PanelContent/ButtonBuy");
             player.Command("wait 1");
             Assert.Equal((70000L, 1u), Read("hallashop2", u => (u.Gold, u.Props[16])));
-            AssertHeader(player, "hallashop2");
+            AssertHeader(m_Servers, player, "hallashop2");
             Assert.Matches(@"ImageProp : Image\{sprite=14_16\}\n\s+TextCount : Text\{text=1\}", player.Command("show " + c_sBag));
         }
     }
@@ -303,20 +313,20 @@ public class HallJobsATests
             player.Command("wait 0.5");
             player.Command("click " + c_sShop + "PanelScrollViewList/ScrollView_2/Viewport/Content/Item(Clone)[9]/ButtonBuy");
             player.Command("click UIPlaza/PanelShangCheng/PanelShangChengPropBuy/PanelContent/ButtonBuy");
-            WaitForTip(player, "PanelSmallTip", "云钻不足！");
+            player.WaitShown(c_sPublic + "PanelSmallTip", "云钻不足！");
             player.Command("click UIPlaza/PanelShangCheng/PanelShangChengPropBuy/PanelContent/ButtonExit");
 
             // The hall shows 20 diamonds; the server holds 1.
             Read("hallashop3", u => u.Diamond = 1);
             player.Command("click " + c_sShop + "PanelScrollViewList/ScrollView_2/Viewport/Content/Item(Clone)[0]/ButtonBuy");
             player.Command("click UIPlaza/PanelShangCheng/PanelShangChengPropBuy/PanelContent/ButtonBuy");
-            WaitForTip(player, "PanelSmallTip", "云钻不足，购买失败！");
+            player.WaitShown(c_sPublic + "PanelSmallTip", "云钻不足，购买失败！");
             Assert.Equal((1L, false), Read("hallashop3", u => (u.Diamond, u.Props.ContainsKey(3))));
         }
     }
 
     // Job 4: the first-charge pack and the special offer open with their rewards; each pay places
-    // an order that the pay SDK leaves unpaid.
+    // an order that the pay SDK (WeChat for the offer) leaves unpaid.
     [Fact]
     public void FirstChargeAndSpecialOfferShowTheirRewardsAndTheirPayEndsUnpaid()
     {
@@ -326,7 +336,7 @@ public class HallJobsATests
             Assert.Contains("TextName : Text{text=云钻 50个}", player.Command("show UIPlaza/PanelShouChong"));
             player.Command("click UIPlaza/PanelShouChong/PanelContent/ButtonPay");
             player.Command("click " + c_sOrderPay + "ButtonPay");
-            WaitForTip(player, "PanelTip", "支付未完成");
+            player.WaitShown(c_sPublic + "PanelTip", "支付未完成");
             LastOrderOf("hallapack1", 2, 1);
             player.Command("click " + c_sPublic + "PanelTip/PanelContent/ButtonSure");
             player.Command("click " + c_sOrderPay + "ButtonExit");
@@ -337,14 +347,16 @@ public class HallJobsATests
             player.Command("click UIPlaza/PanelTeHui/PanelContent/ButtonPay");
             player.Command("click " + c_sOrderPay + "PanelPaySelect/ItemWX");
             player.Command("click " + c_sOrderPay + "ButtonPay");
-            WaitForTip(player, "PanelTip", "支付未完成");
+            player.WaitShown(c_sPublic + "PanelTip", "支付未完成");
+            Assert.Contains("Phone activity: WeChat pay", player.Output);
             LastOrderOf("hallapack1", 4, 3);
             Assert.Equal((20000L, 20L), Read("hallapack1", u => (u.Gold, u.Diamond)));
         }
     }
 
-    // Job 4: with the special offer paid and a month card on the server, the daily pack offers
-    // itself (its pay ends unpaid) and the month card shows the days it has left.
+    // Job 4: with the special offer paid and a month card on the server, the month card shows the
+    // days it has left and its renewal's pay ends unpaid; the daily pack offers itself in place of
+    // the offer and its pay ends unpaid.
     [Fact]
     public void DailyPackAndMonthCardFollowTheServersPayData()
     {
@@ -357,6 +369,13 @@ public class HallJobsATests
             player.Command("click UIPlaza/PanelFuncBtns1/Btn_1/Button");
             player.Command("wait 0.5");
             Assert.Contains("TextLeftTime : Text{text=10天}", player.Command("show UIPlaza/PanelYueKaGuiZu/PanelContent/PanelXuQi"));
+            player.Command("click UIPlaza/PanelYueKaGuiZu/PanelContent/PanelXuQi/ButtonXuFei");
+            Assert.Contains("TextName : Text{text=月卡", player.Command("show " + c_sPublic + "PanelOrderPay"));
+            player.Command("click " + c_sOrderPay + "ButtonPay");
+            player.WaitShown(c_sPublic + "PanelTip", "支付未完成");
+            LastOrderOf("hallapack2", 3, 28);
+            player.Command("click " + c_sPublic + "PanelTip/PanelContent/ButtonSure");
+            player.Command("click " + c_sOrderPay + "ButtonExit");
             player.Command("click UIPlaza/PanelYueKaGuiZu/PanelContent/ButtonExit");
 
             Assert.DoesNotContain("Btn_3 :", player.Command("show UIPlaza/PanelFuncBtns1"));
@@ -364,7 +383,7 @@ public class HallJobsATests
             Assert.Contains("TextPrice : Text{text=6元}", player.Command("show UIPlaza/PanelMeiRiLiBao"));
             player.Command("click UIPlaza/PanelMeiRiLiBao/PanelContent/ButtonPay");
             player.Command("click " + c_sOrderPay + "ButtonPay");
-            WaitForTip(player, "PanelTip", "支付未完成");
+            player.WaitShown(c_sPublic + "PanelTip", "支付未完成");
             LastOrderOf("hallapack2", 5, 6);
         }
     }

@@ -1,10 +1,11 @@
 using System;
-using System.IO;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Server;
 using Tests;
 using Xunit;
+using static HallJobsATests;
 
 /// <summary>
 /// Issue 8 jobs 5-12 in the player against the servers' stand-in: VIP rewards, the hall's pop-up
@@ -16,8 +17,6 @@ using Xunit;
 [Collection("Server")]
 public class HallJobsBTests
 {
-    private const string c_sPassword = "pw123";
-    private const string c_sLogin = "UILogin/Panel91YLogin/PanelContent/";
     private const string c_sPublic = "UIPublicMain/CanvasPublic/";
     private const string c_sSmallTip = c_sPublic + "PanelSmallTip";
     private const string c_sGold = "UIPlaza/PanelPersonInfo/PanelGold";
@@ -41,19 +40,6 @@ public class HallJobsBTests
         m_Servers = fixture.Servers;
     }
 
-    // A user of the hall made on the server; signed in today already, so the sign-in pops up only
-    // where a test asks for it.
-    private UserRecord NewUser(string sAccount, string sNickName, Action<UserRecord> acSetup = null)
-    {
-        lock (m_Servers.State)
-        {
-            UserRecord user = m_Servers.State.CreateUser(sAccount, MD5Help.GetMD5Code1(c_sPassword), sNickName);
-            user.LastSign = DateTime.Today;
-            acSetup?.Invoke(user);
-            return user;
-        }
-    }
-
     private T OnServer<T>(Func<ServerState, T> read)
     {
         lock (m_Servers.State)
@@ -62,21 +48,9 @@ public class HallJobsBTests
         }
     }
 
-    private static PlayerSession Start(string sDataPath = null)
+    private static PlayerSession Start()
     {
-        return sDataPath == null ? new PlayerSession(("PLAYER_QUDAO", "0")) : new PlayerSession(("PLAYER_QUDAO", "0"), ("PLAYER_DATA", sDataPath));
-    }
-
-    // Logs in from the account panel and waits in the hall (its pop-ups still open).
-    private static void Login(PlayerSession player, string sAccount)
-    {
-        player.WaitFor("^Loading scene 1$");
-        player.Command("wait 0.5");
-        player.Command("click UILogin/LoginBtns/Btn91YLogin");
-        player.Command("type " + c_sLogin + "InputFieldAccount " + sAccount);
-        player.Command("type " + c_sLogin + "InputFieldPwd " + c_sPassword);
-        player.Command("click " + c_sLogin + "ButtonLogin");
-        player.WaitForHall();
+        return new PlayerSession(("PLAYER_QUDAO", "0"));
     }
 
     // Closes the hall's first-entry pop-ups one after the other.
@@ -91,37 +65,6 @@ public class HallJobsBTests
             }
             player.Command("click UIPlaza/" + match.Groups[1].Value + "/PanelContent/ButtonExit");
             player.Command("wait 0.5");
-        }
-    }
-
-    private static string Show(PlayerSession player, string sPath)
-    {
-        try
-        {
-            return player.Command("show " + sPath);
-        }
-        catch (InvalidOperationException)
-        {
-            return string.Empty;            // not shown
-        }
-    }
-
-    // Waits until the object shows the text (a reply arrived).
-    private static string WaitShown(PlayerSession player, string sPath, string sText, double dSeconds = 10)
-    {
-        DateTime dtEnd = DateTime.Now.AddSeconds(dSeconds);
-        while (true)
-        {
-            string sShown = Show(player, sPath);
-            if (sShown.Contains(sText))
-            {
-                return sShown;
-            }
-            if (DateTime.Now > dtEnd)
-            {
-                throw new TimeoutException(sPath + " never showed " + sText + "\n" + sShown);
-            }
-            player.Command("wait 0.2");
         }
     }
 
@@ -155,24 +98,24 @@ public class HallJobsBTests
     [Fact]
     public void VipPagesFollowTheExperienceAndATierIsClaimedOnlyOnce()
     {
-        UserRecord user = NewUser("hbvip1", "贵宾一号", u => u.VipExperience = 30);
+        UserRecord user = NewUser(m_Servers, "hbvip1", "贵宾一号", u => u.VipExperience = 30);
         using (PlayerSession first = Start())
         using (PlayerSession second = Start())
         {
-            Login(first, "hbvip1");
-            Login(second, "hbvip1");
+            EnterHall(first, "hbvip1");
+            EnterHall(second, "hbvip1");
             foreach (PlayerSession player in new[] { first, second })
             {
                 ClosePopUps(player);
                 player.Command("click UIPlaza/PanelFuncBtns1/Btn_0/Button");
-                string sPage = WaitShown(player, "UIPlaza/PanelVip2", "TextVIP : Text{text=VIP 2}");
+                string sPage = player.WaitShown("UIPlaza/PanelVip2", "TextVIP : Text{text=VIP 2}");
                 Assert.Contains("TextProgress : Text{text=30/100}", sPage);
                 Assert.Contains("ButtonLingQu : Button", sPage);
             }
 
             first.Command("click " + c_sVip + "ButtonLingQu");
-            WaitShown(first, c_sPublic + "PanelGetItem", "UIPublicItemGetItem");
-            WaitShown(first, c_sGold, "TextNum : Text{text=50000}");
+            first.WaitShown(c_sPublic + "PanelGetItem", "UIPublicItemGetItem");
+            first.WaitShown(c_sGold, "TextNum : Text{text=50000}");
             Assert.DoesNotContain("ButtonLingQu", first.Command("show UIPlaza/PanelVip2"));
             first.Command("click " + c_sVip + "ButtonLeft");
             string sLeft = first.Command("show UIPlaza/PanelVip2");
@@ -195,13 +138,14 @@ public class HallJobsBTests
     }
 
     /// <summary>
-    /// Job 6: the first hall entry queues the notice, the daily sign-in (day 3 of a row), the month
-    /// card's reward and then the offer; a second device signed in meanwhile is refused both rewards.
+    /// Job 6: the first hall entry queues the notice (its tabs switch the text), the daily sign-in
+    /// (day 3 of a row), the month card's reward and then the offer; a second device signed in
+    /// meanwhile is refused both rewards.
     /// </summary>
     [Fact]
     public void FirstHallEntryQueuesNoticeSignInMonthCardAndOfferAndRewardsAreGivenOnce()
     {
-        UserRecord user = NewUser("hbdaily1", "签到一号", u =>
+        UserRecord user = NewUser(m_Servers, "hbdaily1", "签到一号", u =>
         {
             u.LastSign = DateTime.Today.AddDays(-1);
             u.SignDays = 2;
@@ -210,28 +154,30 @@ public class HallJobsBTests
         using (PlayerSession first = Start())
         using (PlayerSession second = Start())
         {
-            Login(first, "hbdaily1");
-            Login(second, "hbdaily1");
+            EnterHall(first, "hbdaily1");
+            EnterHall(second, "hbdaily1");
+            first.Command("click UIPlaza/PanelNotice/PanelContent/PanelButtonList/Btn_1/ButtonItem");
+            Assert.Contains("Notice_1", first.Command("show UIPlaza/PanelNotice/PanelContent/PanelNoticeList"));
             foreach (PlayerSession player in new[] { first, second })
             {
                 Assert.Contains("PanelNotice :", player.Command("show UIPlaza"));
                 player.Command("click UIPlaza/PanelNotice/PanelContent/ButtonExit");
-                WaitShown(player, "UIPlaza/PanelMeiRiLogonReward", "TextDay : Text{text=第3天}");
+                player.WaitShown("UIPlaza/PanelMeiRiLogonReward", "TextDay : Text{text=第3天}");
             }
 
             first.Command("click UIPlaza/PanelMeiRiLogonReward/PanelContent/ButtonGet");
-            WaitShown(first, c_sPublic + "PanelGetItem", "UIPublicItemGetItem");
-            string sMonth = WaitShown(first, "UIPlaza/PanelYueKaLogonReward", "TextName : Text{text=鱼币x5000}");
+            first.WaitShown(c_sPublic + "PanelGetItem", "UIPublicItemGetItem");
+            string sMonth = first.WaitShown("UIPlaza/PanelYueKaLogonReward", "TextName : Text{text=鱼币x5000}");
             Assert.Contains("TextName : Text{text=锁定x1}", sMonth);
             first.Command("click UIPlaza/PanelYueKaLogonReward/PanelContent/ButtonGet");
-            WaitShown(first, "UIPlaza/PanelTeHui", "PanelContent");
-            WaitShown(first, c_sGold, "TextNum : Text{text=28000}");
+            first.WaitShown("UIPlaza/PanelTeHui", "PanelContent");
+            first.WaitShown(c_sGold, "TextNum : Text{text=28000}");
 
             second.Command("click UIPlaza/PanelMeiRiLogonReward/PanelContent/ButtonGet");
-            WaitShown(second, "UIPlaza/PanelYueKaLogonReward", "鱼币x5000");
+            second.WaitShown("UIPlaza/PanelYueKaLogonReward", "鱼币x5000");
             Assert.DoesNotContain("PanelGetItem :", second.Command("show " + c_sPublic.TrimEnd('/')));
             second.Command("click UIPlaza/PanelYueKaLogonReward/PanelContent/ButtonGet");
-            WaitShown(second, c_sSmallTip, "今日的月卡奖励已领取！");
+            second.WaitShown(c_sSmallTip, "今日的月卡奖励已领取！");
             Assert.Equal(28000, OnServer(s => user.Gold));
             Assert.Equal(3, OnServer(s => user.SignDays));
         }
@@ -245,18 +191,18 @@ public class HallJobsBTests
     [Fact]
     public void BagShowsThePropsSellsForGoldAndGivesToAGameID()
     {
-        UserRecord giver = NewUser("hbbag1", "背包甲", u =>
+        UserRecord giver = NewUser(m_Servers, "hbbag1", "背包甲", u =>
         {
             u.VipExperience = 6;
             u.Props[9] = 3;
             u.Props[15] = 2;
         });
-        UserRecord taker = NewUser("hbbag2", "背包乙");
+        UserRecord taker = NewUser(m_Servers, "hbbag2", "背包乙");
         using (PlayerSession player = Start())
         using (PlayerSession other = Start())
         {
-            Login(player, "hbbag1");
-            Login(other, "hbbag2");
+            EnterHall(player, "hbbag1");
+            EnterHall(other, "hbbag2");
             ClosePopUps(player);
             player.Command("click UIPlaza/PanelFuncBtns2/Btn_4/Button");
             string sTorpedo = RowWith(player, c_sGrid, "ImageProp : Image{sprite=14_9}");
@@ -266,7 +212,7 @@ public class HallJobsBTests
             player.Command("click " + c_sBag + "PanelPropInfo/PanelContent/PanelBtns/ButtonSell");
             Assert.Contains("TextPrice2 : Text{text=2500鱼币}", player.Command("show " + c_sBag + "PanelPropSell"));
             player.Command("click " + c_sBag + "PanelPropSell/PanelContent/ButtonSell");
-            WaitShown(player, c_sSmallTip, "出售成功！");
+            player.WaitShown(c_sSmallTip, "出售成功！");
             Assert.Contains("TextNum : Text{text=22500}", player.Command("show " + c_sGold));
 
             player.Command("click " + sTorpedo + "/ButtonProp");
@@ -279,18 +225,18 @@ public class HallJobsBTests
             player.Command("type " + sGive + "InputFieldID 99");
             player.Command("type " + sGive + "InputFieldCount 2");
             player.Command("click " + sGive + "ButtonGive");
-            WaitShown(player, c_sSmallTip, "受赠玩家不存在，请检查ID！");
+            player.WaitShown(c_sSmallTip, "受赠玩家不存在，请检查ID！");
             player.Command("wait 2.1");
             player.Command("type " + sGive + "InputFieldID " + taker.GameID);
             player.Command("type " + sGive + "InputFieldCount 4");
             player.Command("click " + sGive + "ButtonGive");
-            WaitShown(player, c_sSmallTip, "请输入正确的受赠者ID号及赠送数量！");
+            player.WaitShown(c_sSmallTip, "请输入正确的受赠者ID号及赠送数量！");
             player.Command("wait 2.1");
             player.Command("type " + sGive + "InputFieldCount 2");
             player.Command("click " + sGive + "ButtonGive");
-            WaitShown(player, c_sSmallTip, "赠送成功");
+            player.WaitShown(c_sSmallTip, "赠送成功");
             Assert.Contains("TextCount : Text{text=1}", player.Command("show " + sTorpedo));
-            WaitShown(other, c_sSmallTip, "收到道具");
+            other.WaitShown(c_sSmallTip, "收到道具");
             Assert.Equal(2u, OnServer(s => taker.Props[9]));
             Assert.Equal(1u, OnServer(s => giver.Props[9]));
         }
@@ -303,19 +249,19 @@ public class HallJobsBTests
     [Fact]
     public void MailIsReadTakenOnceAndDeleted()
     {
-        UserRecord sender = NewUser("hbmail1", "寄件人");
-        UserRecord user = NewUser("hbmail2", "收件人");
+        UserRecord sender = NewUser(m_Servers, "hbmail1", "寄件人");
+        UserRecord user = NewUser(m_Servers, "hbmail2", "收件人");
         lock (m_Servers.State)
         {
-            HallMail.Deliver(m_Servers.State, m_Servers.Hall, user, 2, "好友赠送", "好友寄件人赠送给您1000鱼币。", new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<uint, uint>> { new System.Collections.Generic.KeyValuePair<uint, uint>(0, 1000) });
-            HallMail.Deliver(m_Servers.State, m_Servers.Hall, user, 3, "好友赠礼", "好友寄件人赠送给您1个青铜鱼雷。", new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<uint, uint>> { new System.Collections.Generic.KeyValuePair<uint, uint>(9, 1) });
+            HallMail.Deliver(m_Servers.State, m_Servers.Hall, user, 2, "好友赠送", "好友寄件人赠送给您1000鱼币。", new List<KeyValuePair<uint, uint>> { new KeyValuePair<uint, uint>(0, 1000) });
+            HallMail.Deliver(m_Servers.State, m_Servers.Hall, user, 3, "好友赠礼", "好友寄件人赠送给您1个青铜鱼雷。", new List<KeyValuePair<uint, uint>> { new KeyValuePair<uint, uint>(9, 1) });
         }
         uint uGoldMail = OnServer(s => user.Mails[0].ID);
         using (PlayerSession first = Start())
         using (PlayerSession second = Start())
         {
-            Login(first, "hbmail2");
-            Login(second, "hbmail2");
+            EnterHall(first, "hbmail2");
+            EnterHall(second, "hbmail2");
             ClosePopUps(first);
             ClosePopUps(second);
             second.Command("click UIPlaza/ButtonMail");
@@ -328,12 +274,12 @@ public class HallJobsBTests
             first.Command("wait 0.5");
             Assert.Equal(1, OnServer(s => user.Mails[0].ReadGetFlag));
             first.Command("click " + c_sMail + "PanelMailContent/ButtonGet");
-            WaitShown(first, c_sPublic + "PanelGetItem", "UIPublicItemGetItem");
-            WaitShown(first, c_sGold, "TextNum : Text{text=21000}");
+            first.WaitShown(c_sPublic + "PanelGetItem", "UIPublicItemGetItem");
+            first.WaitShown(c_sGold, "TextNum : Text{text=21000}");
             Assert.DoesNotContain("ButtonGet", first.Command("show " + c_sMail + "PanelMailContent"));
 
             second.Command("click " + c_sMail + "PanelMailContent/ButtonGet");
-            WaitShown(second, c_sSmallTip, "该邮件的附件已领取！");
+            second.WaitShown(c_sSmallTip, "该邮件的附件已领取！");
             Assert.Equal(21000, OnServer(s => user.Gold));
 
             first.Command("click " + c_sMail + "PanelMailList/PanelBtnDel/ButtonDelete");
@@ -359,9 +305,9 @@ public class HallJobsBTests
     [Fact]
     public void FriendsAreFoundAskedAndAcceptedOrIgnored()
     {
-        UserRecord asker = NewUser("hbfriend1", "好友甲");
-        UserRecord other = NewUser("hbfriend2", "好友乙");
-        UserRecord older = NewUser("hbfriend3", "好友丙");
+        UserRecord asker = NewUser(m_Servers, "hbfriend1", "好友甲");
+        UserRecord other = NewUser(m_Servers, "hbfriend2", "好友乙");
+        UserRecord older = NewUser(m_Servers, "hbfriend3", "好友丙");
         lock (m_Servers.State)
         {
             other.Requests.Add(older.UserID);
@@ -370,30 +316,30 @@ public class HallJobsBTests
         using (PlayerSession player = Start())
         using (PlayerSession friend = Start())
         {
-            Login(player, "hbfriend1");
-            Login(friend, "hbfriend2");
+            EnterHall(player, "hbfriend1");
+            EnterHall(friend, "hbfriend2");
             ClosePopUps(player);
             ClosePopUps(friend);
             player.Command("click UIPlaza/PanelFuncBtns2/Btn_3/Button");
             player.Command("click " + c_sFriend + "PanelFriend/PanelFriendList/PanelNoFriend/ButtonNoFriendAdd");
-            WaitShown(player, c_sAddFriend + "PanelRecommendList", "TextName : Text{text=好友乙}");
+            player.WaitShown(c_sAddFriend + "PanelRecommendList", "TextName : Text{text=好友乙}");
             player.Command("click " + c_sAddFriend + "ButtonSearch");
             player.Command("wait 0.6");
-            Assert.Equal(string.Empty, Show(player, c_sSmallTip));
+            Assert.Equal(string.Empty, player.Show(c_sSmallTip));
             player.Command("type " + c_sAddFriend + "InputFieldID 99");
             player.Command("click " + c_sAddFriend + "ButtonSearch");
-            WaitShown(player, c_sSmallTip, "没有找到ID为99的玩家！");
+            player.WaitShown(c_sSmallTip, "没有找到ID为99的玩家！");
             player.Command("wait 0.6");
             player.Command("type " + c_sAddFriend + "InputFieldID " + other.GameID);
             player.Command("click " + c_sAddFriend + "ButtonSearch");
-            string sConfirm = WaitShown(player, "UIPlaza/PanelFriend/PanelAddConform", "添加<color=#F76400FF>好友乙</color>为好友");
+            string sConfirm = player.WaitShown("UIPlaza/PanelFriend/PanelAddConform", "添加<color=#F76400FF>好友乙</color>为好友");
             Assert.Contains("TextApply : Text{text=交个朋友吧！}", sConfirm);
             player.Command("click UIPlaza/PanelFriend/PanelAddConform/PanelContent/ButtonChange");
             Assert.Contains("TextApply : Text{text=一起来捕鱼吧！}", player.Command("show UIPlaza/PanelFriend/PanelAddConform"));
             player.Command("click UIPlaza/PanelFriend/PanelAddConform/PanelContent/ButtonSure");
-            WaitShown(player, c_sSmallTip, "添加好友发送成功！");
+            player.WaitShown(c_sSmallTip, "添加好友发送成功！");
 
-            WaitShown(friend, "UIPlaza/PanelFuncBtns2/Btn_3", "ImageDot");
+            friend.WaitShown("UIPlaza/PanelFuncBtns2/Btn_3", "ImageDot");
             friend.Command("click UIPlaza/PanelFuncBtns2/Btn_3/Button");
             string sApply = friend.Command("show " + c_sApplyList);
             Assert.Contains("TextApply : Text{text=我是你的老朋友}", sApply);
@@ -405,7 +351,7 @@ public class HallJobsBTests
             friend.Command("click " + c_sFriend + "PanelButtonList/Btn_0/ButtonItem");
             Assert.Contains("TextName : Text{text=好友甲}", friend.Command("show " + c_sFriendList + "ScrollView"));
             player.Command("click " + c_sAddFriend + "ButtonExit");
-            WaitShown(player, c_sFriendList + "ScrollView", "TextID : Text{text=ID:" + other.GameID + "}");
+            player.WaitShown(c_sFriendList + "ScrollView", "TextID : Text{text=ID:" + other.GameID + "}");
             Assert.Equal(new[] { asker.UserID }, OnServer(s => other.Friends.ToArray()));
             Assert.Empty(OnServer(s => other.Requests.ToArray()));
 
@@ -413,9 +359,9 @@ public class HallJobsBTests
             player.Command("click " + c_sFriendList + "PanelBtnAddAndDel/ButtonAdd");
             player.Command("wait 0.6");
             player.Command("click " + c_sAddFriend + "ButtonSearch");
-            WaitShown(player, "UIPlaza/PanelFriend/PanelAddConform", "好友乙");
+            player.WaitShown("UIPlaza/PanelFriend/PanelAddConform", "好友乙");
             player.Command("click UIPlaza/PanelFriend/PanelAddConform/PanelContent/ButtonSure");
-            WaitShown(player, c_sSmallTip, "对方已经是您的好友了！");
+            player.WaitShown(c_sSmallTip, "对方已经是您的好友了！");
         }
     }
 
@@ -427,12 +373,12 @@ public class HallJobsBTests
     [Fact]
     public void FriendsGetFreeGoldAndTorpedoMailsAndAreDeleted()
     {
-        UserRecord giver = NewUser("hbgift1", "送礼甲", u =>
+        UserRecord giver = NewUser(m_Servers, "hbgift1", "送礼甲", u =>
         {
             u.VipExperience = 6;
             u.Props[9] = 2;
         });
-        UserRecord taker = NewUser("hbgift2", "收礼乙");
+        UserRecord taker = NewUser(m_Servers, "hbgift2", "收礼乙");
         lock (m_Servers.State)
         {
             giver.Friends.Add(taker.UserID);
@@ -441,14 +387,14 @@ public class HallJobsBTests
         using (PlayerSession player = Start())
         using (PlayerSession friend = Start())
         {
-            Login(player, "hbgift1");
-            Login(friend, "hbgift2");
+            EnterHall(player, "hbgift1");
+            EnterHall(friend, "hbgift2");
             ClosePopUps(player);
             ClosePopUps(friend);
             player.Command("click UIPlaza/PanelFuncBtns2/Btn_3/Button");
             string sRow = c_sFriendList + "ScrollView/Viewport/Content/Item(Clone)";
             player.Command("click " + sRow + "/PanelSend/ButtonSend");
-            WaitShown(player, c_sSmallTip, "免费成功给好友赠送了1000鱼币！");
+            player.WaitShown(c_sSmallTip, "免费成功给好友赠送了1000鱼币！");
             Assert.Contains("ImageSended", player.Command("show " + sRow));
             Assert.DoesNotContain("ButtonSend :", player.Command("show " + sRow));
 
@@ -457,10 +403,10 @@ public class HallJobsBTests
             Assert.Contains("TextLimit : Text{text=赠送上限：5}", player.Command("show UIPlaza/PanelFriend/PanelSelectCountTip"));
             player.Command("click UIPlaza/PanelFriend/PanelSelectCountTip/PanelContent/ButtonSure");
             player.Command("click UIPlaza/PanelFriend/PanelSendGiftSureTip/PanelContent/ButtonSure");
-            WaitShown(player, c_sSmallTip, "鱼雷赠送成功！");
+            player.WaitShown(c_sSmallTip, "鱼雷赠送成功！");
             Assert.Equal(1u, OnServer(s => giver.Props[9]));
 
-            WaitShown(friend, "UIPlaza/ButtonMail", "ImageDot");
+            friend.WaitShown("UIPlaza/ButtonMail", "ImageDot");
             friend.Command("click UIPlaza/ButtonMail");
             string sMails = friend.Command("show " + c_sMailList);
             Assert.Contains("TextTitle : Text{text=好友赠送}", sMails);
@@ -475,8 +421,8 @@ public class HallJobsBTests
             friend.Command("click " + sRow + "/ButtonChoose");
             friend.Command("wait 0.6");
             friend.Command("click " + c_sFriendList + "PanelBtnDel/ButtonSure");
-            WaitShown(friend, c_sFriend + "PanelFriend/PanelFriendList", "PanelNoFriend");
-            WaitShown(player, c_sFriend + "PanelFriend/PanelFriendList", "PanelNoFriend");
+            friend.WaitShown(c_sFriend + "PanelFriend/PanelFriendList", "PanelNoFriend");
+            player.WaitShown(c_sFriend + "PanelFriend/PanelFriendList", "PanelNoFriend");
             Assert.Empty(OnServer(s => giver.Friends.ToArray()));
         }
     }
@@ -491,27 +437,27 @@ public class HallJobsBTests
         for (int i = 1; i <= 12; i++)
         {
             int n = i;
-            NewUser("hbrank" + n, "排行" + n, u =>
+            NewUser(m_Servers, "hbrank" + n, "排行" + n, u =>
             {
                 u.Gold = 900000000 + n * 1000;
                 u.Level = 10 + n;
                 u.Props[13] = (uint)(1000 + n);
             });
         }
-        NewUser("hbrank0", "看榜人");
+        NewUser(m_Servers, "hbrank0", "看榜人");
         using (PlayerSession player = Start())
         {
-            Login(player, "hbrank0");
+            EnterHall(player, "hbrank0");
             ClosePopUps(player);
             player.Command("click UIPlaza/PanelFuncBtns2/Btn_2/Button");
             string sGold = c_sRanking + "PanelScrollViewList/ScrollView_1";
-            WaitShown(player, sGold, "Item(Clone)");
+            player.WaitShown(sGold, "Item(Clone)");
             Assert.Equal(10, Rows(player, sGold));
             Assert.Contains("TextName : Text{text=排行12}", player.Command("show " + sGold + "/Viewport/Content/Item(Clone)[0]"));
             Assert.Contains("TextName : Text{text=排行3}", player.Command("show " + sGold + "/Viewport/Content/Item(Clone)[9]"));
             player.Command("wait 1.1");
             player.Command("scroll " + sGold + " 0 0");
-            WaitShown(player, sGold + "/Viewport/Content", "TextName : Text{text=排行1}");
+            player.WaitShown(sGold + "/Viewport/Content", "TextName : Text{text=排行1}");
             Assert.Contains("TextName : Text{text=排行2}", player.Command("show " + sGold + "/Viewport/Content/Item(Clone)[10]"));
 
             int nUsers = OnServer(s => s.Users.Count);
@@ -528,33 +474,28 @@ public class HallJobsBTests
             {
                 player.Command("click " + c_sRanking + "PanelBtnList/Button_" + sTab + "/ButtonItem");
                 string sList = c_sRanking + "PanelScrollViewList/ScrollView_" + sTab + "/Viewport/Content";
-                WaitShown(player, sList, "Item(Clone)");
+                player.WaitShown(sList, "Item(Clone)");
                 Assert.Contains("TextName : Text{text=排行12}", player.Command("show " + sList + "/Item(Clone)[0]"));
             }
         }
     }
 
     /// <summary>
-    /// Job 11: activities (the web page), notice, help and the WeChat privilege each open and close;
-    /// the share reward is given by the server once, a second claim gets nothing.
+    /// Job 11 after a WeChat sign-in (own build): notice, help and the WeChat privilege each open and
+    /// close (the activity page is in the header's test); the share reward is given by the server
+    /// once, a second claim gets nothing.
     /// </summary>
     [Fact]
     public void SidePanelsOpenAndCloseAndTheShareRewardIsGivenOnce()
     {
-        using (PlayerSession player = Start())
+        using (PlayerSession player = PlayerSession.AtLogin("0"))
         {
-            player.WaitFor("^Loading scene 1$");
-            player.Command("wait 0.5");
             player.Command("click UILogin/LoginBtns/BtnWXLogin");
             player.WaitForHall();
             ClosePopUps(player);
             string sName = Regex.Match(player.Command("show UIPlaza/PanelPersonInfo"), @"TextName : Text\{text=微信玩家(\d+)\}").Groups[1].Value;
             UserRecord user = OnServer(s => s.FindGameID(uint.Parse(sName)));
 
-            player.Command("click UIPlaza/PanelFuncBtns2/Btn_0/Button");
-            player.WaitFor("^Phone web view: loaded ");
-            Assert.Contains("WebViewWindow", player.Command("show UIPlaza/PanelActivity"));
-            player.Command("click UIPlaza/PanelActivity/PanelContent/ButtonExit");
             player.Command("click UIPlaza/PanelBtnMore/ButtonShow");
             player.Command("click UIPlaza/PanelPopBtns/ButtonNotice");
             player.Command("wait 0.5");
@@ -570,17 +511,16 @@ public class HallJobsBTests
             player.Command("click UIPlaza/PanelWXTeQuan/PanelContent/ButtonExit");
             player.Command("wait 0.5");
             string sHall = player.Command("show UIPlaza");
-            foreach (string sPanel in new[] { "PanelActivity :", "PanelNotice :", "PanelHelp :", "PanelWXTeQuan :" })
+            foreach (string sPanel in new[] { "PanelNotice :", "PanelHelp :", "PanelWXTeQuan :" })
             {
                 Assert.DoesNotContain(sPanel, sHall);
             }
-            Assert.Equal(string.Empty, player.Command("phone web").Trim());
 
             player.Command("click UIPlaza/PanelFuncBtns1/Btn_5/Button");
             Assert.Contains("TextName : Text{text=x3000}", player.Command("show UIPlaza/PanelShareReward"));
             player.Command("click UIPlaza/PanelShareReward/PanelContent/ButtonShare");
-            WaitShown(player, c_sPublic + "PanelGetItem", "UIPublicItemGetItem");
-            WaitShown(player, c_sGold, "TextNum : Text{text=23000}");
+            player.WaitShown(c_sPublic + "PanelGetItem", "UIPublicItemGetItem");
+            player.WaitShown(c_sGold, "TextNum : Text{text=23000}");
             player.Command("click " + c_sPublic + "PanelGetItem/PanelContent/ButtonSure");
             player.Command("wait 0.5");
             player.Command("click UIPlaza/PanelFuncBtns1/Btn_5/Button");
@@ -594,31 +534,28 @@ public class HallJobsBTests
     }
 
     /// <summary>
-    /// Job 12: the hall's settings keep the music off across restarts; customer service opens with
-    /// the user's VIP tier and month card; the exit dialog's cancel stays and its sure goes to the login
-    /// screen; when the hall connection drops, the next requests end in the error exit to login.
+    /// Job 12: the hall's settings button opens the settings (kept across restarts: the login screen's
+    /// test); customer service opens with the user's VIP tier and month card; when the hall connection
+    /// drops, the next requests end in the error exit to login (leaving by the exit dialog: the
+    /// channel build's test).
     /// </summary>
     [Fact]
-    public void SettingsServiceAndExitsLeaveTheHall()
+    public void SettingsServiceAndTheErrorExitLeaveTheHall()
     {
-        UserRecord user = NewUser("hbexit1", "离开一号", u =>
+        UserRecord user = NewUser(m_Servers, "hbexit1", "离开一号", u =>
         {
             u.VipExperience = 30;
             u.MonthCardEnd = DateTime.Now.AddDays(5);
             u.LastMonthReward = DateTime.Today;
         });
-        string sData = Path.Combine(Path.GetTempPath(), "hallb-set-" + Guid.NewGuid().ToString("N"));
-        Regex reMusicOff = new Regex(@"ButtonMusic : Button\n\s+ImageOff");
         try
         {
-            using (PlayerSession player = Start(sData))
+            using (PlayerSession player = EnterHall(Start(), "hbexit1"))
             {
-                Login(player, "hbexit1");
                 ClosePopUps(player);
                 player.Command("click UIPlaza/PanelBtnMore/ButtonShow");
                 player.Command("click UIPlaza/PanelPopBtns/ButtonSet");
-                player.Command("click " + c_sPublic + "PanelGameSet/PanelContent/ButtonMusic");
-                Assert.Matches(reMusicOff, player.Command("show " + c_sPublic + "PanelGameSet"));
+                Assert.Contains("ButtonMusic : Button", player.Show(c_sPublic + "PanelGameSet"));
                 player.Command("click " + c_sPublic + "PanelGameSet/PanelContent/ButtonExit");
 
                 player.Command("click UIPlaza/PanelPopBtns/ButtonKefu");
@@ -628,35 +565,18 @@ public class HallJobsBTests
                 Assert.Contains("\"label\":\"monthcard\",\"value\":\"1\"", sUserData);
                 player.WaitFor("QiYu customer service opened");
 
-                player.Command("click UIPlaza/ButtonExit");
-                player.Command("click " + c_sPublic + "PanelTipExit/PanelContent/ButtonCancel");
-                player.Command("wait 0.5");
-                Assert.Contains("PanelPersonInfo", player.Command("show UIPlaza"));
-                player.Command("click UIPlaza/ButtonExit");
-                player.Command("click " + c_sPublic + "PanelTipExit/PanelContent/ButtonSure");
-                player.WaitFor("^Loading scene 1$");
-            }
-            using (PlayerSession player = Start(sData))
-            {
-                Login(player, "hbexit1");
-                ClosePopUps(player);
-                player.Command("click UIPlaza/PanelBtnMore/ButtonShow");
-                player.Command("click UIPlaza/PanelPopBtns/ButtonSet");
-                Assert.Matches(reMusicOff, player.Command("show " + c_sPublic + "PanelGameSet"));
-                player.Command("click " + c_sPublic + "PanelGameSet/PanelContent/ButtonExit");
-
                 lock (m_Servers.State)
                 {
                     m_Servers.Hall.Stop();
                     m_Servers.Hall.Online(user.UserID).Close();
                 }
                 player.Command("click UIPlaza/PanelFuncBtns2/Btn_2/Button");
-                for (int i = 0; i < 10 && !Show(player, c_sPublic + "PanelTip").Contains("连接服务器失败，请重新登录！"); i++)
+                for (int i = 0; i < 10 && !player.Show(c_sPublic + "PanelTip").Contains("连接服务器失败，请重新登录！"); i++)
                 {
                     player.Command("wait 1");
                     player.Command("click " + c_sRanking + "PanelBtnList/Button_" + (i % 2 == 0 ? "0" : "2") + "/ButtonItem");
                 }
-                WaitShown(player, c_sPublic + "PanelTip", "连接服务器失败，请重新登录！");
+                player.WaitShown(c_sPublic + "PanelTip", "连接服务器失败，请重新登录！");
                 player.Command("click " + c_sPublic + "PanelTip/PanelContent/ButtonSure");
                 player.WaitFor("^Loading scene 1$");
             }
@@ -664,7 +584,6 @@ public class HallJobsBTests
         finally
         {
             m_Servers.Hall.Start();
-            Directory.Delete(sData, true);
         }
     }
 }

@@ -6,74 +6,56 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The Android build's SDK jobs as the game runs them: the channel SDK's sign-in and payment, WeChat
-/// sign-in, the activity page's messages, the channel exit on Escape, and the SIM provider the room
-/// address follows. The phone's Java side answers through the objects and methods the game names.
+/// The Android build's SDK jobs as the game runs them: the channel SDK's sign-in, payments and
+/// logout, the channel exit on Escape, and the SIM provider the room address follows (WeChat,
+/// Alipay, the activity page and customer service are run in the hall and login tests). The
+/// phone's Java side answers through the objects and methods the game names.
 /// </summary>
 [Collection("Server")]
 public class SdkTests
 {
     private const string c_sPublic = "UIPublicMain/CanvasPublic/";
 
+    private readonly GameServers m_Servers;
+
     public SdkTests(ServerFixture fixture)
     {
-        _ = fixture.Servers;
-    }
-
-    private static PlayerSession StartLogin(string sQudao)
-    {
-        PlayerSession player = new PlayerSession(("PLAYER_QUDAO", sQudao));
-        player.WaitFor("^Loading scene 1$");
-        player.Command("wait 1");
-        return player;
-    }
-
-    private static void WaitForHall(PlayerSession player)
-    {
-        player.WaitFor("^Loading scene 3$", 60);
-        player.Command("wait 1");
+        m_Servers = fixture.Servers;
     }
 
     /// <summary>
     /// The channel login button signs in through the channel SDK, whose account (made from the
-    /// device id) logs on to the hall; buying gold in the shop goes to the channel payment, which
-    /// answers unpaid, and the hall says so.
+    /// device id) reaches the hall with the server's record of it; the shop's gold and the month
+    /// card go to the channel payment, which answers unpaid, and the hall says so; back on the login
+    /// screen the game logs out of the channel SDK.
     /// </summary>
     [Fact]
-    public void ChannelSignInReachesTheHallAndItsShopPaymentAnswersUnpaid()
+    public void ChannelSignInReachesTheHallItsPaymentsAnswerUnpaidAndLeavingLogsOut()
     {
-        using (PlayerSession player = StartLogin("1"))
+        using (PlayerSession player = PlayerSession.AtLogin("1"))
         {
             player.Command("click UILogin/LoginBtns/BtnQuDaoLogin");
-            WaitForHall(player);
+            string sAccount = player.WaitFor(@"\\""Account\\"":\\""(u8[0-9a-f]+)\\""").Groups[1].Value;
+            player.WaitForHall();
+            HallJobsATests.AssertHeader(m_Servers, player, sAccount);
+
             player.Command("click UIPlaza/PanelPersonInfo/PanelGold/ButtonAddGold");
             player.Command("wait 1");
             player.Command("click UIPlaza/PanelShangCheng/PanelShangCheng/PanelContent/PanelScrollViewList/ScrollView_1/Viewport/Content/Item(Clone)[0]/ButtonBuy");
             player.WaitFor("u8_refreshCoin");
-            player.Command("wait 0.5");
-            Assert.Contains("Text : Text{text=" + JavaSide.c_sUnpaid + "}", player.Command("show " + c_sPublic + "PanelTip"));
-        }
-    }
+            player.WaitShown(c_sPublic + "PanelTip", "Text : Text{text=" + JavaSide.c_sUnpaid + "}");
+            player.Command("click " + c_sPublic + "PanelTip/PanelContent/ButtonSure");
+            player.Command("click UIPlaza/PanelShangCheng/PanelShangCheng/PanelContent/ButtonExit");
 
-    /// <summary>
-    /// In the own build the WeChat button signs in through WeChat and the web login to the hall; the
-    /// activity page's charge message then opens the shop.
-    /// </summary>
-    [Fact]
-    public void WeChatSignInReachesTheHallAndTheActivityPageChargeOpensTheShop()
-    {
-        using (PlayerSession player = StartLogin("0"))
-        {
-            player.Command("click UILogin/LoginBtns/BtnWXLogin");
-            WaitForHall(player);
-            player.Command("click UIPlaza/PanelFuncBtns2/Btn_0/Button");
-            player.WaitFor("^Phone web view: loaded ");
-            Assert.Contains("PanelActivity : ", player.Command("show UIPlaza"));
-            Assert.DoesNotContain("PanelShangCheng : ", player.Command("show UIPlaza/PanelShangCheng"));
-            player.Command("phone tap 充值");
-            player.Command("wait 0.5");
-            Assert.Contains("PanelShangCheng : ", player.Command("show UIPlaza/PanelShangCheng"));
-            Assert.DoesNotContain("PanelActivity : ", player.Command("show UIPlaza"));
+            player.Command("click UIPlaza/PanelFuncBtns1/Btn_1/Button");
+            player.Command("click UIPlaza/PanelYueKaGuiZu/PanelContent/ButtonPay");
+            player.WaitFor("u8_refreshCoin");
+            player.WaitShown(c_sPublic + "PanelTip", "Text : Text{text=" + JavaSide.c_sUnpaid + "}");
+
+            player.Command("click UIPlaza/ButtonExit");
+            player.Command("click " + c_sPublic + "PanelTipExit/PanelContent/ButtonSure");
+            player.WaitFor("^Loading scene 1$");
+            player.WaitFor("^Phone channel SDK: logoutSdk$");
         }
     }
 
@@ -81,7 +63,7 @@ public class SdkTests
     [Fact]
     public void EscapeOnTheChannelLoginExitsThroughTheChannelSdk()
     {
-        using (PlayerSession player = StartLogin("1"))
+        using (PlayerSession player = PlayerSession.AtLogin("1"))
         {
             try
             {

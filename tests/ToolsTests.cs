@@ -49,7 +49,7 @@ public class ToolsTests
             string client = File.ReadAllText(Path.Combine(player.DataPath, "Path", "Client", "4_5.txt"));
             Assert.Equal(client, File.ReadAllText(Path.Combine(player.DataPath, "Path", "Server", "path", "scene", "5.dat")));
             List<PathPointItem> path = ReadTextAsset.ReadPath(client);
-            AssertNear(-10, 20, path[0], 6);        // the first sample is one fixed step (0.065 s) along
+            AssertNear(-10, 20, path[0], 10);       // the first sample is a fixed step (0.065 s) and a frame along
             Assert.Contains(path, p => System.Math.Abs(p.v3Point.x - 64) < 3 && System.Math.Abs(p.v3Point.y - 50) < 3);     // within half a step
             AssertNear(138, 20, path[path.Count - 1], 8);        // the last sample: within a step or so of the end, as frames fall
         }
@@ -68,7 +68,7 @@ public class ToolsTests
             player.WaitFor("CurveByPoint-> route written:7");
             List<PathPointItem> path = ReadTextAsset.ReadPath(File.ReadAllText(Path.Combine(player.DataPath, "Path", "Client", "0_7.txt")));
             Assert.True(path.Count > 20);
-            AssertNear(-10, 40, path[0], 6);        // the first sample is one fixed step (0.065 s) along
+            AssertNear(-10, 40, path[0], 10);       // the first sample is a fixed step (0.065 s) and a frame along
             AssertNear(140, 40, path[path.Count - 1]);
             Assert.True(File.Exists(Path.Combine(player.DataPath, "Path", "Server", "path", "small", "7.dat")));
         }

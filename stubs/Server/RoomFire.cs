@@ -94,7 +94,6 @@ namespace Server
                 return;
             }
             link.User.Gold -= lCost;
-            Console.WriteLine("DEBUGFIRE " + link.User.Gold + " t=" + fire.time_ + " now=" + uNow);
             // The client stamps the shot with its estimate of our clock; a stamp from the future or
             // older than the clients' own 2 s limit is taken as now.
             uint uStart = uNow - fire.time_ < 2000 ? fire.time_ : uNow;

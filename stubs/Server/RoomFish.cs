@@ -1,8 +1,9 @@
 // Stands in for the fishing-room server's fish: each table's fish, spawned on the client's own path and
 // formation files (src/StreamingAssets: path_*, shape_<id>, the GameCfg prices, the fish prefabs' hit
 // boxes) and kept where the clients' FishMove shows them (0.065 s per path point); single fish (107),
-// mixed groups (141), formations (999), the boss and group warnings (148), the tides (100), and the time
-// check (204 -> 111) the clients place fish and bullets by.
+// mixed groups (141), formations (999), the boss and group warnings (148), the tides (100), the fish
+// still frozen for a client that joins (152), and the time check (204 -> 111) the clients place fish
+// and bullets by.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -185,8 +186,8 @@ namespace Server
         private const int c_nMaxFish = 40;
         private const uint c_uWarning = 3000;           // a warning comes that long before its fish
 
-        public uint TidePeriod = 180000;                // ms between tides
-        public const int c_nScenes = 4;                 // backgrounds BackGround0..3
+        private const uint c_uTidePeriod = 180000;      // ms between tides
+        private const int c_nScenes = 4;                // backgrounds BackGround0..3
 
         private class TableFish
         {
@@ -329,7 +330,7 @@ namespace Server
             table.Later.Add(new KeyValuePair<uint, Action>(uNow + 2000, () => Send(table, GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_Scene_Coming, new CMD_GameScene.CMD_S_Scene_Coming { time_ = RoomService.Now })));
             table.Later.Add(new KeyValuePair<uint, Action>(uNow + 2000 + c_uWarning, () => Formation(seat, nShape)));
             table.NextSpawn = uNow + 2000 + c_uWarning + (uint)(FishFiles.Shapes[nShape].fSceneDuration * 500);
-            table.NextTide = uNow + TidePeriod;
+            table.NextTide = uNow + c_uTidePeriod;
         }
 
         public byte Scene(RoomSeat seat)
@@ -373,7 +374,7 @@ namespace Server
             if (!m_dtyTables.TryGetValue(seat.Table, out table))
             {
                 uint uNow = RoomService.Now;
-                table = new TableFish { Seat = seat, NextSpawn = uNow, NextTide = uNow + TidePeriod };
+                table = new TableFish { Seat = seat, NextSpawn = uNow, NextTide = uNow + c_uTidePeriod };
                 m_dtyTables[seat.Table] = table;
                 // A table that opens has fish at once: some already on their way.
                 for (int i = 0; i < 8; i++)
