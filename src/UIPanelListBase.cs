@@ -7,7 +7,7 @@ using System;
 /// </summary>
 public class UIPanelListBase : UIPanelBase
 {
-    private Action AcHideCallBack;//上一级活动
+    private Action AcHideCallBack;// the queue step that follows
 
     public void SetHideCallBack(int nHideID, Action AcHideCallBack)
     {

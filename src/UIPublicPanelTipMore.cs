@@ -12,10 +12,10 @@ public class UIPublicPanelTipMore : UIPanelBase
 
     public enum EnBtnType
     {
-        HuoDe,//获得
-        BuL,//不了
-        QianWang,//前往
-        KaiQi,//开启
+        HuoDe,// get
+        BuL,// not now
+        QianWang,// go
+        KaiQi,// open
     }
     private string[] m_aryBtnText = { "获得", "不了", "前往", "开启" };
 
