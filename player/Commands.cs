@@ -99,7 +99,6 @@ namespace Player
                 int index = 0;
                 int br = part.LastIndexOf('[');
                 if (br > 0 && part.EndsWith("]") && int.TryParse(part.Substring(br + 1, part.Length - br - 2), out index)) name = part.Substring(0, br);
-                else index = 0;
                 found = level.Where(g => g.name == name && (inactive || g.activeSelf)).Skip(index).FirstOrDefault();
                 if (found == null) throw new CommandError("no " + (inactive ? "" : "active ") + "object " + path);
                 level = Children(found);
@@ -118,28 +117,26 @@ namespace Player
         {
             bool inactive = rest == "-a" || rest.StartsWith("-a ");
             if (inactive) rest = rest.Substring(2).Trim();
-            s_bPositions = rest == "-p" || rest.StartsWith("-p ");
-            if (s_bPositions) rest = rest.Substring(2).Trim();
+            bool positions = rest == "-p" || rest.StartsWith("-p ");
+            if (positions) rest = rest.Substring(2).Trim();
             StringBuilder sb = new StringBuilder();
             if (rest.Length == 0)
             {
                 foreach (GameObject r in EngineHost.Roots())
-                    if (inactive || r.activeSelf) Describe(r, 0, inactive, sb);
+                    if (inactive || r.activeSelf) Describe(r, 0, inactive, positions, sb);
             }
-            else Describe(Find(rest, inactive), 0, inactive, sb);
+            else Describe(Find(rest, inactive), 0, inactive, positions, sb);
             Console.Write(sb.ToString());
             yield break;
         }
 
-        // show -p: each object's local position (and rotation when it has one), as the editor's inspector does.
-        static bool s_bPositions;
-
-        static void Describe(GameObject go, int depth, bool inactive, StringBuilder sb)
+        // positions (show -p): each object's local position (and rotation when it has one), as the editor's inspector does.
+        static void Describe(GameObject go, int depth, bool inactive, bool positions, StringBuilder sb)
         {
             sb.Append(' ', depth * 2).Append(go.name);
             List<string> items = new List<string>();
             if (!go.activeSelf) items.Add("active=false");
-            if (s_bPositions)
+            if (positions)
                 items.Add("Transform{localPosition=" + go.transform.localPosition + (go.transform.localEulerAngles == Vector3.zero ? "" : "; localEulerAngles=" + go.transform.localEulerAngles) + "}");
             foreach (Component c in EngineHost.ComponentsOf(go))
             {
@@ -157,7 +154,7 @@ namespace Player
             if (items.Count > 0) sb.Append(" : ").Append(string.Join(" ", items));
             sb.Append('\n');
             foreach (GameObject child in Children(go))
-                if (inactive || child.activeSelf) Describe(child, depth + 1, inactive, sb);
+                if (inactive || child.activeSelf) Describe(child, depth + 1, inactive, positions, sb);
         }
 
         static string Escape(string s) { return (s ?? "").Replace("\\", "\\\\").Replace("\n", "\\n").Replace("\r", ""); }

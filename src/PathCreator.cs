@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Editor helper of the path recorders (RE_getroute): its menu item starts the recorders m_routes
-/// for one path type; it counts the routes whose files are written.
+/// for one path type and logs each route whose files are written.
 /// </summary>
 public class PathCreator : MonoBehaviour
 {
@@ -12,9 +12,18 @@ public class PathCreator : MonoBehaviour
     public GetRouteByPoint.EmPathType m_emPathType;
     public RE_getroute[] m_routes;
 
-    [HideInInspector]
-    public int alcount;
-    private int m_iLogged;
+    private int m_iCount;
+
+    // Routes whose files are written (RE_getroute adds one each).
+    public int alcount
+    {
+        get { return m_iCount; }
+        set
+        {
+            m_iCount = value;
+            Debug.Log(TAG + "routes written:" + m_iCount);
+        }
+    }
 
     void Awake()
     {
@@ -28,15 +37,6 @@ public class PathCreator : MonoBehaviour
         {
             // Server files go to a folder named after the type, client files are "<type number>_<path>".
             route.SetBegin(m_emPathType.ToString(), ((int)m_emPathType).ToString());
-        }
-    }
-
-    void Update()
-    {
-        if (alcount > m_iLogged)
-        {
-            m_iLogged = alcount;
-            Debug.Log(TAG + "routes written:" + alcount);
         }
     }
 }

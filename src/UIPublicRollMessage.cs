@@ -20,7 +20,6 @@ public class UIPublicRollMessage : UIPanelBase
     /// Scroll speed in UI units per second.
     /// </summary>
     private float m_fSpeed = 120f;
-    private bool m_bRolling;
 
     void Awake()
     {
@@ -38,7 +37,7 @@ public class UIPublicRollMessage : UIPanelBase
     public void AddMsg(string sMsg)
     {
         m_quMsg.Enqueue(sMsg);
-        if (!m_bRolling)
+        if (!ShowState)
         {
             RollNext();
         }
@@ -47,14 +46,12 @@ public class UIPublicRollMessage : UIPanelBase
     public void ClearMsg()
     {
         m_quMsg.Clear();
-        m_bRolling = false;
         Hide(false);
     }
 
     private void RollNext()
     {
-        m_bRolling = m_quMsg.Count > 0;
-        if (!m_bRolling)
+        if (m_quMsg.Count == 0)
         {
             Hide(false);
             return;
@@ -67,7 +64,7 @@ public class UIPublicRollMessage : UIPanelBase
 
     void Update()
     {
-        if (!m_bRolling)
+        if (!ShowState)
         {
             return;
         }

@@ -15,7 +15,6 @@ public class UIPublicSmallTip : UIPanelBase
     private Text m_txTip;
     private Queue<string> m_quMsg = new Queue<string>();
     private float m_fShowTime = 2f;
-    private bool m_bShowing;
 
     void Awake()
     {
@@ -35,7 +34,7 @@ public class UIPublicSmallTip : UIPanelBase
     public void AddMsg(string sMsg, int nType = 0)
     {
         m_quMsg.Enqueue(sMsg);
-        if (!m_bShowing)
+        if (!ShowState)
         {
             ShowNext();
         }
@@ -43,8 +42,7 @@ public class UIPublicSmallTip : UIPanelBase
 
     private void ShowNext()
     {
-        m_bShowing = m_quMsg.Count > 0;
-        if (!m_bShowing)
+        if (m_quMsg.Count == 0)
         {
             Hide(false);
             return;

@@ -20,12 +20,9 @@ public class FishingTests
     /// </summary>
     private static PlayerSession EnterRoom()
     {
-        PlayerSession player = new PlayerSession(("PLAYER_QUDAO", "0"));
-        player.WaitFor("^Loading scene 1$");
-        player.Command("wait 2");
+        PlayerSession player = PlayerSession.AtLogin("0");
         player.Command("click UILogin/LoginBtns/BtnWXLogin");
-        player.WaitFor("^Loading scene 3$", 60);
-        player.Command("wait 2");
+        player.WaitForHall();
         player.Command("click UIPlaza/ButtonQuickStart");
         player.WaitFor("^Loading scene 4$", 60);
         player.Command("wait 3");

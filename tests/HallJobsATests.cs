@@ -94,7 +94,7 @@ public class HallJobsATests
         player.WaitFor("^Loading scene 4$", 60);
         player.Command("wait 1");
         uint uUserID = Read(sAccount, u => u.UserID);
-        Assert.True(m_Servers.Rooms.Single(r => r.Config.ServerID == wServerID).Seated(uUserID));
+        Assert.NotNull(m_Servers.Rooms.Single(r => r.Config.ServerID == wServerID).SeatOf(uUserID));
     }
 
     private static void Click2(PlayerSession player, string sPath)
@@ -105,15 +105,18 @@ public class HallJobsATests
         player.Command("wait 0.5");
     }
 
-    private string LastOrderOf(string sAccount, int nSubPayType, int nRmb)
+    // Pays on the order chooser: the pay SDK answers unpaid and the shop says so; the server holds
+    // the user's last order of that kind and price, unpaid.
+    private void PayEndsUnpaid(PlayerSession player, string sAccount, int nSubPayType, int nRmb)
     {
+        player.Command("click " + c_sOrderPay + "ButtonPay");
+        player.WaitShown(c_sPublic + "PanelTip", "支付未完成");
         lock (m_Servers.State)
         {
             uint uUserID = m_Servers.State.FindAccount(sAccount).UserID;
             OrderRecord order = m_Servers.State.Orders.Values.Where(o => o.UserID == uUserID && o.SubPayType == nSubPayType && o.Rmb == nRmb).LastOrDefault();
             Assert.NotNull(order);
             Assert.False(order.Paid);
-            return order.OrderNum;
         }
     }
 
@@ -261,10 +264,8 @@ public class HallJobsATests
             player.Command("click " + c_sShop + "PanelScrollViewList/ScrollView_0/Viewport/Content/Item(Clone)[2]/ButtonBuy");
             Assert.Contains("TextPrice : Text{text=98元}", player.Command("show " + c_sPublic + "PanelOrderPay"));
             player.Command("click " + c_sOrderPay + "PanelPaySelect/ItemALI");
-            player.Command("click " + c_sOrderPay + "ButtonPay");
-            player.WaitShown(c_sPublic + "PanelTip", "支付未完成");
+            PayEndsUnpaid(player, "hallashop1", 0, 98);
             Assert.Contains("Phone activity: Alipay order", player.Output);
-            LastOrderOf("hallashop1", 0, 98);
             Assert.Equal(20L, Read("hallashop1", u => u.Diamond));
         }
     }
@@ -335,9 +336,7 @@ public class HallJobsATests
             player.Command("click UIPlaza/PanelFuncBtns1/Btn_2/Button");
             Assert.Contains("TextName : Text{text=云钻 50个}", player.Command("show UIPlaza/PanelShouChong"));
             player.Command("click UIPlaza/PanelShouChong/PanelContent/ButtonPay");
-            player.Command("click " + c_sOrderPay + "ButtonPay");
-            player.WaitShown(c_sPublic + "PanelTip", "支付未完成");
-            LastOrderOf("hallapack1", 2, 1);
+            PayEndsUnpaid(player, "hallapack1", 2, 1);
             player.Command("click " + c_sPublic + "PanelTip/PanelContent/ButtonSure");
             player.Command("click " + c_sOrderPay + "ButtonExit");
             player.Command("click UIPlaza/PanelShouChong/PanelContent/ButtonExit");
@@ -346,10 +345,8 @@ public class HallJobsATests
             Assert.Contains("TextCount : Text{text=x30000}", player.Command("show UIPlaza/PanelTeHui"));
             player.Command("click UIPlaza/PanelTeHui/PanelContent/ButtonPay");
             player.Command("click " + c_sOrderPay + "PanelPaySelect/ItemWX");
-            player.Command("click " + c_sOrderPay + "ButtonPay");
-            player.WaitShown(c_sPublic + "PanelTip", "支付未完成");
+            PayEndsUnpaid(player, "hallapack1", 4, 3);
             Assert.Contains("Phone activity: WeChat pay", player.Output);
-            LastOrderOf("hallapack1", 4, 3);
             Assert.Equal((20000L, 20L), Read("hallapack1", u => (u.Gold, u.Diamond)));
         }
     }
@@ -371,9 +368,7 @@ public class HallJobsATests
             Assert.Contains("TextLeftTime : Text{text=10天}", player.Command("show UIPlaza/PanelYueKaGuiZu/PanelContent/PanelXuQi"));
             player.Command("click UIPlaza/PanelYueKaGuiZu/PanelContent/PanelXuQi/ButtonXuFei");
             Assert.Contains("TextName : Text{text=月卡", player.Command("show " + c_sPublic + "PanelOrderPay"));
-            player.Command("click " + c_sOrderPay + "ButtonPay");
-            player.WaitShown(c_sPublic + "PanelTip", "支付未完成");
-            LastOrderOf("hallapack2", 3, 28);
+            PayEndsUnpaid(player, "hallapack2", 3, 28);
             player.Command("click " + c_sPublic + "PanelTip/PanelContent/ButtonSure");
             player.Command("click " + c_sOrderPay + "ButtonExit");
             player.Command("click UIPlaza/PanelYueKaGuiZu/PanelContent/ButtonExit");
@@ -382,9 +377,7 @@ public class HallJobsATests
             player.Command("click UIPlaza/PanelFuncBtns1/Btn_4/Button");
             Assert.Contains("TextPrice : Text{text=6元}", player.Command("show UIPlaza/PanelMeiRiLiBao"));
             player.Command("click UIPlaza/PanelMeiRiLiBao/PanelContent/ButtonPay");
-            player.Command("click " + c_sOrderPay + "ButtonPay");
-            player.WaitShown(c_sPublic + "PanelTip", "支付未完成");
-            LastOrderOf("hallapack2", 5, 6);
+            PayEndsUnpaid(player, "hallapack2", 5, 6);
         }
     }
 }

@@ -31,10 +31,7 @@ public class HallTests
         {
             using (PlayerSession player = PlayerSession.AtLogin("0", sData))
             {
-                player.Command("click UILogin/LoginBtns/Btn91YLogin");
-                player.Command("type " + c_sLogin + "InputFieldAccount hallsaved1");
-                player.Command("type " + c_sLogin + "InputFieldPwd secret1");
-                player.Command("click " + c_sLogin + "ButtonLogin");
+                HallJobsATests.LoginTyped(player, "hallsaved1", "secret1");
                 player.Command("click UILogin/btnSet");
                 Assert.DoesNotMatch(reMusicOff, player.Command("show " + c_sPublic + "PanelGameSet"));
                 player.Command("click " + c_sPublic + "PanelGameSet/PanelContent/ButtonMusic");

@@ -16,8 +16,7 @@ public class PlayerTests
     {
         using (PlayerSession player = new PlayerSession(("PLAYER_QUDAO", "0"), ("PLAYER_VERSION", "2.3.4")))
         {
-            player.WaitFor("^Loading scene 1$");
-            player.Command("wait 0.5");
+            player.WaitForLogin();
             string shown = player.Command("show UILogin");
             Assert.Contains("TextVersion : Text{text=v2.3.4}", shown);
             Assert.Contains("Btn91YLogin :", shown);

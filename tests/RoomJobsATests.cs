@@ -30,7 +30,7 @@ public class RoomJobsATests
     // A new account, set up on the server, logged in from the account panel and quick-started (the
     // highest room its cannon and gold let it in); returns once the client is in the fishing scene and
     // has asked for the table's fish.
-    internal static PlayerSession EnterRoom(GameServers servers, string sAccount, out UserRecord user, out RoomService room, Action<UserRecord> acSetUp = null)
+    internal static PlayerSession EnterRoom(GameServers servers, string sAccount, out UserRecord user, out RoomService room, out RoomSeat seat, Action<UserRecord> acSetUp = null)
     {
         lock (servers.State)
         {
@@ -46,13 +46,14 @@ public class RoomJobsATests
         RoomService found = null;
         Until(() => (found = servers.Rooms.FirstOrDefault(r => r.SeatOf(uUserID) != null)) != null && found.SeatOf(uUserID).FishSent, 30);
         room = found;
+        seat = found.SeatOf(uUserID);
         player.Command("wait 0.5");
         return player;
     }
 
-    private PlayerSession EnterRoom(string sAccount, out UserRecord user, Action<UserRecord> acSetUp = null)
+    private PlayerSession EnterRoom(string sAccount, out UserRecord user, out RoomSeat seat, Action<UserRecord> acSetUp = null)
     {
-        return EnterRoom(m_Servers, sAccount, out user, out m_Room, acSetUp);
+        return EnterRoom(m_Servers, sAccount, out user, out m_Room, out seat, acSetUp);
     }
 
     internal static void Until(Func<bool> done, double fSeconds = 10)
@@ -63,25 +64,6 @@ public class RoomJobsATests
             Assert.True(DateTime.UtcNow < end, "timed out");
             Thread.Sleep(100);
         }
-    }
-
-    // Shows a path until it is there and its listing has the text.
-    internal static string ShowUntil(PlayerSession player, string sPath, string sText, double fSeconds = 10)
-    {
-        string sShown = null;
-        Until(() =>
-        {
-            try
-            {
-                sShown = player.Command("show " + sPath);
-            }
-            catch (InvalidOperationException)
-            {
-                return false;
-            }
-            return sShown.Contains(sText);
-        }, fSeconds);
-        return sShown;
     }
 
     private T Read<T>(Func<T> read)
@@ -116,9 +98,8 @@ public class RoomJobsATests
     [Fact]
     public void EnterShowsTheSeatAndASecondPlayerComesAndGoes()
     {
-        using (PlayerSession first = EnterRoom("roomaenter1", out UserRecord userA, u => { u.Gold = 23456; u.Diamond = 17; u.LockLevel = 3; }))
+        using (PlayerSession first = EnterRoom("roomaenter1", out _, out RoomSeat seatA, u => { u.Gold = 23456; u.Diamond = 17; u.LockLevel = 3; }))
         {
-            RoomSeat seatA = m_Room.SeatOf(userA.UserID);
             string sSelf = first.Command("show " + Seat(seatA));
             Assert.Contains("TextGold : Text{text=23456}", sSelf);
             Assert.Contains("TextDiamond : Text{text=17}", sSelf);
@@ -126,14 +107,13 @@ public class RoomJobsATests
             Assert.Contains("BackGround" + m_Room.Fish.Scene(seatA), first.Command("show BG"));
 
             RoomSeat seatB;
-            using (PlayerSession second = EnterRoom("roomaenter2", out UserRecord userB, u => u.Gold = 3456))
+            using (PlayerSession second = EnterRoom("roomaenter2", out _, out seatB, u => u.Gold = 3456))
             {
-                seatB = m_Room.SeatOf(userB.UserID);
                 Assert.Equal(seatA.Table, seatB.Table);
-                ShowUntil(first, Seat(seatB) + "/PanelPlayerInfoOther", "TextGold : Text{text=3456}");
+                first.WaitShown(Seat(seatB) + "/PanelPlayerInfoOther", "TextGold : Text{text=3456}");
                 Assert.Contains("TextGold : Text{text=23456}", second.Command("show " + Seat(seatA) + "/PanelPlayerInfoOther"));
             }
-            ShowUntil(first, "UICtr/Players/Player" + seatB.Chair, "PanelNoPlayer");
+            first.WaitShown("UICtr/Players/Player" + seatB.Chair, "PanelNoPlayer");
         }
     }
 
@@ -144,14 +124,13 @@ public class RoomJobsATests
     [Fact]
     public void FishSwimWhereTheServerHasThemAndTheTideBringsAFormation()
     {
-        using (PlayerSession player = EnterRoom("roomafish1", out UserRecord user))
+        using (PlayerSession player = EnterRoom("roomafish1", out _, out RoomSeat seat))
         {
-            RoomSeat seat = m_Room.SeatOf(user.UserID);
             lock (m_Servers.State)
             {
                 m_Room.Fish.Spawn(seat, 10, CMD_GameScene.PATH_TYPE_BIG, 0);
             }
-            ShowUntil(player, "GameLogic/FatherFish", "Fish10(Clone)");
+            player.WaitShown("GameLogic/FatherFish", "Fish10(Clone)");
             player.Command("wait 2");
 
             // Every clone the client shows is where the server has a fish (pixels, within one step).
@@ -169,8 +148,8 @@ public class RoomJobsATests
             {
                 m_Room.Fish.Tide(seat);
             }
-            ShowUntil(player, "UICtr/PanelWave", "ImageWave");
-            ShowUntil(player, "UICtr/PanelTipFishCome", "ImageGroupFish");
+            player.WaitShown("UICtr/PanelWave", "ImageWave");
+            player.WaitShown("UICtr/PanelTipFishCome", "ImageGroupFish");
             int nShape = 0;
             Until(() => (nShape = Read(() => m_Room.Fish.Listed(seat).Count(f => f.PathType == CMD_GameScene.PATH_TYPE_SCENE))) > 0);
             Until(() => Regex.Matches(player.Command("show GameLogic/FatherFish"), @"Fish\d+\(Clone\)").Count >= nShape);
@@ -179,7 +158,7 @@ public class RoomJobsATests
             {
                 m_Room.Fish.SpawnBoss(seat, 60);
             }
-            ShowUntil(player, "UICtr/PanelTipFishCome/PanelContent", "60");
+            player.WaitShown("UICtr/PanelTipFishCome/PanelContent", "60");
         }
     }
 
@@ -191,10 +170,9 @@ public class RoomJobsATests
     [Fact]
     public void FireTakesTheCostAndTheOtherSeatSeesTheBullets()
     {
-        using (PlayerSession first = EnterRoom("roomafire1", out UserRecord userA, u => u.LockLevel = 5))
-        using (PlayerSession second = EnterRoom("roomafire2", out UserRecord userB))
+        using (PlayerSession first = EnterRoom("roomafire1", out UserRecord userA, out RoomSeat seatA, u => u.LockLevel = 5))
+        using (PlayerSession second = EnterRoom("roomafire2", out _, out _))
         {
-            RoomSeat seatA = m_Room.SeatOf(userA.UserID);
             int nShots = 0, nRefused = 0;
             long lCaught = 0;
             Action<PacketLink, RoomSeat, bool> fired = (link, seat, bOk) => { if (seat == seatA) { if (bOk) nShots++; else nRefused++; } };
@@ -204,7 +182,7 @@ public class RoomJobsATests
             try
             {
                 first.Command(Mouse(new Vector2(640, 600), "down"));
-                ShowUntil(second, "UICtr/Bullets", "Bullet");
+                second.WaitShown("UICtr/Bullets", "Bullet");
                 first.Command(Mouse(new Vector2(640, 600), "up"));
                 Assert.True(nShots > 0);
                 Assert.Equal(20000 - 5 * nShots + lCaught, Read(() => userA.Gold));     // gun value 5 a shot
@@ -218,7 +196,7 @@ public class RoomJobsATests
                 Until(() => nRefused > 0);
                 first.Command(Mouse(new Vector2(640, 600), "up"));
                 // Refused, and short of the room's cheapest shot the seat goes bankrupt (PanelPoChan, gold 0).
-                string sSeat = ShowUntil(first, Seat(seatA), "PanelPoChan");
+                string sSeat = first.WaitShown(Seat(seatA), "PanelPoChan");
                 Assert.Contains("TextGold : Text{text=0}", sSeat);
                 Assert.Equal(0, Read(() => userA.Gold));
             }
@@ -238,9 +216,8 @@ public class RoomJobsATests
     [Fact]
     public void ShotsAtAFishCatchItAndTheGoldRisesByTheServersCatch()
     {
-        using (PlayerSession player = EnterRoom("roomacatch1", out UserRecord user))
+        using (PlayerSession player = EnterRoom("roomacatch1", out UserRecord user, out RoomSeat seat))
         {
-            RoomSeat seat = m_Room.SeatOf(user.UserID);
             List<CaughtFish> liCaught = new List<CaughtFish>();
             Action<PacketLink, RoomSeat, List<CaughtFish>> caught = (link, s, fish) => { if (s == seat) liCaught.AddRange(fish); };
             m_Room.Caught += caught;
@@ -264,7 +241,7 @@ public class RoomJobsATests
                 CaughtFish got = Read(() => liCaught.Single(c => c.Id == fish.Id));
                 Assert.Equal(30, got.Gold);                                  // price 30 x gun value 1
                 Assert.Contains("TipGoldNum", player.Command("show UICtr/TipNumParent"));
-                string sRing = ShowUntil(player, "UICtr/PanelColorRing", "ColorRingFish");
+                string sRing = player.WaitShown("UICtr/PanelColorRing", "ColorRingFish");
                 Assert.Contains("sprite=118_3", sRing);
                 Assert.Contains("sprite=118_0", sRing);
                 Until(() => player.Command("show " + Seat(seat) + "/PanelPlayerInfoSelf/TextGold").Contains("text=" + Read(() => user.Gold) + "}"));
@@ -285,30 +262,29 @@ public class RoomJobsATests
     public void CannonMultipleModelVipAndUnlockFollowTheServer()
     {
         // Cannon 40 and VIP 2 take it to the room of cannons 30 to 200 (the novice room has no VIP multiplier).
-        using (PlayerSession player = EnterRoom("roomacannon1", out UserRecord user, u => { u.LockLevel = 13; u.VipExperience = 30; u.Diamond = 100; }))
+        using (PlayerSession player = EnterRoom("roomacannon1", out UserRecord user, out RoomSeat seat, u => { u.LockLevel = 13; u.VipExperience = 30; u.Diamond = 100; }))
         {
-            RoomSeat seat = m_Room.SeatOf(user.UserID);
             string sSeat = Seat(seat);
             Assert.Equal(12, seat.CannonType);
 
             player.Command("click " + sSeat + "/PanelLevel/ButtonDown");
             Until(() => seat.CannonType == 11);
-            ShowUntil(player, sSeat + "/PanelLevel/PanelCost", "sprite=103_3");
+            player.WaitShown(sSeat + "/PanelLevel/PanelCost", "sprite=103_3");
 
             player.Command("click " + sSeat + "/ButtonWeapon");
             player.Command("click UICtr/PanelCannonModel/PanelContent/ScrollViewCannonModel/Viewport/Content/Item(Clone)[1]/ButtonItem");
-            ShowUntil(player, sSeat + "/PanelWeponFather", "UIWepon1");
+            player.WaitShown(sSeat + "/PanelWeponFather", "UIWepon1");
             Assert.Equal(1, seat.CannonModel);
 
             player.Command("click " + sSeat + "/PanelPlayerInfoSelf/PanelVipPlus/ButtonVipPlus");
             player.Command("click UICtr/PanelVipPlus/PanelContent/PanelVipPlusList/Item(Clone)[1]/ButtonItem");
-            ShowUntil(player, sSeat + "/PanelPlayerInfoSelf/PanelVipPlus/PanelVipPlusNum", "sprite=122_2");
+            player.WaitShown(sSeat + "/PanelPlayerInfoSelf/PanelVipPlus/PanelVipPlusNum", "sprite=122_2");
             Assert.Equal(2, seat.VipLevel);
 
             long lCost = Read(() => m_Servers.State.GetLock(13).Cost);
             player.Command("click UICtr/PanelUnlockParent/popupParent/HideParent/PanelPresent/ButtonUnlockAlready");
             Until(() => user.LockLevel == 14);
-            ShowUntil(player, sSeat + "/PanelPlayerInfoSelf/TextDiamond", "text=" + (100 - lCost) + "}");
+            player.WaitShown(sSeat + "/PanelPlayerInfoSelf/TextDiamond", "text=" + (100 - lCost) + "}");
 
             lock (m_Servers.State)
             {
@@ -316,7 +292,7 @@ public class RoomJobsATests
             }
             player.Command("wait 2");       // the button's click cooldown
             player.Command("click UICtr/PanelUnlockParent/popupParent/HideParent/PanelPresent/ButtonUnlockAlready");
-            ShowUntil(player, c_sTip, "云钻不足");
+            player.WaitShown(c_sTip, "云钻不足");
             Assert.Equal(14, user.LockLevel);
         }
     }

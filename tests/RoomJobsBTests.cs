@@ -28,9 +28,7 @@ public class RoomJobsBTests
 
     private PlayerSession EnterRoom(string sAccount, out UserRecord user, out RoomSeat seat, Action<UserRecord> acSetUp = null)
     {
-        PlayerSession player = RoomJobsATests.EnterRoom(m_Servers, sAccount, out user, out m_Room, acSetUp);
-        seat = m_Room.SeatOf(user.UserID);
-        return player;
+        return RoomJobsATests.EnterRoom(m_Servers, sAccount, out user, out m_Room, out seat, acSetUp);
     }
 
     private T Read<T>(Func<T> read)
@@ -109,18 +107,18 @@ public class RoomJobsBTests
         {
             string sBuff = RoomJobsATests.Seat(seat) + "/WeponBase/PropBuffParent";
             player.Command("click " + Prop(1) + "/ButtonItem");
-            RoomJobsATests.ShowUntil(player, "UICtr", "PanelFrozenBg");
+            player.WaitShown("UICtr", "PanelFrozenBg");
             Assert.True(Read(() => m_Room.Fish.Listed(seat).All(f => (int)(f.HoldUntil - RoomService.Now) > 5000)));
 
             player.Command("click " + Prop(2) + "/ButtonItem");
-            RoomJobsATests.ShowUntil(player, sBuff, "PropID2(Clone)");
+            player.WaitShown(sBuff, "PropID2(Clone)");
             Assert.Equal(2, (int)Read(() => seat.PowerTimesNow(RoomService.Now)));
 
             player.Command("click UICtr/PanelZhaohuan/PanelZhaohuan/ButtonZhaohuan");
             player.Command("click " + c_sPublic + "PanelTip/PanelContent/ButtonYes");
-            RoomJobsATests.ShowUntil(player, "UICtr/PanelTipFishCome", "60(Clone)");
+            player.WaitShown("UICtr/PanelTipFishCome", "60(Clone)");
             Assert.Equal(40 - 2 - 3 - 20, Read(() => user.Diamond));
-            RoomJobsATests.ShowUntil(player, RoomJobsATests.Seat(seat) + "/PanelPlayerInfoSelf/TextDiamond", "text=15}");
+            player.WaitShown(RoomJobsATests.Seat(seat) + "/PanelPlayerInfoSelf/TextDiamond", "text=15}");
 
             string sAutoFire = RoomJobsATests.Seat(seat) + "/PanelPlayerInfoSelf/PanelAutoFire";
             player.Command("click " + sAutoFire + "/ButtonAutoFire");
@@ -128,14 +126,14 @@ public class RoomJobsBTests
             player.Command("click " + sAutoFire + "/ButtonAutoFire");
 
             player.Command("click " + Prop(0) + "/ButtonAuto");
-            RoomJobsATests.ShowUntil(player, sBuff, "PropID0(Clone)");
+            player.WaitShown(sBuff, "PropID0(Clone)");
             Assert.Contains("Num : Image{sprite=17_1}", player.Command("show " + Prop(0)));
             Assert.Equal(1u, Read(() => user.Props[3]));
             Assert.True(Read(() => (int)(seat.LockUntil - RoomService.Now) > 15000));
 
             Write(() => user.Diamond = 0);
             player.Command("click " + Prop(3) + "/ButtonItem");
-            RoomJobsATests.ShowUntil(player, c_sTip, "您的道具已用完，云钻也不足！");
+            player.WaitShown(c_sTip, "您的道具已用完，云钻也不足！");
             Assert.DoesNotContain("PropID3", player.Command("show " + sBuff));
         }
     }
@@ -152,7 +150,7 @@ public class RoomJobsBTests
         {
             player.Command("click UICtr/PanelYuLei/ButtonYuLei");
             player.Command("click " + c_sYuLeiList + "Item(Clone)[5]/ButtonItem");
-            RoomJobsATests.ShowUntil(player, "UICtr/PanelYuLeiUse", "ButtonFire");
+            player.WaitShown("UICtr/PanelYuLeiUse", "ButtonFire");
 
             SwimFish fish = null;
             RoomJobsATests.Until(() => (fish = Read(() => Middle(seat, f => true))) != null, 20);
@@ -163,14 +161,14 @@ public class RoomJobsBTests
             Assert.Null(Read(() => m_Room.Fish.Find(seat, fish.Id)));
             Assert.Equal(20000 + lGold, Read(() => user.Gold));
             Assert.Equal(0u, Read(() => user.Props[15]));
-            RoomJobsATests.ShowUntil(player, RoomJobsATests.Seat(seat) + "/PanelPlayerInfoSelf/TextGold", "text=" + (20000 + lGold) + "}");
+            player.WaitShown(RoomJobsATests.Seat(seat) + "/PanelPlayerInfoSelf/TextGold", "text=" + (20000 + lGold) + "}");
 
             player.Command("wait 0.5");             // the list's click interval
             player.Command("click UICtr/PanelYuLei/ButtonYuLei");
             player.Command("click " + c_sYuLeiList + "ItemRate/ButtonItem");
             player.Command("click " + c_sYuLeiList + "ItemRate/ButtonItem");
             player.Command("click " + c_sYuLeiList + "Item(Clone)[5]/ButtonItem");
-            RoomJobsATests.ShowUntil(player, c_sTip, "您的鱼雷不足5个，云钻也不足！");
+            player.WaitShown(c_sTip, "您的鱼雷不足5个，云钻也不足！");
             Assert.Equal(20, Read(() => user.Diamond));
         }
     }
@@ -186,8 +184,8 @@ public class RoomJobsBTests
         using (PlayerSession player = EnterRoom("roombdrops1", out UserRecord user, out RoomSeat seat, u => { u.Experience = 999; u.CatchCount = 9; }))
         {
             ShootAt(player, seat, () => Middle(seat, f => f.Price < 10), () => user.CatchCount > 9);
-            RoomJobsATests.ShowUntil(player, "UICtr/PanelLevelUp", "您已升到2级");
-            string sMission = RoomJobsATests.ShowUntil(player, "UICtr/PanelMission", "TextDescribe : Text{text=捕获5条");
+            player.WaitShown("UICtr/PanelLevelUp", "您已升到2级");
+            string sMission = player.WaitShown("UICtr/PanelMission", "TextDescribe : Text{text=捕获5条");
             Assert.Contains("ImageFish : Image{sprite=108_" + Read(() => seat.Mission.mission_bird_type_) + "}", sMission);
             Assert.Equal(1u, Read(() => user.Props[4]));
             Assert.Contains("Num : Image{sprite=17_1}", player.Command("show " + Prop(1)));
@@ -203,7 +201,7 @@ public class RoomJobsBTests
             Assert.Equal(2u, Read(() => user.Props[15]));
             Assert.True(Read(() => user.Props[17]) > 0);
             Assert.True(Read(() => user.Diamond) >= lDiamond + 10);
-            RoomJobsATests.ShowUntil(player, RoomJobsATests.Seat(seat) + "/PanelPlayerInfoSelf/TextDiamond", "text=" + Read(() => user.Diamond) + "}");
+            player.WaitShown(RoomJobsATests.Seat(seat) + "/PanelPlayerInfoSelf/TextDiamond", "text=" + Read(() => user.Diamond) + "}");
             player.Command("click UICtr/PanelYuLei/ButtonYuLei");
             Assert.Contains("TextCount : Text{text=2}", player.Command("show " + c_sYuLeiList + "Item(Clone)[5]"));
 
@@ -216,7 +214,7 @@ public class RoomJobsBTests
                 lGoldBefore = user.Gold;
             });
             ShootAt(player, seat, () => Middle(seat, f => f.Type == wType), () => seat.Mission.mission_bird_count_ == 0);
-            RoomJobsATests.ShowUntil(player, "UICtr/PanelMission", "ImageBaoXiang");
+            player.WaitShown("UICtr/PanelMission", "ImageBaoXiang");
             Assert.True(Read(() => user.Gold) >= lGoldBefore + lReward - 60);       // a shot costs 1
         }
     }
@@ -232,11 +230,11 @@ public class RoomJobsBTests
         {
             player.Command("click UICtr/PanelBtns/PanelOnline/ButtonOnline");
             string sRows = "UICtr/PanelOnlineReward/PanelContent/ScrollViewOnline/Viewport/Content/Item(Clone)";
-            RoomJobsATests.ShowUntil(player, sRows + "[1]", "ButtonGet");
-            RoomJobsATests.ShowUntil(player, sRows + "[2]", "TextTime : Text{text=00:03:");
+            player.WaitShown(sRows + "[1]", "ButtonGet");
+            player.WaitShown(sRows + "[2]", "TextTime : Text{text=00:03:");
 
             player.Command("click UICtr/PanelOnlineReward/PanelContent/ButtonGet");
-            string sGot = RoomJobsATests.ShowUntil(player, c_sPublic + "PanelGetItem", "ImageIcon : Image{sprite=14_1}");
+            string sGot = player.WaitShown(c_sPublic + "PanelGetItem", "ImageIcon : Image{sprite=14_1}");
             Assert.Contains("ImageIcon : Image{sprite=14_0}", sGot);
             // the rows by online time up to 300 s, and the fixed-time rows whose hour has come
             uint uTaken = Read(() => user.OnlineRewardTaken);
@@ -246,7 +244,7 @@ public class RoomJobsBTests
             Assert.Equal(20 + liTaken.Where(r => r.dwPropID == 1).Sum(r => r.dwCount), Read(() => user.Diamond));
             player.Command("click " + c_sPublic + "PanelGetItem/PanelContent/ButtonSure");
             player.Command("click UICtr/PanelBtns/PanelOnline/ButtonOnline");
-            string sPanel = RoomJobsATests.ShowUntil(player, "UICtr/PanelOnlineReward/PanelContent", "ImageNoGet");
+            string sPanel = player.WaitShown("UICtr/PanelOnlineReward/PanelContent", "ImageNoGet");
             Assert.DoesNotContain("ButtonGet", sPanel);
         }
     }
@@ -261,12 +259,12 @@ public class RoomJobsBTests
         using (PlayerSession player = EnterRoom("roombrelief1", out UserRecord user, out RoomSeat seat, u => u.Gold = 1))
         {
             ShootOnce(player);
-            RoomJobsATests.ShowUntil(player, RoomJobsATests.Seat(seat), "PanelPoChan");
-            RoomJobsATests.ShowUntil(player, "UICtr/PanelReliefGold", "TextTime");
+            player.WaitShown(RoomJobsATests.Seat(seat), "PanelPoChan");
+            player.WaitShown("UICtr/PanelReliefGold", "TextTime");
             Assert.NotEqual(0u, Read(() => seat.BankruptSince));
-            RoomJobsATests.ShowUntil(player, "UICtr/PanelReliefGold", "ButtonGet", 15);
+            player.WaitShown("UICtr/PanelReliefGold", "ButtonGet", 15);
             player.Command("click UICtr/PanelReliefGold/PanelWait/PanelGet/ButtonGet");
-            RoomJobsATests.ShowUntil(player, "UICtr/PanelReliefGold", "恭喜成功领取2000鱼币!");
+            player.WaitShown("UICtr/PanelReliefGold", "恭喜成功领取2000鱼币!");
             Assert.Equal(2000, Read(() => user.Gold));
             Assert.Equal(1, Read(() => user.ReliefTimes));
             Assert.DoesNotContain("PanelPoChan", player.Command("show " + RoomJobsATests.Seat(seat)));
@@ -286,18 +284,18 @@ public class RoomJobsBTests
             string sChat = "UICtr/PanelChat/PanelContent/";
             second.Command("click " + RoomJobsATests.Seat(seatB) + "/PanelPlayerInfoSelf/PanelChat/ButtonChat");
             second.Command("click " + sChat + "ScrollViewEmoticon/Viewport/Content/Item(Clone)[2]");
-            RoomJobsATests.ShowUntil(first, "UICtr/PanelChatShow", "ItemEmoticon(Clone) : Image{sprite=121_3}");
-            RoomJobsATests.ShowUntil(second, "UICtr/PanelChatShow", "ItemEmoticon(Clone) : Image{sprite=121_3}");
+            first.WaitShown("UICtr/PanelChatShow", "ItemEmoticon(Clone) : Image{sprite=121_3}");
+            second.WaitShown("UICtr/PanelChatShow", "ItemEmoticon(Clone) : Image{sprite=121_3}");
 
             first.Command("click " + RoomJobsATests.Seat(seatA) + "/PanelPlayerInfoSelf/PanelChat/ButtonChat");
             first.Command("click " + sChat + "ButtonPhrases");
             first.Command("click " + sChat + "ScrollViewPhrases/Viewport/Content/Item(Clone)[1]");
-            RoomJobsATests.ShowUntil(second, "UICtr/PanelChatShow", "Text : Text{text=运气真好！}");
-            RoomJobsATests.ShowUntil(first, "UICtr/PanelChatShow", "Text : Text{text=运气真好！}");
+            second.WaitShown("UICtr/PanelChatShow", "Text : Text{text=运气真好！}");
+            first.WaitShown("UICtr/PanelChatShow", "Text : Text{text=运气真好！}");
 
             first.Command("click " + RoomJobsATests.Seat(seatA) + "/PanelPlayerInfoSelf/PanelChat/ButtonChat");
             first.Command("click " + sChat + "ScrollViewEmoticon/Viewport/Content/Item(Clone)[4]");
-            RoomJobsATests.ShowUntil(first, c_sTip, "VIP1以上才可使用");
+            first.WaitShown(c_sTip, "VIP1以上才可使用");
             second.Command("wait 0.5");
             Assert.DoesNotContain("121_5", second.Command("show UICtr/PanelChatShow"));
         }
@@ -314,10 +312,10 @@ public class RoomJobsBTests
         using (PlayerSession player = EnterRoom("roombmora1", out UserRecord user, out RoomSeat seat))
         {
             Write(() => m_Room.Social.OfferMora(seat));
-            RoomJobsATests.ShowUntil(player, "UICtr/PanelBtns", "ButtonMora");
+            player.WaitShown("UICtr/PanelBtns", "ButtonMora");
             player.Command("click UICtr/PanelBtns/PanelMora/ButtonMora");
             string sMora = "UICtr/PanelMora/PanelContent/";
-            RoomJobsATests.ShowUntil(player, sMora + "TextInning", "第1/5局");
+            player.WaitShown(sMora + "TextInning", "第1/5局");
 
             player.Command("click " + sMora + "ButtonShiTou");
             player.WaitFor("当局猜拳结果：");
@@ -325,15 +323,15 @@ public class RoomJobsBTests
             Assert.Matches("赢了！\\+500|输了|平局", sResult);
             Assert.Contains("TextWinGold : Text{text=" + Read(() => seat.MoraGold) + "}", player.Command("show " + sMora + "TextWinGold"));
 
-            RoomJobsATests.ShowUntil(player, sMora + "TextInning", "第2/5局");
+            player.WaitShown(sMora + "TextInning", "第2/5局");
             player.WaitFor("当局猜拳结果：.*\"system_aoto_\":1", 15);
 
-            RoomJobsATests.ShowUntil(player, sMora + "TextInning", "第3/5局");
+            player.WaitShown(sMora + "TextInning", "第3/5局");
             int nWon = Read(() => seat.MoraGold);
             player.Command("click " + sMora + "ButtonGiveUp");
             player.WaitFor("猜拳结束：.*\"play_inning_count_\":2");
             Assert.Equal(20000 + nWon, Read(() => user.Gold));
-            RoomJobsATests.ShowUntil(player, RoomJobsATests.Seat(seat) + "/PanelPlayerInfoSelf/TextGold", "text=" + (20000 + nWon) + "}");
+            player.WaitShown(RoomJobsATests.Seat(seat) + "/PanelPlayerInfoSelf/TextGold", "text=" + (20000 + nWon) + "}");
             Assert.DoesNotContain("ButtonMora", player.Command("show UICtr/PanelBtns"));
         }
     }
@@ -349,22 +347,22 @@ public class RoomJobsBTests
         using (PlayerSession player = EnterRoom("roombshare1", out UserRecord user, out RoomSeat seat, u => { u.Gold = 1; u.ReliefDay = DateTime.Today; u.ReliefTimes = 3; }))
         {
             ShootOnce(player);
-            RoomJobsATests.ShowUntil(player, c_sPublic + "PanelTip", "您没有足够的鱼币来上分，是否充值？");
+            player.WaitShown(c_sPublic + "PanelTip", "您没有足够的鱼币来上分，是否充值？");
             player.Command("click " + c_sPublic + "PanelTip/PanelContent/ButtonNo");
-            RoomJobsATests.ShowUntil(player, "UICtr/PanelShareGame", "TextName : Text{text=x3000}");
+            player.WaitShown("UICtr/PanelShareGame", "TextName : Text{text=x3000}");
             player.Command("click UICtr/PanelShareGame/PanelContent/ButtonShare");
-            RoomJobsATests.ShowUntil(player, c_sPublic + "PanelGetItem", "ImageIcon : Image{sprite=14_1}");
+            player.WaitShown(c_sPublic + "PanelGetItem", "ImageIcon : Image{sprite=14_1}");
             Assert.True(Read(() => user.Shared));
             Assert.Equal(3000, Read(() => user.Gold));
             Assert.Equal(25, Read(() => user.Diamond));
-            RoomJobsATests.ShowUntil(player, RoomJobsATests.Seat(seat) + "/PanelPlayerInfoSelf/TextGold", "text=3000}");
+            player.WaitShown(RoomJobsATests.Seat(seat) + "/PanelPlayerInfoSelf/TextGold", "text=3000}");
             player.Command("click " + c_sPublic + "PanelGetItem/PanelContent/ButtonSure");
 
             ShootOnce(player);                      // with gold again the seat is no longer bankrupt
             RoomJobsATests.Until(() => Read(() => seat.BankruptSince == 0));
             Write(() => user.Gold = 1);
             ShootOnce(player);
-            RoomJobsATests.ShowUntil(player, c_sPublic + "PanelTip", "您没有足够的鱼币来上分，是否充值？");
+            player.WaitShown(c_sPublic + "PanelTip", "您没有足够的鱼币来上分，是否充值？");
             player.Command("click " + c_sPublic + "PanelTip/PanelContent/ButtonNo");
             player.Command("wait 0.5");
             Assert.Throws<InvalidOperationException>(() => player.Command("show UICtr/PanelShareGame"));
@@ -384,16 +382,16 @@ public class RoomJobsBTests
             string sMenu = "UICtr/PanelMenu/";
             first.Command("click " + sMenu + "ButtonShow");
             first.Command("click " + sMenu + "PanelList/ButtonPay");
-            RoomJobsATests.ShowUntil(first, "UICtr/PanelShangCheng", "TextName : Text{text=6万}");
+            first.WaitShown("UICtr/PanelShangCheng", "TextName : Text{text=6万}");
             first.Command("click UICtr/PanelShangCheng/PanelShangCheng/PanelContent/ButtonExit");
             first.Command("click " + sMenu + "PanelList/ButtonSet");
-            RoomJobsATests.ShowUntil(first, c_sPublic + "PanelGameSet", "ButtonMusic");
+            first.WaitShown(c_sPublic + "PanelGameSet", "ButtonMusic");
             first.Command("click " + c_sPublic + "PanelGameSet/PanelContent/ButtonExit");
             first.Command("click " + sMenu + "PanelList/ButtonReturn");
             first.Command("click " + c_sPublic + "PanelTipExit/PanelContent/ButtonSure");
             first.WaitForHall();
             Assert.Contains("TextNum : Text{text=" + Read(() => userA.Gold) + "}", first.Command("show UIPlaza/PanelPersonInfo"));
-            RoomJobsATests.ShowUntil(second, "UICtr/Players/Player" + seatA.Chair, "PanelNoPlayer");
+            second.WaitShown("UICtr/Players/Player" + seatA.Chair, "PanelNoPlayer");
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using AndroidPhone;
 using Server;
 using Tests;
@@ -65,14 +64,7 @@ public class SdkTests
     {
         using (PlayerSession player = PlayerSession.AtLogin("1"))
         {
-            try
-            {
-                player.Command("key Escape");
-            }
-            catch (TimeoutException)
-            {
-                // The game quits within the key's frame, before the player acknowledges the key.
-            }
+            player.Command("key Escape");
             player.WaitFor("^\\[player\\] quit$");
         }
     }

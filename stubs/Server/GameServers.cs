@@ -1,4 +1,4 @@
-// Stands in for the game's servers: starts and stops the hall (TCP 9008), one room server per room
+// Stands in for the game's servers: starts the hall (TCP 9008), one room server per room
 // of the server list, and the web API (HTTP 80), all on 127.0.0.1 and sharing one ServerState.
 using System.Collections.Generic;
 using System.Linq;
@@ -26,13 +26,6 @@ namespace Server
             Rooms.ForEach(r => r.Start());
             Web.Start();
             return this;
-        }
-
-        public void Stop()
-        {
-            Web.Stop();
-            Rooms.ForEach(r => r.Stop());
-            Hall.Stop();
         }
 
         /// <summary>

@@ -49,7 +49,7 @@ namespace Server
             return user.MonthCardEnd > DateTime.Now && user.LastMonthReward.Date != DateTime.Today;
         }
 
-        private static GlobalDef.tagPropItemInfo[] Items(List<KeyValuePair<uint, uint>> liItems)
+        public static GlobalDef.tagPropItemInfo[] Items(List<KeyValuePair<uint, uint>> liItems)
         {
             return liItems.Select(p => new GlobalDef.tagPropItemInfo { dwPropID = p.Key, dwCount = p.Value }).ToArray();
         }
@@ -98,15 +98,25 @@ namespace Server
             });
         }
 
-        // The share reward is given once; later claims get a non-zero code.
+        /// <summary>
+        /// The share reward, given once per user (claimed in the hall or in a room): false when it was
+        /// taken before.
+        /// </summary>
+        public static bool GiveShareReward(ServerState state, UserRecord user)
+        {
+            if (user.Shared)
+            {
+                return false;
+            }
+            user.Shared = true;
+            state.ShareReward.ForEach(p => HallService.AddProp(user, p.Key, p.Value));
+            return true;
+        }
+
+        // Later claims get a non-zero code.
         private static void OnShareReward(ServerState state, PacketLink link, UserRecord user)
         {
-            bool bGive = !user.Shared;
-            if (bGive)
-            {
-                user.Shared = true;
-                state.ShareReward.ForEach(p => HallService.AddProp(user, p.Key, p.Value));
-            }
+            bool bGive = GiveShareReward(state, user);
             Console.WriteLine("HallDaily-> " + user.Accounts + " share reward " + (bGive ? "given" : "refused"));
             link.Send(GlobalDef.MDM_GP_LOGON, GlobalDef.SUB_GP_GET_SHARE_REWARD_RESULT_RESULT, new CMD_Plaza.CMD_GP_GetShareRewardResult { lCode = bGive ? 0 : 1 });
         }

@@ -23,7 +23,7 @@ namespace Server
             {
                 case CMD_Plaza.enTopType.enTop_Exp: return user.Experience;
                 case CMD_Plaza.enTopType.enTop_Gold: return user.Gold;
-                case CMD_Plaza.enTopType.enTop_Warhead: return Util.YuLeiLevelList.Sum(id => { uint u; user.Props.TryGetValue((uint)id, out u); return (long)u; });
+                case CMD_Plaza.enTopType.enTop_Warhead: return Util.YuLeiLevelList.Sum(id => (long)user.Props.GetValueOrDefault((uint)id));
                 case CMD_Plaza.enTopType.enTop_Pay: return user.VipExperience;
                 default: return user.Diamond;
             }

@@ -58,7 +58,7 @@ namespace Server
         private void OnCannonModel(PacketLink link, RoomSeat seat, byte[] aBody)
         {
             CMD_GameScene.CMD_C_Cannon_Level level = (CMD_GameScene.CMD_C_Cannon_Level)DataConvert.BytesToStruct(aBody, typeof(CMD_GameScene.CMD_C_Cannon_Level), true);
-            if (level.level_ > m_Hall.FishParam(link.User).nVipOrder)
+            if (level.level_ > m_State.GetVipLevel(link.User))
             {
                 Refuse(link, "VIP" + level.level_ + "才能使用此炮台！");
                 return;
@@ -70,7 +70,7 @@ namespace Server
         private void OnChangeVipPlus(PacketLink link, RoomSeat seat, byte[] aBody)
         {
             CMD_GameScene.CMD_C_Cannon_Vip_Plus plus = (CMD_GameScene.CMD_C_Cannon_Vip_Plus)DataConvert.BytesToStruct(aBody, typeof(CMD_GameScene.CMD_C_Cannon_Vip_Plus), true);
-            if (!m_State.VipTiers.Any(t => t.Level == plus.level_) || plus.level_ > m_Hall.FishParam(link.User).nVipOrder)
+            if (!m_State.VipTiers.Any(t => t.Level == plus.level_) || plus.level_ > m_State.GetVipLevel(link.User))
             {
                 Refuse(link, "成为VIP" + plus.level_ + "才能开启此倍率！");
                 return;

@@ -77,9 +77,7 @@ namespace Server
             if (fish.Price >= 30)
             {
                 HallService.AddProp(user, c_uRedStarPropID, 1);
-                uint uTotal;
-                user.Props.TryGetValue(c_uRedStarPropID, out uTotal);
-                CMD_GameScene.CMD_S_Drop_Red_Star star = new CMD_GameScene.CMD_S_Drop_Red_Star { chair_id_ = seat.Chair, bird_id_ = fish.Id, drop_count_ = 1, total_count_ = (ushort)uTotal };
+                CMD_GameScene.CMD_S_Drop_Red_Star star = new CMD_GameScene.CMD_S_Drop_Red_Star { chair_id_ = seat.Chair, bird_id_ = fish.Id, drop_count_ = 1, total_count_ = (ushort)user.Props[c_uRedStarPropID] };
                 m_Room.SendTable(seat, GlobalDef.MDM_GF_GAME, GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_Drop_Red_Star, star);
             }
             if (fish.Price >= 100)

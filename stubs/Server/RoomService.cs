@@ -47,23 +47,9 @@ namespace Server
             m_Listener.Start();
         }
 
-        public void Stop()
-        {
-            m_Listener.Stop();
-        }
-
         public int OnlineCount()
         {
             return m_liTables.Sum(t => t.Count(l => l != null));
-        }
-
-        // Whether the user sits at one of this room's tables now.
-        public bool Seated(uint uUserID)
-        {
-            lock (m_State)
-            {
-                return m_liTables.Any(t => t.Any(l => l != null && l.User != null && l.User.UserID == uUserID));
-            }
         }
 
         /// <summary>
@@ -259,7 +245,7 @@ namespace Server
                 scene_bigbird = HallService.Text(string.Empty, 128),
                 scene_hugebird = HallService.Text(string.Empty, 128),
                 scene_chestbird = HallService.Text(string.Empty, 128),
-                server_time_ = (uint)Environment.TickCount,
+                server_time_ = Now,
                 room_up_cannon_ = (ushort)Config.UpCannon,
                 room_down_cannon_ = (ushort)Config.MatchDraw,
                 info_size_ = Math.Min(aLocks.Length, aBuffer.Length),

@@ -62,21 +62,9 @@ namespace Server
         // The share reward (ServerState.ShareReward) is given once per user, in the hall or here.
         private void OnShareReward(PacketLink link, RoomSeat seat, byte[] aBody)
         {
-            UserRecord user = link.User;
-            GlobalDef.tagPropItemInfo[] aItems = new GlobalDef.tagPropItemInfo[10];
-            CMD_GameScene.CMD_S_ShareRewardResult result = new CMD_GameScene.CMD_S_ShareRewardResult { lCode = 1, PropItem = aItems };
-            if (!user.Shared)
-            {
-                user.Shared = true;
-                List<KeyValuePair<uint, uint>> liReward = m_State.ShareReward;
-                for (int i = 0; i < liReward.Count && i < aItems.Length; i++)
-                {
-                    HallService.AddProp(user, liReward[i].Key, liReward[i].Value);
-                    aItems[i] = new GlobalDef.tagPropItemInfo { dwPropID = liReward[i].Key, dwCount = liReward[i].Value };
-                }
-                result.lCode = 0;
-                result.wCount = (ushort)Math.Min(liReward.Count, aItems.Length);
-            }
+            bool bGiven = HallDaily.GiveShareReward(m_State, link.User);
+            List<KeyValuePair<uint, uint>> liReward = bGiven ? m_State.ShareReward : new List<KeyValuePair<uint, uint>>();
+            CMD_GameScene.CMD_S_ShareRewardResult result = new CMD_GameScene.CMD_S_ShareRewardResult { lCode = bGiven ? 0 : 1, wCount = (ushort)liReward.Count, PropItem = HallDaily.Items(liReward) };
             link.Send(GlobalDef.MDM_GF_GAME, GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_ShareRewardResult, result);
         }
 

@@ -1,7 +1,6 @@
 // Stands in for the fishing-room server's torpedoes: apply (218 -> 151, refused with 144) and throw
 // (216 -> 145 + 147). The throw is paid from the bag, or with diamonds when the bag has too few,
 // and catches every fish of the table within the blast around the hit point.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -70,7 +69,8 @@ namespace Server
             m_Room.SendTable(seat, GlobalDef.MDM_GF_GAME, GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_Use_Yu_Lei, thrown);
 
             uint uNow = RoomService.Now;
-            List<SwimFish> liHit = m_Room.Fish.Alive(seat).Where(f => f.OnScreen(uNow) && Distance(f.PositionAt(uNow), use.hit_pt_) <= c_fBlastRadius).Take(CMD_GameScene.MAX_BIRD_CATCH).ToList();
+            UnityEngine.Vector2 v2Hit = new UnityEngine.Vector2(use.hit_pt_.x, use.hit_pt_.y);
+            List<SwimFish> liHit = m_Room.Fish.Alive(seat).Where(f => f.OnScreen(uNow) && (f.PositionAt(uNow) - v2Hit).magnitude <= c_fBlastRadius).Take(CMD_GameScene.MAX_BIRD_CATCH).ToList();
             long lWorth = (long)m_State.Props.First(p => p.ID == uType).GoldPrice * uCount;
             long lGold = lWorth + liHit.Sum(f => (long)f.Price) * lWorth / 100;
             liHit.ForEach(f => m_Room.Fish.Remove(seat, f.Id));
@@ -79,13 +79,6 @@ namespace Server
             liHit.Select(f => f.Id).ToArray().CopyTo(aIds, 0);
             CMD_GameScene.CMD_S_Yu_Lei_Result result = new CMD_GameScene.CMD_S_Yu_Lei_Result { chair_id_ = seat.Chair, remove_bird_count_ = (ushort)liHit.Count, catch_gold_ = (uint)lGold, yulei_type_ = uType, yulei_count_ = uCount, bird_id_ = aIds };
             m_Room.SendTable(seat, GlobalDef.MDM_GF_GAME, GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_Use_Yu_Lei_Result, result);
-        }
-
-        private static float Distance(UnityEngine.Vector2 v2Fish, CMD_GameScene.Point point)
-        {
-            float fX = v2Fish.x - point.x;
-            float fY = v2Fish.y - point.y;
-            return (float)Math.Sqrt(fX * fX + fY * fY);
         }
     }
 }

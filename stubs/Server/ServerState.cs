@@ -85,7 +85,6 @@ namespace Server
         public ushort Port;
         public string Name;
         public int MatchDraw;                   // lowest cannon value
-        public int MatchDraw2;                  // novice room: highest cannon value let in
         public long MatchDraw3;                 // novice room: most gold let in
         public long LessScore;                  // least gold
         public int UpCannon;                    // highest cannon value
@@ -144,7 +143,7 @@ namespace Server
 
         public readonly List<RoomConfig> Rooms = new List<RoomConfig>
         {
-            new RoomConfig { ServerID = 8001, Port = 9101, Name = "新手渔场", MatchDraw = 1, MatchDraw2 = 30, MatchDraw3 = 200000, LessScore = 0, UpCannon = 30, AttributeEx = 1024 },
+            new RoomConfig { ServerID = 8001, Port = 9101, Name = "新手渔场", MatchDraw = 1, MatchDraw3 = 200000, LessScore = 0, UpCannon = 30, AttributeEx = 1024 },
             new RoomConfig { ServerID = 8002, Port = 9102, Name = "初级渔场", MatchDraw = 30, LessScore = 10000, UpCannon = 200 },
             new RoomConfig { ServerID = 8003, Port = 9103, Name = "中级渔场", MatchDraw = 200, LessScore = 100000, UpCannon = 500 },
             new RoomConfig { ServerID = 8004, Port = 9104, Name = "高级渔场", MatchDraw = 500, LessScore = 500000, UpCannon = 1000 },

@@ -56,11 +56,6 @@ namespace Server
             m_Listener.BeginGetContext(OnContext, null);
         }
 
-        public void Stop()
-        {
-            m_Listener.Close();
-        }
-
         private void OnContext(IAsyncResult ar)
         {
             HttpListenerContext context;

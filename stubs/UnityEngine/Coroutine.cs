@@ -22,7 +22,6 @@ namespace UnityEngine
         static readonly List<Coroutine> s_all = new List<Coroutine>();
 
         internal MonoBehaviour m_owner;
-        internal IEnumerator m_root;
         internal string m_methodName;
         readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal bool m_done;
@@ -38,7 +37,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine { m_owner = owner, m_root = routine, m_methodName = methodName };
+            Coroutine c = new Coroutine { m_owner = owner, m_methodName = methodName };
             c.m_stack.Push(routine);
             s_all.Add(c);
             c.Step();

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.UI.ScrollRect and Scrollbar. The scroll rect's own rectangle is the view
 // over its content; the normalized position (0..1 per axis, 1 = top) comes from where the content lies
 // in the view. When it changes (the content moved or resized), onValueChanged reports it in
-// LateUpdate and the linked scrollbars follow; setting a linked scrollbar's value scrolls the content.
+// LateUpdate and the linked horizontal scrollbar follows; setting its value scrolls the content.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -37,7 +37,7 @@ namespace UnityEngine.UI
         public class ScrollRectEvent : UnityEvent<Vector2> { }
 
         RectTransform m_Content;
-        Scrollbar m_horizontalScrollbar, m_verticalScrollbar;
+        Scrollbar m_horizontalScrollbar;
         Vector2 m_prev;
         bool m_hasPrev;
 
@@ -58,20 +58,12 @@ namespace UnityEngine.UI
         public Scrollbar horizontalScrollbar
         {
             get { return m_horizontalScrollbar; }
-            set { m_horizontalScrollbar = Link(m_horizontalScrollbar, value, 0); }
-        }
-
-        public Scrollbar verticalScrollbar
-        {
-            get { return m_verticalScrollbar; }
-            set { m_verticalScrollbar = Link(m_verticalScrollbar, value, 1); }
-        }
-
-        Scrollbar Link(Scrollbar old, Scrollbar bar, int axis)
-        {
-            if (old != null) old.m_onValue = null;
-            if (bar != null) bar.m_onValue = v => SetNormalized(axis, v);
-            return bar;
+            set
+            {
+                if (m_horizontalScrollbar != null) m_horizontalScrollbar.m_onValue = null;
+                if (value != null) value.m_onValue = v => SetNormalized(0, v);
+                m_horizontalScrollbar = value;
+            }
         }
 
         static float Min(Rect r, int axis) { return axis == 0 ? r.x : r.y; }
@@ -127,11 +119,7 @@ namespace UnityEngine.UI
             m_prev = pos;
             m_hasPrev = true;
             Rect view, cont;
-            if (Bounds(out view, out cont))
-            {
-                if (m_horizontalScrollbar != null) m_horizontalScrollbar.Show(pos.x, cont.width > 0f ? view.width / cont.width : 1f);
-                if (m_verticalScrollbar != null) m_verticalScrollbar.Show(pos.y, cont.height > 0f ? view.height / cont.height : 1f);
-            }
+            if (m_horizontalScrollbar != null && Bounds(out view, out cont)) m_horizontalScrollbar.Show(pos.x, cont.width > 0f ? view.width / cont.width : 1f);
             if (changed) onValueChanged.Invoke(pos);
         }
     }
