@@ -143,7 +143,7 @@ public class UIPublicPanelKeepOut : UIPanelBase {
 
     void ClickTipErrorSure()
     {
-        Debug.Log("UICommonPanelKeepOut-> ClickTipErrorSure 关闭大厅socket");
+        Debug.Log("UIPublicPanelKeepOut-> ClickTipErrorSure 关闭大厅socket");
         GlobalUnits.Instance().CloseRoomLoginSocket();
         GlobalUnits.Instance().CloseUserLoginSocket();
        

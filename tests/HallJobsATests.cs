@@ -120,7 +120,7 @@ public class HallJobsATests
         }
     }
 
-    // Issue 6 item 5, own build: a new account from the register panel; a wrong password gets the
+    // Own build: a new account from the register panel; a wrong password gets the
     // server's refusal on the login screen, the right one reaches the hall with the server's record.
     [Fact]
     public void RegisteredAccountIsRefusedAWrongPasswordAndLogsInWithTheRightOne()
@@ -150,7 +150,7 @@ public class HallJobsATests
         }
     }
 
-    // Job 1: the header shows the server's name, level bar, gold and diamonds; after a change on the
+    // The header shows the server's name, level bar, gold and diamonds; after a change on the
     // server, the activity page's refresh message asks 6/106, which brings the new values. The page's
     // charge message then opens the shop in place of the page.
     [Fact]
@@ -175,7 +175,7 @@ public class HallJobsATests
         }
     }
 
-    // Job 2: the first click on an island shows its room's limits; the second asks for the cannon it
+    // The first click on an island shows its room's limits; the second asks for the cannon it
     // lacks, whose unlock the server sells for diamonds (and refuses while it holds too few); then the
     // island enters its room.
     [Fact]
@@ -215,7 +215,7 @@ public class HallJobsATests
         }
     }
 
-    // Job 2, the mistakes: too little gold for a room offers the gold shop, and an unlock the hall's
+    // Rooms, the mistakes: too little gold for a room offers the gold shop, and an unlock the hall's
     // diamonds don't cover offers the diamond shop (the tip's two buttons); quick start then picks
     // the room the user can enter.
     [Fact]
@@ -246,7 +246,7 @@ public class HallJobsATests
         }
     }
 
-    // Job 3: the gold and diamond tabs list the server's prices; a row goes to the order chooser,
+    // The gold and diamond tabs list the server's prices; a row goes to the order chooser,
     // the server records the order, Alipay (the shop's ALI choice) answers unpaid and the shop says so.
     [Fact]
     public void ShopListsTheServersPricesAndItsPaymentEndsUnpaid()
@@ -270,7 +270,7 @@ public class HallJobsATests
         }
     }
 
-    // Job 3: props bought with diamonds (shop) or with gold (the bag's gold-only prop) change the
+    // Props bought with diamonds (shop) or with gold (the bag's gold-only prop) change the
     // balance and the bag as the server computed.
     [Fact]
     public void PropsBoughtWithDiamondsOrGoldChangeTheBalanceAndTheBag()
@@ -302,7 +302,7 @@ public class HallJobsATests
         }
     }
 
-    // Job 3, the mistake: a prop beyond the diamonds is refused by the shop itself, and one the
+    // Shop, the mistake: a prop beyond the diamonds is refused by the shop itself, and one the
     // server's balance no longer covers by the server; nothing changes.
     [Fact]
     public void PropPurchaseBeyondTheBalanceIsRefused()
@@ -326,7 +326,7 @@ public class HallJobsATests
         }
     }
 
-    // Job 4: the first-charge pack and the special offer open with their rewards; each pay places
+    // The first-charge pack and the special offer open with their rewards; each pay places
     // an order that the pay SDK (WeChat for the offer) leaves unpaid.
     [Fact]
     public void FirstChargeAndSpecialOfferShowTheirRewardsAndTheirPayEndsUnpaid()
@@ -351,7 +351,7 @@ public class HallJobsATests
         }
     }
 
-    // Job 4: with the special offer paid and a month card on the server, the month card shows the
+    // With the special offer paid and a month card on the server, the month card shows the
     // days it has left and its renewal's pay ends unpaid; the daily pack offers itself in place of
     // the offer and its pay ends unpaid.
     [Fact]

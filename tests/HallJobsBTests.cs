@@ -8,7 +8,7 @@ using Xunit;
 using static HallJobsATests;
 
 /// <summary>
-/// Issue 8 jobs 5-12 in the player against the servers' stand-in: VIP rewards, the hall's pop-up
+/// The hall's jobs in the player against the servers' stand-in: VIP rewards, the hall's pop-up
 /// queue with sign-in and the month card's reward, the bag, mail, friends, rankings, the side panels
 /// with the share reward, settings, service and leaving the hall. Where a job has two sides (or a
 /// second device), two players run against the one server. Each job also shows the refusal its code
@@ -92,7 +92,7 @@ public class HallJobsBTests
     }
 
     /// <summary>
-    /// Job 5: the VIP pages start at the tier the user's paid experience reached and browse left and
+    /// The VIP pages start at the tier the user's paid experience reached and browse left and
     /// right; a reached tier is claimed once. A second device that still shows the claim gets nothing.
     /// </summary>
     [Fact]
@@ -138,7 +138,7 @@ public class HallJobsBTests
     }
 
     /// <summary>
-    /// Job 6: the first hall entry queues the notice (its tabs switch the text), the daily sign-in
+    /// The first hall entry queues the notice (its tabs switch the text), the daily sign-in
     /// (day 3 of a row), the month card's reward and then the offer; a second device signed in
     /// meanwhile is refused both rewards.
     /// </summary>
@@ -184,7 +184,7 @@ public class HallJobsBTests
     }
 
     /// <summary>
-    /// Job 7: the bag's grid shows the user's props; prop info; selling adds gold; giving moves
+    /// The bag's grid shows the user's props; prop info; selling adds gold; giving moves
     /// torpedoes to another user by game id within the VIP allowance; an unknown id is refused by the
     /// server and too many by the panel.
     /// </summary>
@@ -243,7 +243,7 @@ public class HallJobsBTests
     }
 
     /// <summary>
-    /// Job 8: two gift mails in the list; opening one reads it, taking gives its items once (a second
+    /// Two gift mails in the list; opening one reads it, taking gives its items once (a second
     /// device taking again is refused), deleting removes one, and delete all the rest.
     /// </summary>
     [Fact]
@@ -298,7 +298,7 @@ public class HallJobsBTests
     }
 
     /// <summary>
-    /// Job 9 (search, add, requests): random users and a search by game id (an unknown id is refused,
+    /// Friends (search, add, requests): random users and a search by game id (an unknown id is refused,
     /// an empty one not sent); the request, with the apply text chosen, reaches the other user, who
     /// ignores an older request and accepts this one; asking an existing friend again is refused.
     /// </summary>
@@ -366,7 +366,7 @@ public class HallJobsBTests
     }
 
     /// <summary>
-    /// Job 9 (gifts, delete) and where mails come from: free gold (once a day: the row shows it sent)
+    /// Friends (gifts, delete) and where mails come from: free gold (once a day: the row shows it sent)
     /// and a torpedo from the bag within the VIP allowance reach the friend's mail; a friend without
     /// VIP is offered VIP instead of the gift panel; deleting a friend empties both lists.
     /// </summary>
@@ -428,7 +428,7 @@ public class HallJobsBTests
     }
 
     /// <summary>
-    /// Job 10: each tab asks the server for its ranking, sorted from the server's users; scrolling to
+    /// Each tab asks the server for its ranking, sorted from the server's users; scrolling to
     /// the bottom asks for the next ten, until the 50 rows the panel keeps or the users run out.
     /// </summary>
     [Fact]
@@ -481,7 +481,7 @@ public class HallJobsBTests
     }
 
     /// <summary>
-    /// Job 11 after a WeChat sign-in (own build): notice, help and the WeChat privilege each open and
+    /// After a WeChat sign-in (own build): notice, help and the WeChat privilege each open and
     /// close (the activity page is in the header's test); the share reward is given by the server
     /// once, a second claim gets nothing.
     /// </summary>
@@ -534,7 +534,7 @@ public class HallJobsBTests
     }
 
     /// <summary>
-    /// Job 12: the hall's settings button opens the settings (kept across restarts: the login screen's
+    /// The hall's settings button opens the settings (kept across restarts: the login screen's
     /// test); customer service opens with the user's VIP tier and month card; when the hall connection
     /// drops, the next requests end in the error exit to login (leaving by the exit dialog: the
     /// channel build's test).

@@ -304,7 +304,7 @@ public class RoomJobsBTests
     /// <summary>
     /// Mora: offered after a big catch (160), opened from its button (223 -> 161, 162, 163), an inning
     /// punched (224 -> 164), an inning left to its time punched by the server, then given up (225 ->
-    /// 165): the gold won goes to the player.
+    /// 165): the gold won goes to the player, and the game ends there.
     /// </summary>
     [Fact]
     public void MoraIsOpenedPlayedAndGivenUp()
@@ -333,6 +333,11 @@ public class RoomJobsBTests
             Assert.Equal(20000 + nWon, Read(() => user.Gold));
             player.WaitShown(RoomJobsATests.Seat(seat) + "/PanelPlayerInfoSelf/TextGold", "text=" + (20000 + nWon) + "}");
             Assert.DoesNotContain("ButtonMora", player.Command("show UICtr/PanelBtns"));
+
+            // The given-up inning's time runs out with no punch and no further game.
+            player.Command("wait 12", 20);
+            Assert.DoesNotContain("\"inning_id_\":-1", player.Output);
+            Assert.Equal(-1, Read(() => seat.MoraInning));
         }
     }
 

@@ -24,9 +24,9 @@ public class SdkTests
 
     /// <summary>
     /// The channel login button signs in through the channel SDK, whose account (made from the
-    /// device id) reaches the hall with the server's record of it; the shop's gold and the month
-    /// card go to the channel payment, which answers unpaid, and the hall says so; back on the login
-    /// screen the game logs out of the channel SDK.
+    /// device id) reaches the hall with the server's record of it and no share button; the shop's
+    /// gold and the month card go to the channel payment, which answers unpaid, and the hall says so;
+    /// back on the login screen the game logs out of the channel SDK.
     /// </summary>
     [Fact]
     public void ChannelSignInReachesTheHallItsPaymentsAnswerUnpaidAndLeavingLogsOut()
@@ -37,6 +37,7 @@ public class SdkTests
             string sAccount = player.WaitFor(@"\\""Account\\"":\\""(u8[0-9a-f]+)\\""").Groups[1].Value;
             player.WaitForHall();
             HallJobsATests.AssertHeader(m_Servers, player, sAccount);
+            Assert.DoesNotContain("Btn_5 :", player.Command("show UIPlaza/PanelFuncBtns1"));
 
             player.Command("click UIPlaza/PanelPersonInfo/PanelGold/ButtonAddGold");
             player.Command("wait 1");

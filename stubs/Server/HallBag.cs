@@ -1,4 +1,4 @@
-// Stands in for the hall server's bag (issue 8 job 7): the user's props, pushed with the logon and on
+// Stands in for the hall server's bag: the user's props, pushed with the logon and on
 // request, selling props to the system for gold, and giving props to another user by game id within
 // the day's allowance (torpedoes only, by VIP level), which the logon pushes too.
 using System;

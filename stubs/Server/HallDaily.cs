@@ -1,4 +1,4 @@
-// Stands in for the hall server's daily rewards (issue 8 jobs 6 and 11): the sign-in of days 1..7
+// Stands in for the hall server's daily rewards: the sign-in of days 1..7
 // in a row, the month card's reward once a day while the card lasts, the one-time share reward, and
 // their configurations, pushed with the logon.
 using System;

@@ -1,4 +1,4 @@
-// Stands in for the hall server's friends (issue 8 job 9): search by game id, random suggestions, a
+// Stands in for the hall server's friends: search by game id, random suggestions, a
 // request to add that the other user sees (pushed when online, listed with the logon) and accepts or
 // ignores, and deleting a friend; both sides are told.
 using System;

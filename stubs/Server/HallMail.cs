@@ -1,4 +1,4 @@
-// Stands in for the hall server's mail (issue 8 job 8): gifts to friends become mails (free gold
+// Stands in for the hall server's mail: gifts to friends become mails (free gold
 // once a day per friend, torpedoes from the bag within the day's allowance), and a mail is read, its
 // items taken once, deleted one by one or all together.
 using System;

@@ -1,4 +1,4 @@
-// Stands in for the hall server's rankings (issue 8 job 10): the users sorted by experience, gold,
+// Stands in for the hall server's rankings: the users sorted by experience, gold,
 // torpedoes owned, money paid or diamonds, answered ten at a time from the asked start.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stands in for the game's hall (logon) server on TCP 9008: the phone logon, the server list, and
-// the hall requests of network.md 1.9, each one handler, answered from ServerState.
+// the hall requests, each one handler, answered from ServerState.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stands in for the hall server's VIP rewards (issue 8 job 5): the one-time gold and diamonds of a
+// Stands in for the hall server's VIP rewards: the one-time gold and diamonds of a
 // VIP tier the user has reached, once per tier.
 using System;
 

@@ -143,6 +143,10 @@ namespace Server
         // just below it (mod 3).
         private void Punch(PacketLink link, RoomSeat seat, byte byPlayer, byte bySystem)
         {
+            if (seat.MoraInning < 0)
+            {
+                return;
+            }
             byte byFish = (byte)m_Random.Next(3);
             byte byWin = byPlayer == byFish ? CMD_GameScene.MORA_RESULT_TIE : byPlayer == (byFish + 1) % 3 ? CMD_GameScene.MORA_RESULT_WIN : CMD_GameScene.MORA_RESULT_LOSE;
             int nGold = byWin == CMD_GameScene.MORA_RESULT_WIN ? MoraRewards()[seat.MoraInning] : 0;
@@ -175,6 +179,7 @@ namespace Server
             CMD_GameScene.CMD_S_Mora_End end = new CMD_GameScene.CMD_S_Mora_End { chair_id_ = seat.Chair, play_inning_count_ = seat.MoraInning + (seat.MoraInningStart == 0 ? 1 : 0), win_inning_count_ = seat.MoraWins, win_gold_ = seat.MoraGold };
             link.User.Gold += seat.MoraGold;
             seat.MoraInning = -1;
+            seat.MoraInningStart = 0;
             link.Send(GlobalDef.MDM_GF_GAME, GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_Mora_End, end);
         }
         #endregion

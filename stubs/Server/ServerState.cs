@@ -119,13 +119,6 @@ namespace Server
         public int SalePrice;                   // gold paid back when sold
     }
 
-    public class CardRecord
-    {
-        public string Password;
-        public uint UsedBy;
-        public List<KeyValuePair<uint, uint>> Items = new List<KeyValuePair<uint, uint>>();
-    }
-
     public class ServerState
     {
         public const string c_sSignKey = "YOUR_SIGN_KEY";      // WebInterface.SIGN_KEY
@@ -133,7 +126,6 @@ namespace Server
 
         public readonly Dictionary<uint, UserRecord> Users = new Dictionary<uint, UserRecord>();
         public readonly Dictionary<string, OrderRecord> Orders = new Dictionary<string, OrderRecord>();
-        public readonly Dictionary<string, CardRecord> Cards = new Dictionary<string, CardRecord>();
         public string ReleaseVersion = string.Empty;            // checkgameupdate: the newest release ("" = none published)
         public bool ForceUpdate;
         public string ReviewVersion = string.Empty;             // gameischeck: the version under store review
@@ -230,7 +222,6 @@ namespace Server
                 int nNext = i + 1 < aGunValues.Length ? aGunValues[i + 1] : 0;
                 LockLevels.Add(new LockLevel { Level = i + 1, GunValue = nValue, Cost = nNext == 0 ? 0 : Math.Max(1, nNext / 5), Award = nNext * 100 });
             }
-            Cards["XSK0001"] = new CardRecord { Password = "123456", Items = { new KeyValuePair<uint, uint>(0, 50000), new KeyValuePair<uint, uint>(3, 5) } };
         }
 
         public UserRecord CreateUser(string sAccounts, string sPassword, string sNickName)
@@ -240,13 +231,20 @@ namespace Server
                 UserID = m_uNextUserID++,
                 Accounts = sAccounts,
                 Password = sPassword,
-                Gold = 20000,
-                Diamond = 20,
+                Gold = StartAmount("SERVER_START_GOLD", 20000),
+                Diamond = StartAmount("SERVER_START_DIAMOND", 20),
             };
             user.GameID = 100000 + user.UserID;
             user.NickName = string.IsNullOrEmpty(sNickName) ? "渔夫" + user.GameID : sNickName;
             Users[user.UserID] = user;
             return user;
+        }
+
+        // what a new account starts with: the setting (an environment variable) when it is set, else the default
+        private static long StartAmount(string sVariable, long lDefault)
+        {
+            long lValue;
+            return long.TryParse(Environment.GetEnvironmentVariable(sVariable), out lValue) ? lValue : lDefault;
         }
 
         public UserRecord FindAccount(string sAccounts)

@@ -39,7 +39,6 @@ namespace Server
                 { "payrequest", PayRequest },
                 { "alipaymaketrade", AliPayMakeTrade },
                 { "wxpayrequestnew", WXPayRequest },
-                { "cardpay", CardPay },
                 { "isuserfirstpaynew", PaidList },
                 { "isusereverydaypay", DailyPackList },
                 { "wxsharegame", ShareGame },
@@ -304,30 +303,6 @@ namespace Server
                 timestamp = sTime, noncestr = sNonce, package = "Sign=WXPay",
                 sign = MD5Help.GetMD5Code1(sPrepay + sNonce + sTime + ServerState.c_sSignKey),
             };
-        }
-
-        private object CardPay(NameValueCollection form)
-        {
-            if (!Signed(form, "cardid", "password", "userid"))
-            {
-                return Json(1, "签名错误");
-            }
-            UserRecord user = UserOf(form, "userid");
-            CardRecord card;
-            if (user == null || !m_State.Cards.TryGetValue(form["cardid"] ?? string.Empty, out card) || card.Password != form["password"])
-            {
-                return Json(2, "卡号或密码错误");
-            }
-            if (card.UsedBy != 0)
-            {
-                return Json(3, "该卡已被使用");
-            }
-            card.UsedBy = user.UserID;
-            foreach (KeyValuePair<uint, uint> item in card.Items)
-            {
-                HallService.AddProp(user, item.Key, item.Value);
-            }
-            return new { Result = c_nOK, Message = "兑换成功", Data = card.Items.Select(i => new { ID = (int)i.Key, Value = (int)i.Value }).ToArray() };
         }
 
         private object PaidList(NameValueCollection form)

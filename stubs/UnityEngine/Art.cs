@@ -1,5 +1,5 @@
-// Stand-in for Unity's serialized art: object descriptions (scenes, prefabs; the text format of the team
-// plan), the leniency of art objects (a missing child or component asked for is made blank), and
+// Stand-in for Unity's serialized art: object descriptions (scenes, prefabs; the plain-text format
+// that Descriptions reads), the leniency of art objects (a missing child or component asked for is made blank), and
 // Instantiate's deep copy of an object tree with references inside the tree remapped to the copies.
 using System;
 using System.Collections;
