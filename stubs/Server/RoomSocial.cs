@@ -143,10 +143,6 @@ namespace Server
         // just below it (mod 3).
         private void Punch(PacketLink link, RoomSeat seat, byte byPlayer, byte bySystem)
         {
-            if (seat.MoraInning < 0)
-            {
-                return;
-            }
             byte byFish = (byte)m_Random.Next(3);
             byte byWin = byPlayer == byFish ? CMD_GameScene.MORA_RESULT_TIE : byPlayer == (byFish + 1) % 3 ? CMD_GameScene.MORA_RESULT_WIN : CMD_GameScene.MORA_RESULT_LOSE;
             int nGold = byWin == CMD_GameScene.MORA_RESULT_WIN ? MoraRewards()[seat.MoraInning] : 0;
