@@ -116,16 +116,10 @@ public class LoadingSceneTests
             DateTime dtEnd = DateTime.Now.AddSeconds(30);
             while (!player.Output.Contains("Loading scene 3") && DateTime.Now < dtEnd)
             {
-                try
+                Match m = Regex.Match(player.Show("UILoad/PanelPlazaLoad/PanelLoadingText/TextProgress"), @"text=(\d+)\}");
+                if (m.Success)
                 {
-                    Match m = Regex.Match(player.Command("show UILoad/PanelPlazaLoad/PanelLoadingText/TextProgress"), @"text=(\d+)\}");
-                    if (m.Success)
-                    {
-                        liShown.Add(int.Parse(m.Groups[1].Value));
-                    }
-                }
-                catch (InvalidOperationException)
-                {
+                    liShown.Add(int.Parse(m.Groups[1].Value));
                 }
             }
             player.WaitFor("^Loading scene 3$");
