@@ -24,7 +24,7 @@ namespace Server
         private const ushort c_wMissionCount = 5;
         private const uint c_uReliefGold = 2000;
         private const int c_nReliefSeconds = 10;
-        private const int c_nReliefTimes = 3;           // a day
+        private static readonly int s_nReliefTimes = (int)ServerState.Setting("SERVER_RELIEF_TIMES", 3);   // a day
         private const uint c_uRedStarPropID = 17;
         private const uint c_uDropTorpedo = 15;
 
@@ -167,7 +167,7 @@ namespace Server
             NewDay(user);
             user.Gold = 0;
             seat.BankruptSince = Math.Max(1u, RoomService.Now);
-            uint uRelief = user.ReliefTimes < c_nReliefTimes ? c_uReliefGold : 0;
+            uint uRelief = user.ReliefTimes < s_nReliefTimes ? c_uReliefGold : 0;
             CMD_GameScene.CMD_S_Relief_Gold relief = new CMD_GameScene.CMD_S_Relief_Gold { chair_id_ = seat.Chair, relief_gold_ = uRelief, last_time_ = c_nReliefSeconds };
             m_Room.SendTable(seat, GlobalDef.MDM_GF_GAME, GlobalDef.SUBJECT_TO_CLIENT_MESSAGE.MDM_GF_Relief_Gold, relief);
         }
@@ -178,7 +178,7 @@ namespace Server
         {
             UserRecord user = link.User;
             NewDay(user);
-            if (!Bankrupt(link, seat) || user.ReliefTimes >= c_nReliefTimes)
+            if (!Bankrupt(link, seat) || user.ReliefTimes >= s_nReliefTimes)
             {
                 return;
             }
@@ -230,7 +230,7 @@ namespace Server
             {
                 dwUserID = user.UserID,
                 lGetReliefGoldTimes = user.ReliefTimes,
-                lMaxGetReliefGoldTimes = c_nReliefTimes,
+                lMaxGetReliefGoldTimes = s_nReliefTimes,
                 dwOnlineRewardFlag = PendingRewards(user),
                 dwToDayOnlineTime = (uint)OnlineSeconds(user),
             };

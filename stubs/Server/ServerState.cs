@@ -231,8 +231,8 @@ namespace Server
                 UserID = m_uNextUserID++,
                 Accounts = sAccounts,
                 Password = sPassword,
-                Gold = StartAmount("SERVER_START_GOLD", 20000),
-                Diamond = StartAmount("SERVER_START_DIAMOND", 20),
+                Gold = Setting("SERVER_START_GOLD", 20000),
+                Diamond = Setting("SERVER_START_DIAMOND", 20),
             };
             user.GameID = 100000 + user.UserID;
             user.NickName = string.IsNullOrEmpty(sNickName) ? "渔夫" + user.GameID : sNickName;
@@ -240,8 +240,8 @@ namespace Server
             return user;
         }
 
-        // what a new account starts with: the setting (an environment variable) when it is set, else the default
-        private static long StartAmount(string sVariable, long lDefault)
+        // a setting of the servers' stand-in: the environment variable when it is set, else the default
+        public static long Setting(string sVariable, long lDefault)
         {
             long lValue;
             return long.TryParse(Environment.GetEnvironmentVariable(sVariable), out lValue) ? lValue : lDefault;
