@@ -605,7 +605,7 @@ public class AssetsLoadCtr : MonoBehaviour {
                     FileMsg fileMsg;
                     fileMsg = new FileMsg();
                     fileMsg.sName = msgs[0];
-                    fileMsg.fSize = float.Parse(msgs[1]);
+                    fileMsg.fSize = float.Parse(msgs[1], System.Globalization.CultureInfo.InvariantCulture);
                     fileMsg.sMD5 = msgs[2];
                     dtyFile.Add(msgs[0], fileMsg);
                 }

@@ -25,10 +25,10 @@ public class PathPointItem
         sValue = sValue.Trim();
         String[] sSplit = sValue.Split(new char[1] { ',' });
         // Coordinates are scaled by 0.1; for example "300,200,50" gives (30, 52, 5).
-        v3Point = new Vector3(float.Parse(sSplit[0]) * 0.1f, v3PanelSize.y - float.Parse(sSplit[1]) * 0.1f, float.Parse(sSplit[2]) * 0.1f);
+        v3Point = new Vector3(float.Parse(sSplit[0], System.Globalization.CultureInfo.InvariantCulture) * 0.1f, v3PanelSize.y - float.Parse(sSplit[1], System.Globalization.CultureInfo.InvariantCulture) * 0.1f, float.Parse(sSplit[2], System.Globalization.CultureInfo.InvariantCulture) * 0.1f);
         // The fourth value is optional and may be written as a float; it is truncated to int.
         if (sSplit.Length >= 4)
-            iLastPointID = (int)float.Parse(sSplit[3]);
+            iLastPointID = (int)float.Parse(sSplit[3], System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public override String ToString()

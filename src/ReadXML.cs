@@ -57,18 +57,18 @@ public class ReadXML
                                 }
                                 else if (attribute.Name == "amount")
                                 {
-                                    payItem.amount = double.Parse(attribute.Value);
+                                    payItem.amount = double.Parse(attribute.Value, System.Globalization.CultureInfo.InvariantCulture);
                                 }
                                 else if (attribute.Name == "getjb")
                                 {
-                                    // Counts are parsed as double with the current culture and
+                                    // Counts are parsed as double with the invariant culture and
                                     // then truncated: "12.9" -> 12. A bad number throws and ends
                                     // in the catch.
-                                    payItem.getjb = (int)double.Parse(attribute.Value);
+                                    payItem.getjb = (int)double.Parse(attribute.Value, System.Globalization.CultureInfo.InvariantCulture);
                                 }
                                 else if (attribute.Name == "senddiamond")
                                 {
-                                    payItem.senddiamond = (int)double.Parse(attribute.Value);
+                                    payItem.senddiamond = (int)double.Parse(attribute.Value, System.Globalization.CultureInfo.InvariantCulture);
                                 }
                             }
                             liPayGold.Add(payItem);

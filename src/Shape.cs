@@ -25,7 +25,7 @@ public class Shape
         this.iShapeID = iShapeID;
         string[] liPoints = sText.Split('\n');
         // Throws if the first line is not a float.
-        fSceneDuration = float.Parse(liPoints[0]);
+        fSceneDuration = float.Parse(liPoints[0], System.Globalization.CultureInfo.InvariantCulture);
         List<ShapePoint> liShapePoint = new List<ShapePoint>();
         for (int i = 1; i < liPoints.Length; i++)
         {

@@ -23,12 +23,12 @@ public class ShapePoint
         // defaults to 1.
         string[] sSplit = sValue.Trim().Trim('(', ')').Split(new char[1] { ',' });
 
-        v3PosPix.x = float.Parse(sSplit[0]);
-        v3PosPix.y = float.Parse(sSplit[1]);
-        v3PosPix.z = float.Parse(sSplit[2]);
+        v3PosPix.x = float.Parse(sSplit[0], System.Globalization.CultureInfo.InvariantCulture);
+        v3PosPix.y = float.Parse(sSplit[1], System.Globalization.CultureInfo.InvariantCulture);
+        v3PosPix.z = float.Parse(sSplit[2], System.Globalization.CultureInfo.InvariantCulture);
         iType = int.Parse(sSplit[3]);
         iPathID = int.Parse(sSplit[4]);
-        fDelay = float.Parse(sSplit[5]);
+        fDelay = float.Parse(sSplit[5], System.Globalization.CultureInfo.InvariantCulture);
 
         if (sSplit.Length >= 7)
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -29,11 +30,13 @@ public class DataTests
     /// AssetsLoadCtr reads resversion.ver and the manifest, then loads every bundle for the hall:
     /// a path per path file, each entering the screen, staying on it for more than two steps and
     /// leaving it; a formation per shape file, each point naming a scene path (type 4) and a fish
-    /// that were loaded; a prefab, price and name per fish type; the digit sprites of spritenum_.
+    /// that were loaded; a prefab, price and name per fish type; the digit sprites of spritenum_. The
+    /// phone's locale writes decimals with a comma, while resversion.ver writes its sizes with a point.
     /// </summary>
     [Fact]
     public void AssetsLoadCtrLoadsEveryBundle()
     {
+        CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
         EngineHost.Init(Path.Combine(Path.GetTempPath(), "data-" + Guid.NewGuid().ToString("N")), RuntimePlatform.Android);
         GameScene.s_iLoadingTargetSceneID = 3;
         GameObject go = new GameObject("AssetLoad");
