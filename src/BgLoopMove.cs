@@ -58,7 +58,7 @@ public class BgLoopMove : MonoBehaviour {
     }
 
     public void Pause(bool bPause){
-        m_bStarted = bPause;
+        m_bStarted = !bPause;
     }
 
     public void StartMove(float fSpeed, float fIntervalDis){
