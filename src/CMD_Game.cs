@@ -183,8 +183,9 @@ public class CMD_Game
 		public int lCode;
 		public uint dwOutCount;
 		public uint dwInCount;
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst=40)]
 		public long dwSwapScore;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst=312)]
+		private byte[] dwSwapScorePad;
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst=1280)]
 		public byte[] szSourcNikeName;
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst=1280)]
@@ -580,14 +581,17 @@ public class CMD_Game
 		public int lCode;
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst=1280)]
 		public byte[] szSpreaderMeNikeName;
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst=40)]
 		public int dwTaskState;
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst=40)]
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst=156)]
+		private byte[] dwTaskStatePad;
 		public long dwMeed;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst=312)]
+		private byte[] dwMeedPad;
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst=1280)]
 		public byte[] szDateTime;
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst=40)]
 		public uint TaskProgress;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst=156)]
+		private byte[] TaskProgressPad;
 		public uint dwCount;
 	}
 
