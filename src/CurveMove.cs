@@ -52,8 +52,8 @@ public class CurveMove : MonoBehaviour
         m_bHasScaleChange = false;
 
         // Steps depend on fixedDeltaTime; e.g. 1 s at 0.02 gives 50 steps and 51 points. A time
-        // shorter than one step gives 0 and the reciprocals below become infinite.
-        int totalPoints = (int)(moveTime / Time.fixedDeltaTime);
+        // shorter than one step still gives one step, so the reciprocals below stay finite.
+        int totalPoints = Mathf.Max(1, (int)(moveTime / Time.fixedDeltaTime));
 
         m_iPointCountAll = totalPoints + 1;
 
