@@ -158,16 +158,17 @@ public class DataGameCache
                 switch (dataType)
                 {
                     case EnDataType.Hall:
-                        // The old value is compared before the increment, and the counter still
-                        // grows when a message is dropped. With a limit of 1000 and no reads,
+                        // The old value is compared before the increment, and the increment is
+                        // undone when a message is dropped. With a limit of 1000 and no reads,
                         // pushes 1 to 1001 are queued and push 1002 is dropped, leaving the
-                        // counter at 1002.
+                        // counter at 1001.
                         if (s_iCurHallSize++ > s_iMaxHallSize)
                         {
                             if (null != AcHallOutOfSizeCallBack)
                             {
                                 AcHallOutOfSizeCallBack();
                             }
+                            s_iCurHallSize--;
                             // A message over the limit is discarded and never enqueued. The
                             // callback runs inside the lock on every dropped push, not just the
                             // first.
@@ -182,6 +183,7 @@ public class DataGameCache
                                 Debug.Log("房间消息数量：" + s_iCurRoomSize);
                                 AcRoomOutOfSizeCallBack();
                             }
+                            s_iCurRoomSize--;
                             return;
                         }
                         break;
@@ -227,17 +229,17 @@ public class DataGameCache
     /// </summary>
     public static int GetDataCount()
     {
-        return s_quData.Count;
+        return null == s_quData ? 0 : s_quData.Count;
     }
 
     public static bool CanRead()
     {
-        return s_quData.Count > 0;
+        return null != s_quData && s_quData.Count > 0;
     }
 
     public static bool CanReadSocket()
     {
-        return s_quSocketData.Count > 0;
+        return null != s_quSocketData && s_quSocketData.Count > 0;
     }
 
     public static void ClearData()
@@ -250,6 +252,8 @@ public class DataGameCache
         lock(s_quData)
         {
             s_quData.Clear();
+            s_iCurHallSize = 0;
+            s_iCurRoomSize = 0;
         }
     }
 

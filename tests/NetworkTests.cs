@@ -236,4 +236,34 @@ public class NetworkTests
         Assert.Equal(string.Empty, DESHelp.Decipher(string.Empty, "KEY_HERE", CipherMode.ECB, PaddingMode.PKCS7));
         Assert.Equal(string.Empty, DESHelp.Decipher("not a cipher", "KEY_HERE", CipherMode.ECB, PaddingMode.PKCS7));
     }
+
+    /// <summary>
+    /// The queue between the sockets and the main loop keeps at most the limit plus one hall messages
+    /// unread and tells of each one dropped; reading the queue or clearing it makes room again.
+    /// </summary>
+    [Fact]
+    public void DataGameCacheHasRoomAgainOnceReadOrCleared()
+    {
+        int nDropped = 0;
+        DataGameCache.Init(() => nDropped++, null, 2, 2);
+        Action<int> push = n =>
+        {
+            for (int i = 0; i < n; i++)
+            {
+                DataGameCache.PushData(DataGameCache.EnDataType.Hall, new GlobalDef.CMD_Command(), new byte[0], 0);
+            }
+        };
+        push(4);
+        Assert.Equal((3, 1), (DataGameCache.GetDataCount(), nDropped));
+        DataGameCache.DataGame data = new DataGameCache.DataGame();
+        while (DataGameCache.CanRead())
+        {
+            DataGameCache.ReadData(ref data);
+        }
+        push(3);
+        Assert.Equal((3, 1), (DataGameCache.GetDataCount(), nDropped));
+        DataGameCache.ClearData();
+        push(3);
+        Assert.Equal((3, 1), (DataGameCache.GetDataCount(), nDropped));
+    }
 }
