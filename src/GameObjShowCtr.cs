@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// 游戏物体 显示控制器
@@ -14,6 +15,7 @@ public class GameObjShowCtr : MonoBehaviour {
 
     void OnEnable()
     {
+        SceneManager.sceneLoaded += OnSceneLoaded;
         Debug.Log("OnEnable");
         if (GameScene.CheckScene(GameScene.GetSceneID(m_enSceneShow)))
         {
@@ -24,6 +26,16 @@ public class GameObjShowCtr : MonoBehaviour {
             Show(false);
         }
     }
+    void OnDisable()
+    {
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+    }
+
+    private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        Show(GameScene.CheckScene(GameScene.GetSceneID(m_enSceneShow)));
+    }
+
     void Show(bool bShow)
     {
         foreach (Transform trTemp in transform)

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.SceneManagement.SceneManager and AsyncOperation: scenes are the host's
 // description files <ScenesFolder>/<buildIndex>.scene; loading one replaces every root object that is not
 // DontDestroyOnLoad with the new scene's roots. LoadSceneAsync rises to 0.9 over a few frames and waits
-// there while allowSceneActivation is false.
+// there while allowSceneActivation is false. sceneLoaded is raised once the new roots are in.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine.SceneManagement;
@@ -19,6 +19,10 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
+    public struct Scene { }
+
+    public enum LoadSceneMode { Single, Additive }
+
     public static class SceneManager
     {
         internal static int s_active = -1;
@@ -26,6 +30,8 @@ namespace UnityEngine.SceneManagement
 
         /// <summary>Host: the folder of the scene description files.</summary>
         public static string ScenesFolder { get; set; } = "";
+
+        public static event System.Action<Scene, LoadSceneMode> sceneLoaded;
 
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
         {
@@ -48,6 +54,7 @@ namespace UnityEngine.SceneManagement
             s_active = int.TryParse(name, out index) ? index : -1;
             Debug.Log("Loading scene " + name);
             Descriptions.LoadScene(File.ReadAllText(file), file);
+            sceneLoaded?.Invoke(new Scene(), LoadSceneMode.Single);
         }
 
         // Each frame: the first pending load advances; it activates at 0.9 when allowed.
