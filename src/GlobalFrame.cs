@@ -424,8 +424,14 @@ public class LoginConnectCtr : MonoBehaviour
 
                 UserLogin(DataStorage.EmLogonType.WX, result.Accounts, result.Password, false);
             }
+            else
+            {
+                UIPublicPanelKeepOut.instance.Hide(true);
+                UIPublicSmallTip.instance.AddMsg("数据解析失败", 0);
+            }
         }, (sFailResult) =>
         {
+            UIPublicPanelKeepOut.instance.Hide(true);
             UIPublicSmallTip.instance.AddMsg(sFailResult, 0);
         });
     }
