@@ -163,9 +163,13 @@ public class DataGameDeal : MonoBehaviour
                     {
                         UIPublicPanelTip.instance.Show("连接服务器失败，请检查网络或者稍后再试！");
                     }
-                    else if (GameScene.CheckScene(GameScene.ScenePlaza) || GameScene.CheckScene(GameScene.SceneFish))
+                    else if (GameScene.CheckScene(GameScene.ScenePlaza))
                     {
                         UIPlaza.instance.ShowTipErrorExit("连接服务器失败，请重新登录！");
+                    }
+                    else if (GameScene.CheckScene(GameScene.SceneFish))
+                    {
+                        UICtr.instance.ShowTipErrorExit("连接服务器失败，请重新登录！");
                     }
                 }
                 else if (socketEventData.nResultCode == GlobalDef.GAME_SOCKET_EVENT_SHUT)

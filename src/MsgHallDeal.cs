@@ -254,12 +254,12 @@ public class MsgHallDeal : MonoBehaviour {
         else if (GameScene.CheckScene(GameScene.Game))
         {
             GameLogic.instance.CloseAutoFire();
-			// Same rule as the room branch, but the non-reconnect tip goes through the in-game UI
+			// Same rule as the room branch, but both tips go through the in-game UI
 			// controller.
 			if (ReconnectState)
 			{
 				ReconnectState = false;
-				UIPlaza.instance.ShowTipErrorExit("连接服务器失败，请重新登录！");
+				UICtr.instance.ShowTipErrorExit("连接服务器失败，请重新登录！");
 			}
 			else
 			{

@@ -399,4 +399,40 @@ public class RoomJobsBTests
             second.WaitShown("UICtr/Players/Player" + seatA.Chair, "PanelNoPlayer");
         }
     }
+
+    /// <summary>
+    /// With the hall gone while the player fishes, hall requests (adding the other two players as
+    /// friends) find the line dead, reconnect, fail and end in the error exit to login.
+    /// </summary>
+    [Fact]
+    public void AHallRequestWithTheHallGoneEndsInTheErrorExit()
+    {
+        using (PlayerSession first = EnterRoom("roombhall1", out UserRecord user, out RoomSeat seatA))
+        using (PlayerSession second = EnterRoom("roombhall2", out _, out RoomSeat seatB))
+        using (PlayerSession third = EnterRoom("roombhall3", out _, out RoomSeat seatC))
+        {
+            try
+            {
+                Write(() =>
+                {
+                    m_Servers.Hall.Stop();
+                    m_Servers.Hall.Online(user.UserID).Close();
+                });
+                foreach (RoomSeat other in new[] { seatB, seatC })
+                {
+                    // The box each player shows on entering hides again before its button comes back.
+                    first.WaitShown(RoomJobsATests.Seat(other), "ButtonShowPersonInfo");
+                    first.Command("click " + RoomJobsATests.Seat(other) + "/PanelPlayerInfoOther/ButtonShowPersonInfo");
+                    first.Command("click " + RoomJobsATests.Seat(other) + "/PanelPlayerInfoOther/PanelPersonInfoBox/ButtonAddFriend");
+                }
+                first.WaitShown(c_sPublic + "PanelTip", "连接服务器失败，请重新登录！");
+                first.Command("click " + c_sPublic + "PanelTip/PanelContent/ButtonSure");
+                first.WaitFor("^Loading scene 1$");
+            }
+            finally
+            {
+                m_Servers.Hall.Start();
+            }
+        }
+    }
 }

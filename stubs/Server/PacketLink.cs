@@ -62,10 +62,12 @@ namespace Server
         }
 
         /// <summary>
-        /// For tests only: the connection drops (the hall's error exit). The server itself never closes a link.
+        /// For tests only: the connection drops with a reset, as a lost line does (the error exits). The
+        /// server itself never closes a link.
         /// </summary>
         public void Close()
         {
+            m_Client.LingerState = new LingerOption(true, 0);
             m_Client.Close();
         }
 
