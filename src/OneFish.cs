@@ -615,6 +615,7 @@ public class OneFish : MonoBehaviour
         if (m_bInPool == false)
         {
             m_bInPool = true;
+            CancelInvoke("DelayDied");
             ShowFishBody(false);
             OnDestroy();
             GameObjPoolCtr.instance.FreeFish(gameObject);
