@@ -96,8 +96,8 @@ public class Room3D1 : Room3DBase
         // Both clips must exist; if either is missing, m_goPangXie shows without playing them.
         if (m_aniPangXie && m_aniPangXie[m_sAniPangXieClick] && m_aniPangXie[m_sAniPangXieChoose])
         {
-            m_aniPangXie.CrossFadeQueued(m_sAniPangXieClick, 0, QueueMode.CompleteOthers);
-            m_aniPangXie.CrossFadeQueued(m_sAniPangXieChoose, 0, QueueMode.PlayNow);
+            m_aniPangXie.CrossFadeQueued(m_sAniPangXieClick, 0, QueueMode.PlayNow);
+            m_aniPangXie.CrossFadeQueued(m_sAniPangXieChoose, 0, QueueMode.CompleteOthers);
         }
 
 

@@ -92,8 +92,8 @@ public class Room3D3 : Room3DBase
         // Both clips must exist; otherwise the fish only moves.
         if (m_aniFish && m_aniFish[m_sAniFishNormal] && m_aniFish[m_sAniFishClick])
         {
-            m_aniFish.CrossFadeQueued(m_sAniFishClick, 0, QueueMode.CompleteOthers);
-            m_aniFish.CrossFadeQueued(m_sAniFishNormal, 0, QueueMode.PlayNow);
+            m_aniFish.CrossFadeQueued(m_sAniFishClick, 0, QueueMode.PlayNow);
+            m_aniFish.CrossFadeQueued(m_sAniFishNormal, 0, QueueMode.CompleteOthers);
         }
 
         m_twFishMove = m_goFish.transform.DOLocalMove(m_v3UpPos, 0.2f).SetEase(Ease.Linear);

@@ -115,8 +115,8 @@ public class Room3D4 : Room3DBase
         // new clips.
         if (m_aniChuan && m_aniChuan[m_sAniChuanChoose] && m_aniChuan[m_sAniChuanNormal])
         {
-            m_aniChuan.CrossFadeQueued(m_sAniChuanChoose, 0, QueueMode.CompleteOthers);
-            m_aniChuan.CrossFadeQueued(m_sAniChuanNormal, 0, QueueMode.PlayNow);
+            m_aniChuan.CrossFadeQueued(m_sAniChuanChoose, 0, QueueMode.PlayNow);
+            m_aniChuan.CrossFadeQueued(m_sAniChuanNormal, 0, QueueMode.CompleteOthers);
         }
     }
     private void KillChuanMoveTween()
