@@ -62,8 +62,8 @@ public class RoomList3D : MonoBehaviour
             if (objRoom)
             {
                 objRoom.SetActive(true);
-                // Only islands that exist are added, so a missing island shifts later ones to
-                // lower keys and breaks the i+1 == ID matching.
+                // Only islands that exist are added, so a missing island leaves a gap in the
+                // keys; callers walk the keys rather than 0..Count-1.
                 m_liRoomBase.Add(i, objRoom.GetComponent<Room3DBase>());
             }
         }
@@ -126,7 +126,7 @@ public class RoomList3D : MonoBehaviour
 
     void ClickRoom(int nRoomID)
     {
-        for (int i = 0; i < m_liRoomBase.Count; i++)
+        foreach (int i in m_liRoomBase.Keys)
         {
             if (i + 1 == nRoomID)
             {
@@ -151,7 +151,7 @@ public class RoomList3D : MonoBehaviour
 
     void RecoverToNormal()
     {
-        for (int i = 0; i < m_liRoomBase.Count; i++)
+        foreach (int i in m_liRoomBase.Keys)
         {
             if (m_liRoomBase[i].ChooseState)
             {
@@ -343,7 +343,7 @@ public class RoomList3D : MonoBehaviour
 
     void PlayRoomAni(int nId)
     {
-        for (int i = 0; i < m_liRoomBase.Count; i++)
+        foreach (int i in m_liRoomBase.Keys)
         {
             if (i + 1 == nId)
             {
