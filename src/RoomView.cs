@@ -332,10 +332,11 @@ public class RoomView : CMD_Game, ITCPSocketSink
                 SendStartGame();
             }
             GlobalDef.TagUserData data = m_pMeUserItem.GetUserData();
+            Array.Clear(m_pTableUser, 0, m_pTableUser.Length);
             foreach (UserItem item in UserManager.m_AllUserItem.Values)
             {
                 // Rebuilds m_pTableUser from every known user at our table before telling the
-                // server the frame is ready. Entries from earlier tables are not cleared.
+                // server the frame is ready. Entries from earlier tables are cleared first.
                 if (data.wTableID != GlobalDef.INVALID_TABLE && item.GetTableID() == data.wTableID)
                 {
 
@@ -439,9 +440,9 @@ public class RoomView : CMD_Game, ITCPSocketSink
     public static GlobalDef.TagUserData GetUserData(ushort wChairID)
     {
         GlobalDef.TagUserData pIUserData = new GlobalDef.TagUserData();
-        // The array is created with the class and never set to null here, so the else branch is
-        // not taken. An empty slot, though, throws on .m_UserData.
-        if (m_pTableUser != null)
+        // The array is created with the class and never set to null here. An empty slot takes
+        // the else branch.
+        if (m_pTableUser != null && m_pTableUser[wChairID] != null)
         {
             pIUserData = m_pTableUser[wChairID].m_UserData;
         }
@@ -456,11 +457,12 @@ public class RoomView : CMD_Game, ITCPSocketSink
     public static GlobalDef.TagUserData GetTagUserData(UInt32 dwUserID)
     {
         GlobalDef.TagUserData pIUserData = new GlobalDef.TagUserData();
-        if (m_pTableUser != null)
+        var pUserItem = m_UserManager.SearchUserByUserID(dwUserID);
+        if (pUserItem != null)
         {
-            // A user ID not in UserManager returns null from the search, and reading m_UserData
-            // from it throws.
-            pIUserData = m_UserManager.SearchUserByUserID(dwUserID).m_UserData;
+            // A user ID not in UserManager returns null from the search, and takes the else
+            // branch.
+            pIUserData = pUserItem.m_UserData;
         }
         else
         {
