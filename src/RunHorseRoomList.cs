@@ -130,8 +130,16 @@ public class RunHorseRoomList : MonoBehaviour
 	{
 		if (s_dtyRoom != null)
 		{
+			foreach (Room r in s_dtyRoom.Values)
+			{
+				if (r.trans != null)
+				{
+					Destroy(r.trans.gameObject);
+				}
+			}
 			s_dtyRoom.Clear();
 		}
+		m_iCurrentId = 0;
 	}
 	/// <summary>
 	/// Adds a second room that reuses room 0's parameters; does nothing until room 0 exists.
