@@ -403,7 +403,7 @@ public class SDKFunction : SDKMgr
 		InvokeRepeating ("SelfGet91yAccount",2.0f,2.0f);
 		// If no cancel comes within 30 seconds, this timer calls CancelContinueQuery with
 		// bInitiative false, which shows the quick-login failure tip in scene 1.
-		Invoke ("CancelContinueQuery",30.0f);
+		Invoke ("ContinueQueryTimeout",30.0f);
 		s_bContinueGetAccount = true;
 		s_bGetAccountSuc = false;
 	}
@@ -415,10 +415,14 @@ public class SDKFunction : SDKMgr
 			AN_Get_Account_By_Phone(string.Empty,SDKConstant.s_sUniqueIdentifier);
 		}
 	}
+	private void ContinueQueryTimeout()
+	{
+		CancelContinueQuery (false);
+	}
 	private void CancelContinueQuery(bool bInitiative = false)
 	{
 		Debug.Log ("SDKFunction-> 取消持续查询");
-		CancelInvoke ("CancelContinueQuery");
+		CancelInvoke ("ContinueQueryTimeout");
 		CancelInvoke ("SelfGet91yAccount");
 		if(!bInitiative && GameScene.CheckScene(1))
 		{
