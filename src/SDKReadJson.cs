@@ -61,7 +61,7 @@ public class SDKReadJson : MonoBehaviour
 				userData.headimgurl = temp;
 			}
 			
-			temp = jd["unionid"].ToString();
+			temp = jd.ContainsKey("unionid") ? jd["unionid"].ToString() : string.Empty;
 			if(temp != null && !temp.Equals(string.Empty))
 			{
 				userData.unionid = temp;
