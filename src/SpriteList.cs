@@ -152,7 +152,7 @@ public class SpriteList : MonoBehaviour {
         {
             iTotalLength = m_iTotalCount-1;
             //这里默认全部显示9
-            iNum = (int)Mathf.Pow(10, (iNumLength)) - 1;
+            iNum = (iNum < 0 ? -1 : 1) * ((int)Mathf.Pow(10, (iNumLength)) - 1);
         }
         m_iEffectNum = iTotalLength;
         for (int i = iTotalLength; i < m_iTotalCount; i++)
@@ -180,7 +180,7 @@ public class SpriteList : MonoBehaviour {
         //基础数字
         for (int i = 1; i < iTotalLength; i++)
         {
-            int iCurBit = iNum % 10;
+            int iCurBit = Math.Abs(iNum % 10);
             string sBit = iCurBit.ToString();
             if (dtySprite.ContainsKey(sBit))
             {
