@@ -43,8 +43,8 @@ public class TableFrame
     /// </summary>
     public UserItem GetUserItem(int nChairID)
     {
-        // Throws if nChairID is outside the list. The list starts empty and nothing here adds to
-        // it.
+        // Throws if nChairID is outside the list. The list starts empty and grows only when
+        // SetUserItem seats a player.
         return m_pUserItem[nChairID];
     }
 
@@ -53,6 +53,10 @@ public class TableFrame
     /// </summary>
     public void SetUserItem(int nChairID, UserItem UserItem)
     {
+        while (m_pUserItem.Count <= nChairID)
+        {
+            m_pUserItem.Add(null);
+        }
         m_pUserItem[nChairID] = UserItem;
     }
 
