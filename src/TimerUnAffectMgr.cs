@@ -108,7 +108,7 @@ class TimerUnAffectItem : MonoBehaviour
 
     IEnumerator EnumeratorAction()
     {
-        yield return new WaitForSeconds(delayTime);
+        yield return new WaitForSecondsRealtime(delayTime);
         // Elapsed time is measured with realtimeSinceStartup. With total 10 and delay 3, callback
         // gets 7, 4 and 1, and endCallback fires at the first tick at or after 10 s, here 12.
         float curTotalTime = Time.realtimeSinceStartup - startTime;

@@ -1,6 +1,6 @@
-// Stand-in for Unity coroutines: Coroutine, YieldInstruction, WaitForSeconds, WaitForEndOfFrame, and the
-// scheduler that resumes them (yield null: next frame; WaitForSeconds: scaled time; WaitForEndOfFrame;
-// WWW/AsyncOperation: when done; a nested IEnumerator or Coroutine: when it ends). Also Invoke timers.
+// Stand-in for Unity coroutines: Coroutine, YieldInstruction, WaitForSeconds(Realtime), WaitForEndOfFrame, and the
+// scheduler that resumes them (yield null: next frame; WaitForSeconds: scaled time; WaitForSecondsRealtime: real
+// time; WaitForEndOfFrame; WWW/AsyncOperation: when done; a nested IEnumerator or Coroutine: when it ends). Also Invoke timers.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,6 +13,12 @@ namespace UnityEngine
     {
         internal readonly float m_seconds;
         public WaitForSeconds(float seconds) { m_seconds = seconds; }
+    }
+
+    public sealed class WaitForSecondsRealtime : YieldInstruction
+    {
+        internal readonly float m_seconds;
+        public WaitForSecondsRealtime(float seconds) { m_seconds = seconds; }
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
@@ -74,6 +80,7 @@ namespace UnityEngine
             if (w is WaitForEndOfFrame) return true;
             if (m_frame >= Time.frameCount) return false;
             if (w is WaitForSeconds) return Time.time >= m_until;
+            if (w is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= m_until;
             if (w is Coroutine co) return co.m_done;
             if (w is WWW www) return www.isDone;
             if (w is AsyncOperation op) return op.isDone;
@@ -105,6 +112,7 @@ namespace UnityEngine
                 object cur = top.Current;
                 if (cur is IEnumerator nested) { m_stack.Push(nested); continue; }
                 if (cur is WaitForSeconds ws) m_until = Time.time + ws.m_seconds;
+                if (cur is WaitForSecondsRealtime wr) m_until = Time.realtimeSinceStartup + wr.m_seconds;
                 m_wait = cur;
                 return;
             }
