@@ -35,11 +35,11 @@ public class TweenAni : MonoBehaviour
 
     public void CreateTween1()
     {
-        var v2Begin = new Vector2(0.3f, 0.3f);
-        var v2End = new Vector2(1f, 1f);
-        transform.localScale = v2Begin;
+        var v3Begin = new Vector3(0.3f, 0.3f, 0.3f);
+        var v3End = new Vector3(1f, 1f, 1f);
+        transform.localScale = v3Begin;
         float fDuring = 0.3f;
-        m_twShow1 = transform.DOScale(v2End, fDuring).SetEase(Ease.OutBack);
+        m_twShow1 = transform.DOScale(v3End, fDuring).SetEase(Ease.OutBack);
         // Without this the tween would be killed after its first run and Restart on the next
         // enable would do nothing.
         m_twShow1.SetAutoKill(false);
