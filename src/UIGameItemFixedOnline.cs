@@ -130,6 +130,11 @@ public class UIGameItemFixedOnline : MonoBehaviour
         TimerUnAffectMgr.UnRegister("UIGameItemFixedOnline" + ItemID);
     }
 
+    void OnDestroy()
+    {
+        TimerUnAffectMgr.UnRegister("UIGameItemFixedOnline" + ItemID);
+    }
+
     /// <summary>
     /// Nothing to redraw: the slot shows its fixed time, not a countdown.
     /// </summary>

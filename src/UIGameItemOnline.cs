@@ -162,6 +162,11 @@ public class UIGameItemOnline : MonoBehaviour
         TimerUnAffectMgr.UnRegister("UIGameItemOnline" + ItemID);
     }
 
+    void OnDestroy()
+    {
+        StopTimeDone();
+    }
+
     void SetCanGet()
     {
         m_emState = EmState.WAITGET;
