@@ -255,6 +255,7 @@ public class UIGameItemRedPacket : MonoBehaviour
                     SetStateUnlocking();
                     break;
                 case (int)GlobalDef.EnRedPacketsStatus.eRed_Is_CanOpen: // 可以开启的状态
+                    StopTimeDone();
                     SetStateCanOpen();
                     break;
                 // A wStatus value matching no case leaves the previous state and visuals in place.
@@ -360,6 +361,7 @@ public class UIGameItemRedPacket : MonoBehaviour
     public void SetStateEmpty()
     {
         m_emState = EmState.Empty;
+        StopTimeDone();
         m_goImgEmpty.gameObject.SetActive(true);
         m_goPanelNoEmpty.gameObject.SetActive(false);
         // ClearData replaces the packet info with a default struct, so wType becomes 0 and later
