@@ -137,6 +137,12 @@ public class UIGamePanelPlayerPersonInfoBox : MonoBehaviour
         CancelInvoke("Hide");
         Invoke("Hide", 5);
 
+        if (m_twHide != null)
+        {
+            m_twHide.Kill();
+            m_twHide = null;
+        }
+
         // The box jumps to the start point before tweening, so it slides in the same way each
         // time.
         transform.position = m_v3ShowStartPos;
