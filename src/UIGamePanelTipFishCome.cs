@@ -111,6 +111,7 @@ public class UIGamePanelTipFishCome : MonoBehaviour
                 if (m_trBigFishModel == null)
                 {
                     Debug.LogError("BOSS鱼提示，鱼种未找到：" + m_nFishType);
+                    Invoke(nameof(DelayHideContent), 4);
                     return;
                 }
 
