@@ -112,8 +112,11 @@ public class UIPanelMeiRiLogonReward : UIPanelBase
 
             CMD_GP_PhoneGetQianDaoConfig kf = DataStorage.PhoneGetQianDaoConfig;
             uint nCurrDay = GlobalUnits.s_gUserData.nDayFlag;
-            // Clear drops only the references, so reopening the panel adds a new set of items
-            // beside any created earlier.
+            // Items created earlier are destroyed before the list is rebuilt.
+            foreach (UIItemMeiRiLogonReward item in m_ItemMeiRiLogonReward)
+            {
+                if (item != null) GameObject.Destroy(item.gameObject);
+            }
             m_ItemMeiRiLogonReward.Clear();
             for (int i = 0; i < kf.nCount; ++i)
             {
