@@ -95,7 +95,7 @@ public class UIPanelPropBuy : UIPanelBase {
 	public void  Show(bool bGold, GlobalDef.tagPropItem PropItem)
 	{
 		Show();
-		m_bGold = bGold;
+		m_bGold = bGold && PropItem.cbCanBuySysByGold > 0;
 		m_PropItem = PropItem;
 
 		Util.MatchingSpriteFromDty(m_imgIcon, PropItem.dwPropID.ToString(), AssetsLoadCtr.s_dtyPropIconSp);
