@@ -97,14 +97,14 @@ public class UIPanelSCPropBuy : UIPanelBase
     {
         base.Show();
 
-        m_bGold = bGold;
+        m_bGold = bGold && PropItem.cbCanBuySysByGold > 0;
         m_PropItem = PropItem;
 
         Util.MatchingSpriteFromDty(m_imgIcon, PropItem.dwPropID.ToString(), AssetsLoadCtr.s_dtyPropIconSp);
         m_txName.text = DataConvert.ByteToString(PropItem.szName, true);
         m_txCount.text = PropItem.nBuySysCountMin + DataConvert.ByteToString(PropItem.szUnitName, true);
         // The price falls back to diamonds whenever gold is requested but the item cannot be
-        // bought with gold, while OnClick still charges gold from m_bGold.
+        // bought with gold, and OnClick charges the same currency through m_bGold.
         if (bGold && PropItem.cbCanBuySysByGold > 0)
         {
             // Shown in units of ten thousand with integer division, e.g. 25000 total displays as
