@@ -40,6 +40,7 @@ public class UIPanelVip : UIPanelBase
 
     private GameObject m_goItemVip;
     public bool m_bCreated = false;
+    private int m_nBuiltVipOrder = -1;
 
     private List<GameObject> m_liItemVip = new List<GameObject>();
 
@@ -121,12 +122,6 @@ public class UIPanelVip : UIPanelBase
 
     public void SetPanel()
     {
-        // 已创建且数量大于0时无需重复创建
-        if (m_bCreated && m_liItemVip.Count > 0)
-            return;
-        else
-            m_bCreated = true;
-
         CMD_Plaza.CMD_GP_Vip2_Experience_List _vip2Exp = DataStorage.VipExperience;
         CMD_Plaza.CMD_GP_Fish_Param_Result _info = DataStorage.FishParamResult;
         int nVipOrder = _info.nVipOrder;
@@ -162,6 +157,13 @@ public class UIPanelVip : UIPanelBase
             m_goPanelTipNormal.SetActive(false);
             m_goPanelTipFull.SetActive(true);
         }
+
+        // 已创建且数量大于0且等级未变时无需重复创建
+        if (m_bCreated && m_liItemVip.Count > 0 && m_nBuiltVipOrder == nVipOrder)
+            return;
+        else
+            m_bCreated = true;
+        m_nBuiltVipOrder = nVipOrder;
 
         // Clear and rebuild so the rows always match nCount.
         ClearItemList();
