@@ -523,6 +523,8 @@ public class UIPanelShangCheng : UIPanelBase
                  // PayResult.
                  SDKFunction.instance.AcQuDaoPayResult = new Action<SDKCBResult>(PayResult);
                  string myOrder = orderInfo.OrderNum;
+                 m_sCurOrder = myOrder;
+                 m_emPayType = (WebInterface.EmPayType)Constant.s_nQuDaoPayType;
                  QuDaoHelper.instance.PayWithQudao(subPayType, Constant.s_nQuDaoPayType, myOrder, m_nPrice, nTotalCount, GlobalUnits.s_gUserData.dwUserID.ToString(), sPayName);
              }, delegate (string sResult)
              {

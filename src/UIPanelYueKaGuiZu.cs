@@ -250,6 +250,9 @@ public class UIPanelYueKaGuiZu : UIPanelBase
                 // reaches PayResult.
                 SDKFunction.instance.AcQuDaoPayResult = PayResult;
                 string strPayStr = orderInfo.OrderNum;
+                // Kept for RecordPaySuc, which runs only after the SDK reports success.
+                m_sCurOrder = orderInfo.OrderNum;
+                m_emPayType = (WebInterface.EmPayType)Constant.s_nQuDaoPayType;
                 QuDaoHelper.instance.PayWithQudao(3, Constant.s_nQuDaoPayType, strPayStr, m_nYueKaPrice, m_nYueKaTeHuiRate, GlobalUnits.s_gUserData.dwUserID.ToString(), m_sPayName);
             },
             sResult =>
