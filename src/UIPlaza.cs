@@ -481,8 +481,15 @@ public class UIPlaza : MonoBehaviour
     IEnumerator LoadScene()
     {
         yield return new WaitForEndOfFrame();
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += OnExitHallSceneLoaded;
         AsyncOperation op = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(1);
         yield return op;
+        UIPublicPanelKeepOut.instance.Hide(true);
+    }
+
+    private static void OnExitHallSceneLoaded(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
+    {
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= OnExitHallSceneLoaded;
         UIPublicPanelKeepOut.instance.Hide(true);
     }
 
