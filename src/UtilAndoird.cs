@@ -93,7 +93,7 @@ public class UtilAndoird
             AndroidJavaObject pm = jo.Call<AndroidJavaObject>("getPackageManager");
             // PERMISSION_GRANTED is read from PackageManager rather than fixed. The state is
             // checked for this app's bundle identifier only; no request dialog is shown.
-            int state1 = pm.Get<int>("PERMISSION_GRANTED");
+            int state1 = new AndroidJavaClass("android.content.pm.PackageManager").GetStatic<int>("PERMISSION_GRANTED");
             int state = pm.Call<int>("checkPermission", sPermission, Application.bundleIdentifier);
             if(state1 == state)
             {
