@@ -41,7 +41,7 @@ public class UtilFile {
         try
         {
             //calculate md5 digist  
-            FileStream inFile = new FileStream(sFilePath, FileMode.Open);
+            FileStream inFile = new FileStream(sFilePath, FileMode.Open, FileAccess.Read);
             // The result is 32 lowercase hex characters; any failure is rethrown.
             MD5 md5 = new MD5CryptoServiceProvider();
             byte[] btResult = md5.ComputeHash(inFile);
@@ -153,7 +153,10 @@ public class UtilFile {
     {
         try
         {
-            DeleteFile(sPath, sName);
+            if (!bAppend)
+            {
+                DeleteFile(sPath, sName);
+            }
 
             if (!Directory.Exists(sPath))
             {
