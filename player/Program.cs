@@ -21,7 +21,7 @@ namespace Player
             RuntimePlatform platform = Setting("PLAYER_PLATFORM", RuntimePlatform.Android);
             EngineHost.Init(Environment.GetEnvironmentVariable("PLAYER_DATA"), platform);
             AndroidPhone.JavaSide.Register();
-            Time.fixedDeltaTime = 0.065f;       // the project's fixed timestep: FishMove steps one path point per 0.065 s
+            Time.fixedDeltaTime = Constant.c_fTimeDelta;       // the project's fixed timestep: FishMove steps one path point per 0.065 s
             Application.version = Environment.GetEnvironmentVariable("PLAYER_VERSION") ?? Application.version;
             Application.bundleIdentifier = Environment.GetEnvironmentVariable("PLAYER_BUNDLE_ID") ?? "com.garsazo.fishjoy3d";
             string qudao = Environment.GetEnvironmentVariable("PLAYER_QUDAO");

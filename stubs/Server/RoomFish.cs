@@ -112,7 +112,7 @@ namespace Server
     /// </summary>
     public class SwimFish
     {
-        public const float c_fPointTime = 0.065f;
+        public const float c_fPointTime = Constant.c_fTimeDelta;
 
         public uint Id;
         public byte Type;

@@ -15,7 +15,7 @@ namespace Server
     {
         private const uint c_uHornPropID = 14;          // UIGamePanelZhaohuan's horn
         private const uint c_uHornRoom = 1024;          // dwAttributeEx bit of a room where the horn works
-        private const byte c_byHornBoss = 60;           // the boss the horn calls
+        private const byte c_byHornBoss = (byte)CMD_GameScene.BOSS_JUCHISHA_BIRD_TYPE;           // the boss the horn calls
         private const ushort c_wPowerTimes = 2;
 
         private readonly RoomService m_Room;
