@@ -179,8 +179,7 @@ public class RoomView : CMD_Game, ITCPSocketSink
         CMD_GR_GET_ONLINEREWARD packet = new CMD_GR_GET_ONLINEREWARD();
         packet.uOnlineRewardType = uOnlineRewardType;
         byte[] buff = DataConvert.StructToBytes(packet);
-        // Sub-command 131 is a literal that is not taken from GlobalDef.
-        m_ClientSocket.SendData((ushort)GlobalDef.MainCmdID.MDM_GR_USER, (ushort)131, buff, (ushort)buff.Length);
+        m_ClientSocket.SendData((ushort)GlobalDef.MainCmdID.MDM_GR_USER, SUB_GR_GET_ONLINEREWARD, buff, (ushort)buff.Length);
     }
 
     //发送站起消息
@@ -192,7 +191,7 @@ public class RoomView : CMD_Game, ITCPSocketSink
 
     public bool SendLeftRoom()
     {
-        m_ClientSocket.SendData((ushort)GlobalDef.MainCmdID.MDM_GR_LOGON, (ushort)3);
+        m_ClientSocket.SendData((ushort)GlobalDef.MainCmdID.MDM_GR_LOGON, SUB_GR_LOGON_LEAVE);
         return true;
     }
 
