@@ -305,14 +305,14 @@ public class SDKFunction : SDKMgr
 			Debug.Log("SDKFunction-> 发送短信失败："+sdkCBResult.ToString());
 			// Failure tips are shown only while scene 1 is active; in other scenes the failure is
 			// only logged.
-			if(GameScene.CheckScene(1))
+			if(GameScene.CheckScene(GameScene.c_iSceneLoginID))
 			{
 				UIPublicPanelTip.instance.Show("短信发送失败，无法正常使用快速登录功能！",null,false);
 			}
 			break;
 		case "nopermission":
 			Debug.Log ("SDKFunction-> 没有发送短信的权限，请检查权限是否开启");
-			if(GameScene.CheckScene(1))
+			if(GameScene.CheckScene(GameScene.c_iSceneLoginID))
 			{
 				UIPublicPanelTip.instance.Show("快速登录功能需要开启短信权限！",null,false);
 			}
@@ -424,7 +424,7 @@ public class SDKFunction : SDKMgr
 		Debug.Log ("SDKFunction-> 取消持续查询");
 		CancelInvoke ("ContinueQueryTimeout");
 		CancelInvoke ("SelfGet91yAccount");
-		if(!bInitiative && GameScene.CheckScene(1))
+		if(!bInitiative && GameScene.CheckScene(GameScene.c_iSceneLoginID))
 		{
 			UIPublicPanelTip.instance.Show("快速登录失败",null,false);
 		}

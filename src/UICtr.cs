@@ -299,10 +299,10 @@ public class UICtr : MonoBehaviour
     System.Collections.IEnumerator ClickTipErrorSure()
     {
         // Scene 1 is loaded only when not already in it, after the current frame finishes.
-        if (!GameScene.CheckScene(1))
+        if (!GameScene.CheckScene(GameScene.c_iSceneLoginID))
         {
             yield return new WaitForEndOfFrame();
-          SceneManager.LoadSceneAsync(1);
+          SceneManager.LoadSceneAsync(GameScene.c_iSceneLoginID);
         }
     }
   

@@ -317,7 +317,7 @@ public class UIPlaza : MonoBehaviour
         DataGameDeal.s_bPause = true;
         yield return new WaitForEndOfFrame();
         GameScene.s_iLoadingTargetSceneID = 4;
-        AsyncOperation asyncLevel = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(2);
+        AsyncOperation asyncLevel = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(GameScene.c_iSceneLoadingID);
         yield return asyncLevel;
     }
 
@@ -482,7 +482,7 @@ public class UIPlaza : MonoBehaviour
     {
         yield return new WaitForEndOfFrame();
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += OnExitHallSceneLoaded;
-        AsyncOperation op = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(1);
+        AsyncOperation op = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(GameScene.c_iSceneLoginID);
         yield return op;
         UIPublicPanelKeepOut.instance.Hide(true);
     }

@@ -37,7 +37,7 @@ public class UIPublicPanelKeepOut : UIPanelBase {
     /// </summary>
     public void Show(string sText, float fExistTime, bool bEnableTiming = true)
     {
-        if (GameScene.CheckScene(3)) UIPanelActivity.instance.Hide(false);
+        if (GameScene.CheckScene(GameScene.c_iSceneHallID)) UIPanelActivity.instance.Hide(false);
         EnableTiming(bEnableTiming);
         if (!ShowState)
         {
@@ -147,7 +147,7 @@ public class UIPublicPanelKeepOut : UIPanelBase {
         GlobalUnits.Instance().CloseRoomLoginSocket();
         GlobalUnits.Instance().CloseUserLoginSocket();
        
-         UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(1);
+         UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(GameScene.c_iSceneLoginID);
     }
 
     Vector3 m_v3EulerAngles;
