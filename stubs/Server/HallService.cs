@@ -22,7 +22,7 @@ namespace Server
         public HallService(ServerState state)
         {
             m_State = state;
-            m_dtyHandlers[PacketLink.Key(CMD_Plaza.MDM_GP_LOGON, (ushort)LOGON_SUBCMD.SUB_GP_LOGON_PHONE_ACCOUNTS)] = OnLogon;
+            m_dtyHandlers[PacketLink.Key(CMD_Plaza.MDM_GP_LOGON, LOGON_SUBCMD.SUB_GP_LOGON_PHONE_ACCOUNTS)] = OnLogon;
             On(CMD_Plaza.MDM_GP_LOGON, CMD_Plaza.SUB_GP_VIP2_EXPERIENCE_LIST, OnVipExperienceList);
             On(CMD_Plaza.MDM_GP_LOGON, CMD_Plaza.SUB_GP_PHONE_REQ_VIP_PLUS_CONFIG, OnVipPlusConfig);
             On(CMD_Plaza.MDM_GP_LOGON, CMD_Plaza.SUB_GP_PHONE_REQ_GUNLOCK_CONFIG, OnGunlockConfig);

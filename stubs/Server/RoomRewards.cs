@@ -52,7 +52,7 @@ namespace Server
                 Drop(seat, user, fish);
                 CountMission(link, seat, fish);
             }
-            AddExperience(link, seat, liFish.Sum(f => (long)f.Gold));
+            AddExperience(link, seat, liFish.Sum(f => f.Gold));
             Bankrupt(link, seat);
         }
 
