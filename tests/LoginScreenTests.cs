@@ -9,12 +9,12 @@ using Xunit;
 /// the local prefs, the notice, customer service and the exit dialog.
 /// </summary>
 [Collection("Server")]
-public class HallTests
+public class LoginScreenTests
 {
     private const string c_sLogin = "UILogin/Panel91YLogin/PanelContent/";
     private const string c_sPublic = "UIPublicMain/CanvasPublic/";
 
-    public HallTests(ServerFixture fixture)
+    public LoginScreenTests(ServerFixture fixture)
     {
     }
 
