@@ -31,7 +31,7 @@ public class LoginScreenTests
         {
             using (PlayerSession player = PlayerSession.AtLogin("0", sData))
             {
-                HallJobsATests.LoginTyped(player, "hallsaved1", "secret1");
+                HallEntryAndShopTests.LoginTyped(player, "hallsaved1", "secret1");
                 player.Command("click UILogin/btnSet");
                 Assert.DoesNotMatch(reMusicOff, player.Command("show " + c_sPublic + "PanelGameSet"));
                 player.Command("click " + c_sPublic + "PanelGameSet/PanelContent/ButtonMusic");

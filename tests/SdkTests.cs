@@ -36,7 +36,7 @@ public class SdkTests
             player.Command("click UILogin/LoginBtns/BtnQuDaoLogin");
             string sAccount = player.WaitFor(@"\\""Account\\"":\\""(u8[0-9a-f]+)\\""").Groups[1].Value;
             player.WaitForHall();
-            HallJobsATests.AssertHeader(m_Servers, player, sAccount);
+            HallEntryAndShopTests.AssertHeader(m_Servers, player, sAccount);
             Assert.DoesNotContain("Btn_5 :", player.Command("show UIPlaza/PanelFuncBtns1"));
 
             player.Command("click UIPlaza/PanelPersonInfo/PanelGold/ButtonAddGold");

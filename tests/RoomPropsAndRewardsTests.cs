@@ -7,12 +7,12 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The fishing room's later jobs as a player does them, against the room server's stand-in: the
+/// The fishing room's props and rewards as a player uses them, against the room server's stand-in: the
 /// props, the torpedo, what a catch brings (drops, missions, levels), the online rewards, the
 /// relief, the chat, the mora game, the share reward and the menu.
 /// </summary>
 [Collection("Server")]
-public class RoomJobsBTests
+public class RoomPropsAndRewardsTests
 {
     private const string c_sPublic = "UIPublicMain/CanvasPublic/";
     private const string c_sTip = c_sPublic + "PanelSmallTip";
@@ -21,14 +21,14 @@ public class RoomJobsBTests
     private readonly GameServers m_Servers;
     private RoomService m_Room;
 
-    public RoomJobsBTests(ServerFixture fixture)
+    public RoomPropsAndRewardsTests(ServerFixture fixture)
     {
         m_Servers = fixture.Servers;
     }
 
     private PlayerSession EnterRoom(string sAccount, out UserRecord user, out RoomSeat seat, Action<UserRecord> acSetUp = null)
     {
-        return RoomJobsATests.EnterRoom(m_Servers, sAccount, out user, out m_Room, out seat, acSetUp);
+        return RoomSeatsAndFiringTests.EnterRoom(m_Servers, sAccount, out user, out m_Room, out seat, acSetUp);
     }
 
     private T Read<T>(Func<T> read)
@@ -65,10 +65,10 @@ public class RoomJobsBTests
                 continue;
             }
             Write(() => fish.Damage = Math.Max(fish.Damage, fish.Price - 1));
-            Vector2 v2Aim = RoomJobsATests.Screen(seat, Read(() => fish.PositionAt(RoomService.Now + 700)));
-            player.Command(RoomJobsATests.Mouse(v2Aim, "down"));
+            Vector2 v2Aim = RoomSeatsAndFiringTests.Screen(seat, Read(() => fish.PositionAt(RoomService.Now + 700)));
+            player.Command(RoomSeatsAndFiringTests.Mouse(v2Aim, "down"));
             player.Command("wait 0.2");
-            player.Command(RoomJobsATests.Mouse(v2Aim, "up"));
+            player.Command(RoomSeatsAndFiringTests.Mouse(v2Aim, "up"));
             player.Command("wait 0.3");
         }
         Assert.True(Read(bDone));
@@ -105,7 +105,7 @@ public class RoomJobsBTests
     {
         using (PlayerSession player = EnterRoom("roombprops1", out UserRecord user, out RoomSeat seat, u => { u.Diamond = 40; u.Props[3] = 2; u.VipExperience = 6; }))
         {
-            string sBuff = RoomJobsATests.Seat(seat) + "/WeponBase/PropBuffParent";
+            string sBuff = RoomSeatsAndFiringTests.Seat(seat) + "/WeponBase/PropBuffParent";
             player.Command("click " + Prop(1) + "/ButtonItem");
             player.WaitShown("UICtr", "PanelFrozenBg");
             Assert.True(Read(() => m_Room.Fish.Listed(seat).All(f => (int)(f.HoldUntil - RoomService.Now) > 5000)));
@@ -118,9 +118,9 @@ public class RoomJobsBTests
             player.Command("click " + c_sPublic + "PanelTip/PanelContent/ButtonYes");
             player.WaitShown("UICtr/PanelTipFishCome", "60(Clone)");
             Assert.Equal(40 - 2 - 3 - 20, Read(() => user.Diamond));
-            player.WaitShown(RoomJobsATests.Seat(seat) + "/PanelPlayerInfoSelf/TextDiamond", "text=15}");
+            player.WaitShown(RoomSeatsAndFiringTests.Seat(seat) + "/PanelPlayerInfoSelf/TextDiamond", "text=15}");
 
-            string sAutoFire = RoomJobsATests.Seat(seat) + "/PanelPlayerInfoSelf/PanelAutoFire";
+            string sAutoFire = RoomSeatsAndFiringTests.Seat(seat) + "/PanelPlayerInfoSelf/PanelAutoFire";
             player.Command("click " + sAutoFire + "/ButtonAutoFire");
             Assert.Contains("PanelEffect", player.Command("show " + sAutoFire));
             player.Command("click " + sAutoFire + "/ButtonAutoFire");
@@ -153,15 +153,15 @@ public class RoomJobsBTests
             player.WaitShown("UICtr/PanelYuLeiUse", "ButtonFire");
 
             SwimFish fish = null;
-            RoomJobsATests.Until(() => (fish = Read(() => Middle(seat, f => true))) != null, 20);
-            player.Command(RoomJobsATests.Mouse(RoomJobsATests.Screen(seat, Read(() => fish.PositionAt(RoomService.Now + 200))), "move"));
+            RoomSeatsAndFiringTests.Until(() => (fish = Read(() => Middle(seat, f => true))) != null, 20);
+            player.Command(RoomSeatsAndFiringTests.Mouse(RoomSeatsAndFiringTests.Screen(seat, Read(() => fish.PositionAt(RoomService.Now + 200))), "move"));
             player.Command("click UICtr/PanelYuLeiUse/goItemYuleiUse(Clone)/PanelSelf/ButtonFire");
             long lGold = long.Parse(player.WaitFor(@"使用鱼雷结果:(\d+)").Groups[1].Value);
             Assert.True(lGold > 5000);                  // the torpedo's worth and the fish it caught
             Assert.Null(Read(() => m_Room.Fish.Find(seat, fish.Id)));
             Assert.Equal(20000 + lGold, Read(() => user.Gold));
             Assert.Equal(0u, Read(() => user.Props[15]));
-            player.WaitShown(RoomJobsATests.Seat(seat) + "/PanelPlayerInfoSelf/TextGold", "text=" + (20000 + lGold) + "}");
+            player.WaitShown(RoomSeatsAndFiringTests.Seat(seat) + "/PanelPlayerInfoSelf/TextGold", "text=" + (20000 + lGold) + "}");
 
             player.Command("wait 0.5");             // the list's click interval
             player.Command("click UICtr/PanelYuLei/ButtonYuLei");
@@ -195,13 +195,13 @@ public class RoomJobsBTests
             {
                 boss = m_Room.Fish.Spawn(seat, 60, CMD_GameScene.PATH_TYPE_HUGE, 0);
             }
-            RoomJobsATests.Until(() => Read(() => Inside(boss.PositionAt(RoomService.Now))), 30);
+            RoomSeatsAndFiringTests.Until(() => Read(() => Inside(boss.PositionAt(RoomService.Now))), 30);
             long lDiamond = Read(() => user.Diamond);
             ShootAt(player, seat, () => boss, () => m_Room.Fish.Find(seat, boss.Id) == null);
             Assert.Equal(2u, Read(() => user.Props[15]));
             Assert.True(Read(() => user.Props[17]) > 0);
             Assert.True(Read(() => user.Diamond) >= lDiamond + 10);
-            player.WaitShown(RoomJobsATests.Seat(seat) + "/PanelPlayerInfoSelf/TextDiamond", "text=" + Read(() => user.Diamond) + "}");
+            player.WaitShown(RoomSeatsAndFiringTests.Seat(seat) + "/PanelPlayerInfoSelf/TextDiamond", "text=" + Read(() => user.Diamond) + "}");
             player.Command("click UICtr/PanelYuLei/ButtonYuLei");
             Assert.Contains("TextCount : Text{text=2}", player.Command("show " + c_sYuLeiList + "Item(Clone)[5]"));
 
@@ -259,7 +259,7 @@ public class RoomJobsBTests
         using (PlayerSession player = EnterRoom("roombrelief1", out UserRecord user, out RoomSeat seat, u => u.Gold = 1))
         {
             ShootOnce(player);
-            player.WaitShown(RoomJobsATests.Seat(seat), "PanelPoChan");
+            player.WaitShown(RoomSeatsAndFiringTests.Seat(seat), "PanelPoChan");
             player.WaitShown("UICtr/PanelReliefGold", "TextTime");
             Assert.NotEqual(0u, Read(() => seat.BankruptSince));
             player.WaitShown("UICtr/PanelReliefGold", "ButtonGet", 15);
@@ -267,7 +267,7 @@ public class RoomJobsBTests
             player.WaitShown("UICtr/PanelReliefGold", "恭喜成功领取2000鱼币!");
             Assert.Equal(2000, Read(() => user.Gold));
             Assert.Equal(1, Read(() => user.ReliefTimes));
-            Assert.DoesNotContain("PanelPoChan", player.Command("show " + RoomJobsATests.Seat(seat)));
+            Assert.DoesNotContain("PanelPoChan", player.Command("show " + RoomSeatsAndFiringTests.Seat(seat)));
         }
     }
 
@@ -282,18 +282,18 @@ public class RoomJobsBTests
         using (PlayerSession second = EnterRoom("roombchat2", out UserRecord userB, out RoomSeat seatB))
         {
             string sChat = "UICtr/PanelChat/PanelContent/";
-            second.Command("click " + RoomJobsATests.Seat(seatB) + "/PanelPlayerInfoSelf/PanelChat/ButtonChat");
+            second.Command("click " + RoomSeatsAndFiringTests.Seat(seatB) + "/PanelPlayerInfoSelf/PanelChat/ButtonChat");
             second.Command("click " + sChat + "ScrollViewEmoticon/Viewport/Content/Item(Clone)[2]");
             first.WaitShown("UICtr/PanelChatShow", "ItemEmoticon(Clone) : Image{sprite=121_3}");
             second.WaitShown("UICtr/PanelChatShow", "ItemEmoticon(Clone) : Image{sprite=121_3}");
 
-            first.Command("click " + RoomJobsATests.Seat(seatA) + "/PanelPlayerInfoSelf/PanelChat/ButtonChat");
+            first.Command("click " + RoomSeatsAndFiringTests.Seat(seatA) + "/PanelPlayerInfoSelf/PanelChat/ButtonChat");
             first.Command("click " + sChat + "ButtonPhrases");
             first.Command("click " + sChat + "ScrollViewPhrases/Viewport/Content/Item(Clone)[1]");
             second.WaitShown("UICtr/PanelChatShow", "Text : Text{text=运气真好！}");
             first.WaitShown("UICtr/PanelChatShow", "Text : Text{text=运气真好！}");
 
-            first.Command("click " + RoomJobsATests.Seat(seatA) + "/PanelPlayerInfoSelf/PanelChat/ButtonChat");
+            first.Command("click " + RoomSeatsAndFiringTests.Seat(seatA) + "/PanelPlayerInfoSelf/PanelChat/ButtonChat");
             first.Command("click " + sChat + "ScrollViewEmoticon/Viewport/Content/Item(Clone)[4]");
             first.WaitShown(c_sTip, "VIP1以上才可使用");
             second.Command("wait 0.5");
@@ -331,7 +331,7 @@ public class RoomJobsBTests
             player.Command("click " + sMora + "ButtonGiveUp");
             player.WaitFor("猜拳结束：.*\"play_inning_count_\":2");
             Assert.Equal(20000 + nWon, Read(() => user.Gold));
-            player.WaitShown(RoomJobsATests.Seat(seat) + "/PanelPlayerInfoSelf/TextGold", "text=" + (20000 + nWon) + "}");
+            player.WaitShown(RoomSeatsAndFiringTests.Seat(seat) + "/PanelPlayerInfoSelf/TextGold", "text=" + (20000 + nWon) + "}");
             Assert.DoesNotContain("ButtonMora", player.Command("show UICtr/PanelBtns"));
 
             // The given-up inning's time runs out with no punch and no further game.
@@ -360,11 +360,11 @@ public class RoomJobsBTests
             Assert.True(Read(() => user.Shared));
             Assert.Equal(3000, Read(() => user.Gold));
             Assert.Equal(25, Read(() => user.Diamond));
-            player.WaitShown(RoomJobsATests.Seat(seat) + "/PanelPlayerInfoSelf/TextGold", "text=3000}");
+            player.WaitShown(RoomSeatsAndFiringTests.Seat(seat) + "/PanelPlayerInfoSelf/TextGold", "text=3000}");
             player.Command("click " + c_sPublic + "PanelGetItem/PanelContent/ButtonSure");
 
             ShootOnce(player);                      // with gold again the seat is no longer bankrupt
-            RoomJobsATests.Until(() => Read(() => seat.BankruptSince == 0));
+            RoomSeatsAndFiringTests.Until(() => Read(() => seat.BankruptSince == 0));
             Write(() => user.Gold = 1);
             ShootOnce(player);
             player.WaitShown(c_sPublic + "PanelTip", "您没有足够的鱼币来上分，是否充值？");
@@ -421,9 +421,9 @@ public class RoomJobsBTests
                 foreach (RoomSeat other in new[] { seatB, seatC })
                 {
                     // The box each player shows on entering hides again before its button comes back.
-                    first.WaitShown(RoomJobsATests.Seat(other), "ButtonShowPersonInfo");
-                    first.Command("click " + RoomJobsATests.Seat(other) + "/PanelPlayerInfoOther/ButtonShowPersonInfo");
-                    first.Command("click " + RoomJobsATests.Seat(other) + "/PanelPlayerInfoOther/PanelPersonInfoBox/ButtonAddFriend");
+                    first.WaitShown(RoomSeatsAndFiringTests.Seat(other), "ButtonShowPersonInfo");
+                    first.Command("click " + RoomSeatsAndFiringTests.Seat(other) + "/PanelPlayerInfoOther/ButtonShowPersonInfo");
+                    first.Command("click " + RoomSeatsAndFiringTests.Seat(other) + "/PanelPlayerInfoOther/PanelPersonInfoBox/ButtonAddFriend");
                 }
                 first.WaitShown(c_sPublic + "PanelTip", "连接服务器失败，请重新登录！");
                 first.Command("click " + c_sPublic + "PanelTip/PanelContent/ButtonSure");

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using Server;
 using Tests;
 using Xunit;
-using static HallJobsATests;
+using static HallEntryAndShopTests;
 
 /// <summary>
 /// The hall's jobs in the player against the servers' stand-in: VIP rewards, the hall's pop-up
@@ -15,7 +15,7 @@ using static HallJobsATests;
 /// checks for.
 /// </summary>
 [Collection("Server")]
-public class HallJobsBTests
+public class HallPanelsTests
 {
     private const string c_sPublic = "UIPublicMain/CanvasPublic/";
     private const string c_sSmallTip = c_sPublic + "PanelSmallTip";
@@ -35,7 +35,7 @@ public class HallJobsBTests
 
     private readonly GameServers m_Servers;
 
-    public HallJobsBTests(ServerFixture fixture)
+    public HallPanelsTests(ServerFixture fixture)
     {
         m_Servers = fixture.Servers;
     }

@@ -6,12 +6,12 @@ using Tests;
 using Xunit;
 
 /// <summary>
-/// Logging in to the hall with an account and the hall's first jobs as a player does them, against
+/// Logging in to the hall with an account and the hall's entry jobs as a player does them, against
 /// the servers' stand-in: the header, the rooms of the islands, the shop and the pay packs. Its
 /// static helpers (a hall user, logging in to the hall, the header) serve the other hall tests too.
 /// </summary>
 [Collection("Server")]
-public class HallJobsATests
+public class HallEntryAndShopTests
 {
     private const string c_sLogin = "UILogin/Panel91YLogin/PanelContent/";
     private const string c_sRegister = "UILogin/Panel91YRegister/PanelContent/";
@@ -23,7 +23,7 @@ public class HallJobsATests
 
     private readonly GameServers m_Servers;
 
-    public HallJobsATests(ServerFixture fixture)
+    public HallEntryAndShopTests(ServerFixture fixture)
     {
         m_Servers = fixture.Servers;
     }

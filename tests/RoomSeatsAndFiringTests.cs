@@ -10,11 +10,11 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The fishing room's first jobs as a player does them, against the room server's stand-in: entering
+/// The fishing room's seats and firing as a player uses them, against the room server's stand-in: entering
 /// and the other seats, the fish, firing, catching and the cannon.
 /// </summary>
 [Collection("Server")]
-public class RoomJobsATests
+public class RoomSeatsAndFiringTests
 {
     private const string c_sPassword = "pw-roomA";
     private const string c_sTip = "UIPublicMain/CanvasPublic/PanelSmallTip";
@@ -22,7 +22,7 @@ public class RoomJobsATests
     private readonly GameServers m_Servers;
     private RoomService m_Room;             // the room of the last player that entered
 
-    public RoomJobsATests(ServerFixture fixture)
+    public RoomSeatsAndFiringTests(ServerFixture fixture)
     {
         m_Servers = fixture.Servers;
     }
@@ -38,7 +38,7 @@ public class RoomJobsATests
             acSetUp?.Invoke(user);
         }
         PlayerSession player = PlayerSession.AtLogin("0");
-        HallJobsATests.LoginTyped(player, sAccount, c_sPassword);
+        HallEntryAndShopTests.LoginTyped(player, sAccount, c_sPassword);
         player.WaitForHall();
         player.Command("click UIPlaza/ButtonQuickStart");
         player.WaitFor("^Loading scene 4$", 60);
