@@ -360,7 +360,7 @@ public class HallEntryAndShopTests
         using (PlayerSession player = EnterHall("hallapack2", u =>
         {
             u.MonthCardEnd = DateTime.Now.AddDays(10).AddHours(1);
-            Assert.True(m_Servers.MarkOrderPaid(m_Servers.State.CreateOrder(u.UserID, 17, 3, 688, 4).OrderNum));
+            Assert.True(m_Servers.MarkOrderPaid(m_Servers.State.CreateOrder(u.UserID, (int)WebInterface.EmPayType.ALI, 3, 688, (int)WebInterface.EmSubPayType.TEHUI).OrderNum));
         }))
         {
             player.Command("click UIPlaza/PanelFuncBtns1/Btn_1/Button");

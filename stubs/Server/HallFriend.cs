@@ -46,7 +46,7 @@ namespace Server
                 wFaceID = from.FaceID,
                 wVipLevel = (ushort)state.GetVipLevel(from),
                 szNickname = HallService.Text(from.NickName, 32),
-                szProvingString = HallService.Text(sText ?? string.Empty, 33),
+                szProvingString = HallService.Text(sText ?? string.Empty, CMD_Plaza.CMD_GP_ProvingContentList.CHAT_MESSAGE_LENGTH),
             };
         }
 
