@@ -364,7 +364,7 @@ public class MsgHallDeal : MonoBehaviour {
         byte[] sendData = DataConvert.StructToBytes(pGetTopInfoList);
 
         // Main command 4 groups ranking, fish parameter, VIP reward and bank refresh requests.
-        SendData((ushort)4, (ushort)400, sendData);
+        SendData(CMD_Plaza.MDM_GP_USER, CMD_Plaza.SUB_GP_TOP_GET, sendData);
     }
 
     /// <summary>
@@ -372,7 +372,7 @@ public class MsgHallDeal : MonoBehaviour {
     /// </summary>
     public void SendGetQianDaoConfig()
     {
-        SendData((ushort)1, (ushort)52);
+        SendData(CMD_Plaza.MDM_GP_LOGON, CMD_Plaza.SUB_GP_PHONE_REQ_QIANDAOCONFIG);
     }
 
     /// <summary>
@@ -380,7 +380,7 @@ public class MsgHallDeal : MonoBehaviour {
     /// </summary>
     public void SendGetQianDao()
     {
-        SendData((ushort)1, (ushort)54);
+        SendData(CMD_Plaza.MDM_GP_LOGON, CMD_Plaza.SUB_GP_PHONE_REQ_QIANDAO);
     }
 
     /// <summary>
@@ -390,7 +390,7 @@ public class MsgHallDeal : MonoBehaviour {
     {
         // Sent with an empty body, unlike the other main-command-1 requests, which carry the user
         // ID.
-        SendEmptyData((ushort)1, (ushort)312);
+        SendEmptyData(CMD_Plaza.MDM_GP_LOGON, CMD_Plaza.SUB_GP_GETVIPMONTHREWARD);
     }
 
 	/// <summary>
@@ -398,7 +398,7 @@ public class MsgHallDeal : MonoBehaviour {
 	/// </summary>
 	public void SendGetVipPlusConfig()
 	{
-		SendData((ushort)1, (ushort)56);
+		SendData(CMD_Plaza.MDM_GP_LOGON, CMD_Plaza.SUB_GP_PHONE_REQ_VIP_PLUS_CONFIG);
 	}
 
 	/// <summary>
@@ -406,7 +406,7 @@ public class MsgHallDeal : MonoBehaviour {
 	/// </summary>
 	public void SendGetPhoneGunlockConfig()
 	{
-		SendData((ushort)1, (ushort)58);
+		SendData(CMD_Plaza.MDM_GP_LOGON, CMD_Plaza.SUB_GP_PHONE_REQ_GUNLOCK_CONFIG);
 	}
 
 	/// <summary>
@@ -419,7 +419,7 @@ public class MsgHallDeal : MonoBehaviour {
 
 		byte[] sendData = DataConvert.StructToBytes(pPhoneReqUnlock);
 
-		SendData((ushort)1, (ushort)60, sendData);
+		SendData(CMD_Plaza.MDM_GP_LOGON, CMD_Plaza.SUB_GP_PHONE_REQ_QUICK_UNLOCK, sendData);
 	}
 
 	/// <summary>
@@ -427,7 +427,7 @@ public class MsgHallDeal : MonoBehaviour {
 	/// </summary>
 	public void SendGetVipExperienceList()
 	{
-		SendData((ushort)1, (ushort)309);
+		SendData(CMD_Plaza.MDM_GP_LOGON, CMD_Plaza.SUB_GP_VIP2_EXPERIENCE_LIST);
 	}
 
     /// <summary>
@@ -435,7 +435,7 @@ public class MsgHallDeal : MonoBehaviour {
     /// </summary>
     public void SendGetDiamondGoldExchangeList()
     {
-        SendData((ushort)1, (ushort)305);
+        SendData(CMD_Plaza.MDM_GP_LOGON, CMD_Plaza.SUB_GP_DIAMOND_GOLD_EXCHANGE_LIST);
     }
     /// <summary>
     /// 获取该微信用户领取分享奖励
@@ -450,7 +450,7 @@ public class MsgHallDeal : MonoBehaviour {
 
         byte[] sendData = DataConvert.StructToBytes(pGetShareReward);
 
-        SendData((ushort)1, (ushort)316, sendData);
+        SendData(CMD_Plaza.MDM_GP_LOGON, CMD_Plaza.SUB_GP_GETSHAREREWARD, sendData);
     }
     #endregion
 
@@ -463,7 +463,7 @@ public class MsgHallDeal : MonoBehaviour {
         // Cast to int before serializing, so the body is a 4-byte signed value rather than the raw
         // field type.
         byte[] sByte = DataConvert.StructToBytes((int)GlobalUnits.s_gUserData.dwUserID);
-        SendData((ushort)4, (ushort)301, sByte);
+        SendData(CMD_Plaza.MDM_GP_USER, CMD_Plaza.SUB_GP_USER_FISH_PARAM, sByte);
     }
 
     /// <summary>
@@ -477,21 +477,21 @@ public class MsgHallDeal : MonoBehaviour {
 
         byte[] sendData = DataConvert.StructToBytes(pGetVipReward);
 
-        SendData((ushort)4, (ushort)500, sendData);
+        SendData(CMD_Plaza.MDM_GP_USER, CMD_Plaza.SUB_GP_GET_VIP_REWARD, sendData);
     }
     /// <summary>
     /// 刷新存储数据
     /// </summary>
     public void SendRefreshBank()
     {
-        SendData((ushort)4, (ushort)300);
+        SendData(CMD_Plaza.MDM_GP_USER, CMD_Plaza.SUB_GP_REFRESH_BANK);
     }
     /// <summary>
     /// 当前金币发送到服务器
     /// </summary>
     public void SendUpdateGold()
     {
-        SendData((ushort)6, (ushort)106);
+        SendData(CMD_Plaza.MDM_GP_BANK, CMD_Plaza.SUB_GP_BANK_REFRESH);
     }
     /// <summary>
     /// 保险柜存钱（金币）
@@ -505,7 +505,7 @@ public class MsgHallDeal : MonoBehaviour {
 
         byte[] sendData = DataConvert.StructToBytes(pBankStorage);
 
-        SendData((ushort)6, (ushort)100, sendData);
+        SendData(CMD_Plaza.MDM_GP_BANK, CMD_Plaza.SUB_GP_BANK_STORAGE, sendData);
     }
     /// <summary>
     /// 保险柜取钱
@@ -522,7 +522,7 @@ public class MsgHallDeal : MonoBehaviour {
 
         pBankGet.szInsurePass = DataConvert.GetFixLengByteGroup(bPassByte, 33);
         byte[] sendData = DataConvert.StructToBytes(pBankGet);
-        SendData((ushort)6, (ushort)101, sendData);
+        SendData(CMD_Plaza.MDM_GP_BANK, CMD_Plaza.SUB_GP_BANK_GET, sendData);
     }
     #endregion
 
@@ -533,7 +533,7 @@ public class MsgHallDeal : MonoBehaviour {
     public void SendGetUserPropList()
     {
         byte[] bSendData = DataConvert.StructToBytes((int)GlobalUnits.s_gUserData.dwUserID);
-        SendData((ushort)10, (ushort)1101, bSendData);
+        SendData(CMD_Plaza.MDM_GP_PROPS, CMD_Plaza.SUB_GP_MANAGER_LOADUSERPROPLIST, bSendData);
     }
 
     #endregion
@@ -544,7 +544,7 @@ public class MsgHallDeal : MonoBehaviour {
     /// </summary>
     public void SendGetFriendList()
     {
-        SendEmptyData((ushort)11, (ushort)300);
+        SendEmptyData(CMD_Plaza.MDM_GP_FRIEND, CMD_Plaza.SUB_GP_FRIEND_LIST);
     }
     /// <summary>
     /// 添加好友
@@ -560,7 +560,7 @@ public class MsgHallDeal : MonoBehaviour {
 
         byte[] sendData = DataConvert.StructToBytes(pFriendAdd);
 
-        SendData((ushort)11, (ushort)301, sendData);
+        SendData(CMD_Plaza.MDM_GP_FRIEND, CMD_Plaza.SUB_GP_FRIEND_ADD, sendData);
     }
     public void SendFriendDelete(uint nFriendId)
     {
@@ -569,7 +569,7 @@ public class MsgHallDeal : MonoBehaviour {
 
         byte[] sendData = DataConvert.StructToBytes(pFriendDelete);
 
-        SendData((ushort)11, (ushort)302, sendData);
+        SendData(CMD_Plaza.MDM_GP_FRIEND, CMD_Plaza.SUB_GP_FRIEND_DELETE, sendData);
     }
     public void SendFriendLikes(uint nFriendId)
     {
@@ -578,7 +578,7 @@ public class MsgHallDeal : MonoBehaviour {
 
         byte[] sendData = DataConvert.StructToBytes(pFriendLikes);
 
-        SendData((ushort)11, (ushort)303, sendData);
+        SendData(CMD_Plaza.MDM_GP_FRIEND, CMD_Plaza.SUB_GP_FRIEND_LIKES, sendData);
     }
 
     public void SendSendFriendMsg(int nFriendId, string sMsg)
@@ -593,7 +593,7 @@ public class MsgHallDeal : MonoBehaviour {
 
         byte[] sendData = DataConvert.StructToBytes(pFriendMsg);
 
-        SendData((ushort)11, (ushort)304, sendData);
+        SendData(CMD_Plaza.MDM_GP_FRIEND, CMD_Plaza.SUB_GP_SEND_FRIEND_MSG, sendData);
     }
 
     /// <summary>
@@ -606,11 +606,11 @@ public class MsgHallDeal : MonoBehaviour {
         pFriendSearch.dwGameID = uFriendId;
         byte[] sendData = DataConvert.StructToBytes(pFriendSearch);
 
-        SendData((ushort)11, (ushort)305, sendData);
+        SendData(CMD_Plaza.MDM_GP_FRIEND, CMD_Plaza.SUB_GP_SEARCH_FRIEND, sendData);
     }
     public void SendRandFriend()
     {
-        SendEmptyData((ushort)11, (ushort)306);
+        SendEmptyData(CMD_Plaza.MDM_GP_FRIEND, CMD_Plaza.SUB_GP_RAND_FRIEND);
     }
 
     /// <summary>
@@ -618,14 +618,14 @@ public class MsgHallDeal : MonoBehaviour {
     /// </summary>
     public void SendGetFriendProvingList()
     {
-        SendEmptyData((ushort)11, (ushort)307);
+        SendEmptyData(CMD_Plaza.MDM_GP_FRIEND, CMD_Plaza.SUB_GP_FRIEND_PROVING_LIST);
     }
     /// <summary>
     /// 验证回应消息
     /// </summary>
     public void SendGetProvingConfigContentList()
     {
-        SendEmptyData((ushort)11, (ushort)309);
+        SendEmptyData(CMD_Plaza.MDM_GP_FRIEND, CMD_Plaza.SUB_GP_PROVING_CONTENT_LIST);
     }
     public void SendFriendProving(uint uFriendID, ushort wType, ushort wAllFlag)
     {
@@ -636,7 +636,7 @@ public class MsgHallDeal : MonoBehaviour {
 
         byte[] sendData = DataConvert.StructToBytes(pFriendProving);
 
-        SendData((ushort)11, (ushort)308, sendData);
+        SendData(CMD_Plaza.MDM_GP_FRIEND, CMD_Plaza.SUB_GP_FRIEND_PROVING, sendData);
     }
     #endregion
 
@@ -665,7 +665,7 @@ public class MsgHallDeal : MonoBehaviour {
     /// </summary>
     public void SendGetMailList()
     {
-        SendData((ushort)12, (ushort)300);
+        SendData(CMD_Plaza.MDM_GP_MAIL, CMD_Plaza.SUB_GP_MAIL_LIST);
     }
     public void SendFreeGoldMail(uint uRecvUserID)
     {
@@ -704,7 +704,7 @@ public class MsgHallDeal : MonoBehaviour {
         cmdGPUserMailSend.szMailContant = new byte[256];
         byte[] sendData = DataConvert.StructToBytes(cmdGPUserMailSend);
 
-        SendData((ushort)12, (ushort)301, sendData);
+        SendData(CMD_Plaza.MDM_GP_MAIL, CMD_Plaza.SUB_GP_MAIL_SEND, sendData);
 
     }
     /// <summary>
@@ -718,7 +718,7 @@ public class MsgHallDeal : MonoBehaviour {
         cmdGPUserMailRead.wType = uMailType;
         byte[] sendData = DataConvert.StructToBytes(cmdGPUserMailRead);
 
-        SendData((ushort)12, (ushort)302, sendData);
+        SendData(CMD_Plaza.MDM_GP_MAIL, CMD_Plaza.SUB_GP_MAIL_READ, sendData);
     }
     /// <summary>
     /// 领取附件
@@ -733,7 +733,7 @@ public class MsgHallDeal : MonoBehaviour {
         cmdGPUserMailRead.wType = uMailType;
         byte[] sendData = DataConvert.StructToBytes(cmdGPUserMailRead);
 
-        SendData((ushort)12, (ushort)303, sendData);
+        SendData(CMD_Plaza.MDM_GP_MAIL, CMD_Plaza.SUB_GP_MAIL_GETPROP, sendData);
     }
     /// <summary>
     /// 邮件删除
@@ -746,7 +746,7 @@ public class MsgHallDeal : MonoBehaviour {
         cmdGPUserMailRead.wType = uMailType;
         byte[] sendData = DataConvert.StructToBytes(cmdGPUserMailRead);
 
-        SendData((ushort)12, (ushort)304, sendData);
+        SendData(CMD_Plaza.MDM_GP_MAIL, CMD_Plaza.SUB_GP_MAIL_DELETE, sendData);
     }
     /// <summary>
     /// 全部删除
@@ -754,7 +754,7 @@ public class MsgHallDeal : MonoBehaviour {
     public void SendMailDeleteAll()
     {
         Debug.Log("删除所有邮件");
-        SendData((ushort)12, (ushort)305);
+        SendData(CMD_Plaza.MDM_GP_MAIL, CMD_Plaza.SUB_GP_MAIL_DELETE_ALL);
     }
     #endregion
 
@@ -767,7 +767,7 @@ public class MsgHallDeal : MonoBehaviour {
         // When red packets are switched off, list, task unlock and open requests are dropped
         // before anything is built.
         if (Constant.s_bCancelRedPacket) return;
-        SendData((ushort)13, (ushort)300);
+        SendData(CMD_Plaza.MDM_GP_REDPACKETS, CMD_Plaza.SUB_GP_REDPACKETS_LIST);
     }
     /// <summary>
     /// 红包解锁（完成任务解锁）
@@ -780,7 +780,7 @@ public class MsgHallDeal : MonoBehaviour {
         pRedPacketUnLock.dwID = uRedPacketID;
 
         byte[] sendData = DataConvert.StructToBytes(pRedPacketUnLock);
-        SendData((ushort)13, (ushort)301, sendData);
+        SendData(CMD_Plaza.MDM_GP_REDPACKETS, CMD_Plaza.SUB_GP_REDPACKETS_UNLOCK, sendData);
     }
     
     /// <summary>
@@ -794,7 +794,7 @@ public class MsgHallDeal : MonoBehaviour {
         pRedPacketUnLock.dwID = uRedPacketID;
 
         byte[] sendData = DataConvert.StructToBytes(pRedPacketUnLock);
-        SendData((ushort)13, (ushort)304, sendData);
+        SendData(CMD_Plaza.MDM_GP_REDPACKETS, CMD_Plaza.SUB_GP_REDPACKETS_DIAMOND_UNLOCK, sendData);
     }
 
     /// <summary>
@@ -808,7 +808,7 @@ public class MsgHallDeal : MonoBehaviour {
         pRedPacketsOpen.dwID = uRedPacketID;
 
         byte[] sendData = DataConvert.StructToBytes(pRedPacketsOpen);
-        SendData((ushort)13, (ushort)302, sendData);
+        SendData(CMD_Plaza.MDM_GP_REDPACKETS, CMD_Plaza.SUB_GP_REDPACKETS_OPEN, sendData);
     }
 
 
@@ -819,7 +819,7 @@ public class MsgHallDeal : MonoBehaviour {
     public void SendGetPropInfo(CMD_Plaza.CMD_GP_PropInfo PropInfo)
     {
         byte[] bSendData = DataConvert.StructToBytes(PropInfo);
-        SendData((ushort)10, (ushort)1001, bSendData);
+        SendData(CMD_Plaza.MDM_GP_PROPS, CMD_Plaza.SUB_GP_PROPINFO, bSendData);
     }
     public void SendUserPropLargess(uint uPropID, uint uLargessCount, uint uToUserID)
     {
@@ -834,29 +834,29 @@ public class MsgHallDeal : MonoBehaviour {
         userPropLargess.wKindID = 688;//暂时使用 金花炸弹 的模处
         userPropLargess.wRoomID = 0;//不绑定任何房间
         byte[] bSendData = DataConvert.StructToBytes(userPropLargess);
-        SendData((ushort)10, (ushort)1024, bSendData);
+        SendData(CMD_Plaza.MDM_GP_PROPS, CMD_Plaza.SUB_GP_USERPROP_LARGESS, bSendData);
     }
     public void SendUserPropLargess(CMD_Plaza.CMD_GP_UserPropLargess UserPropLargess)
     {
 
         byte[] bSendData = DataConvert.StructToBytes(UserPropLargess);
-        SendData((ushort)10, (ushort)1024, bSendData);
+        SendData(CMD_Plaza.MDM_GP_PROPS, CMD_Plaza.SUB_GP_USERPROP_LARGESS, bSendData);
     }
     public void SendUserPropSaleSys(CMD_Plaza.CMD_GP_UserPropSaleSys UserPropSaleSys)
     {
         byte[] bSendData = DataConvert.StructToBytes(UserPropSaleSys);
-        SendData((ushort)10, (ushort)1030, bSendData);
+        SendData(CMD_Plaza.MDM_GP_PROPS, CMD_Plaza.SUB_GP_USERPROP_SALESYS, bSendData);
     }
     public void SendUserPropUse(CMD_Plaza.CMD_GP_UserPropUse UserPropUse)
     {
 
         byte[] bSendData = DataConvert.StructToBytes(UserPropUse);
-        SendData((ushort)10, (ushort)1040, bSendData);
+        SendData(CMD_Plaza.MDM_GP_PROPS, CMD_Plaza.SUB_GP_USERPROP_USE, bSendData);
     }
     public void SendUserPropCost(CMD_Plaza.CMD_GP_UserPropCost UserPropCost)
     {
         byte[] bSendData = DataConvert.StructToBytes(UserPropCost);
-        SendData((ushort)10, (ushort)1042, bSendData);
+        SendData(CMD_Plaza.MDM_GP_PROPS, CMD_Plaza.SUB_GP_USERPROP_COST, bSendData);
     }
     /// <summary>
     /// 购买道具升级填充钻石的道具（只兼容低转高，高转低的算法不确定，目前客户端没有此需求）
@@ -884,7 +884,7 @@ public class MsgHallDeal : MonoBehaviour {
 
         System.Array.Copy(bSendData, mergeData, bSendData.Length);
         System.Array.Copy(bSendData1, 0, mergeData, bSendData.Length, bSendData1.Length);
-        SendData((ushort)10, (ushort)1061, mergeData);
+        SendData(CMD_Plaza.MDM_GP_PROPS, CMD_Plaza.SUB_GP_USERPROP_BUYSYS, mergeData);
     }
     /// <summary>
     /// 使用金币购买道具（发送）
@@ -910,12 +910,12 @@ public class MsgHallDeal : MonoBehaviour {
         byte[] mergeData = new byte[bSendData.Length + bSendData1.Length];
         System.Array.Copy(bSendData, mergeData, bSendData.Length);
         System.Array.Copy(bSendData1, 0, mergeData, bSendData.Length, bSendData1.Length);
-        SendData((ushort)10, (ushort)1063, mergeData);
+        SendData(CMD_Plaza.MDM_GP_PROPS, CMD_Plaza.SUB_GP_USERPROP_BUYSYS_BY_GOLD, mergeData);
     }
     public void SendUserPropAdd(CMD_Plaza.CMD_GP_UserPropAdd UserPropAdd)
     {
         byte[] bSendData = DataConvert.StructToBytes(UserPropAdd);
-        SendData((ushort)10, (ushort)1080, bSendData);
+        SendData(CMD_Plaza.MDM_GP_PROPS, CMD_Plaza.SUB_GP_USERPROP_ADD, bSendData);
     }
     #endregion
 
