@@ -363,9 +363,8 @@ public partial class TCPSocket : ITCPSocket
     {
         try
         {
-            // Needs more than 8 bytes before it reads a header, so a packet of exactly 8 bytes
-            // waits until more data follows it.
-            while (m_wRecvSize > 8)
+            // Reads a header once 8 bytes are in, so a header-only packet is handled at once.
+            while (m_wRecvSize >= 8)
             {
                 byte[] headInfoBytes = new byte[8];
                 Array.Copy(sourceArray, 0, headInfoBytes, 0, 8);

@@ -137,7 +137,7 @@ public class NetworkTests
 
     /// <summary>
     /// Server packets reach the sink with command and body; a keep-alive is echoed (the whole
-    /// packet as body) and not delivered; a header-only packet is delivered once more follows.
+    /// packet as body) and not delivered; a header-only packet is handled with nothing after it.
     /// </summary>
     [Fact]
     public void ServerPacketsReachTheSinkAndKeepAliveIsEchoed()
@@ -147,7 +147,6 @@ public class NetworkTests
             server.Send(0, 10, Body("ping"));
             server.Send(2, 100, Body("user-enter"));
             server.Send(1, 102, new byte[0]);
-            server.Send(3, 101, Body("after"));
 
             byte[] echo = server.Receive();
             Assert.Equal(new ushort[] { 0, 10 }, new[] { BitConverter.ToUInt16(echo, 4), BitConverter.ToUInt16(echo, 6) });
@@ -161,8 +160,9 @@ public class NetworkTests
             Assert.True(server.ClientSink.Read.TryTake(out read, 5000));
             Assert.Equal(new ushort[] { 1, 102 }, new[] { read.Item1.wMainCmdID, read.Item1.wSubCmdID });
             Assert.Empty(read.Item2);
-            Assert.True(server.ClientSink.Read.TryTake(out read, 5000));
-            Assert.Equal(Body("after"), read.Item2);
+            server.Send(0, 10, new byte[0]);
+            echo = server.Receive();
+            Assert.Equal(new ushort[] { 0, 10, 0, 10 }, new[] { BitConverter.ToUInt16(echo, 4), BitConverter.ToUInt16(echo, 6), BitConverter.ToUInt16(echo, 12), BitConverter.ToUInt16(echo, 14) });
         }
     }
 
