@@ -65,8 +65,9 @@ public class DrawPath : MonoBehaviour {
         {
             m_LineRenderer = gameObject.AddComponent<LineRenderer>();
         }
-        m_LineRenderer.SetVertexCount(m_iSmoothSens * m_iTargetCount + 1);        
+        m_LineRenderer.SetVertexCount(path.Length < 2 ? 0 : m_iSmoothSens * m_iTargetCount + 1);        
         m_LineRenderer.SetWidth(0.5f, 0.5f);
+        if (path.Length < 2) return;
 
         m_v3Points = PathControlPointGenerator(path);
 
@@ -81,8 +82,8 @@ public class DrawPath : MonoBehaviour {
         {
             var pm = (float)i / SmoothAmount;
             var currPt = Interp(m_v3Points, pm);
-            m_LineRenderer.SetPosition(i - 1, currPt);
-            m_LineRenderer.SetPosition(i, prevPt);
+            m_LineRenderer.SetPosition(i - 1, prevPt);
+            m_LineRenderer.SetPosition(i, currPt);
             ftmpLength += Vector3.Magnitude(currPt - prevPt);
             prevPt = currPt;
         }

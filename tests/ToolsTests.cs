@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Tests;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -116,6 +117,34 @@ public class ToolsTests
                 "  2 : Transform{localPosition=(0.0, 0.0, -0.5)}", "  3 : Transform{localPosition=(0.0, 0.0, -1.0)}" },
                 player.Command("show -p Pix").Split('\n').Where(l => l.Length > 0));
         }
+    }
+
+    /// <summary>
+    /// DrawPath's line starts at the first point and ends at the last; with no points it draws
+    /// nothing and throws nothing.
+    /// </summary>
+    [Fact]
+    public void DrawPathRunsItsLineFromTheFirstPointToTheLast()
+    {
+        EngineHost.Init(Path.Combine(Path.GetTempPath(), "data-" + System.Guid.NewGuid().ToString("N")), RuntimePlatform.WindowsEditor);
+        List<string> liErrors = new List<string>();
+        LogCallback onLog = (condition, stack, type) => { if (type == LogType.Exception) liErrors.Add(condition); };
+        Application.logMessageReceived += onLog;
+        GameObject draw = new GameObject("Draw");
+        foreach (Vector3 v3Point in new[] { new Vector3(0, 0, 0), new Vector3(30, 0, 0), new Vector3(30, 40, 0) })
+        {
+            Transform point = new GameObject("p").transform;
+            point.SetParent(draw.transform);
+            point.position = v3Point;
+        }
+        draw.AddComponent<DrawPath>();
+        new GameObject("Empty").AddComponent<DrawPath>();
+        Application.logMessageReceived -= onLog;
+
+        LineRenderer line = draw.GetComponent<LineRenderer>();
+        Assert.True(Vector3.Distance(new Vector3(0, 0, 0), line.GetPosition(0)) < 0.01f, line.GetPosition(0).ToString());
+        Assert.True(Vector3.Distance(new Vector3(30, 40, 0), line.GetPosition(60)) < 0.01f, line.GetPosition(60).ToString());
+        Assert.Empty(liErrors);
     }
 
     static void AssertNear(float x, float y, PathPointItem point, float tolerance = 0.5f)

@@ -41,6 +41,11 @@ namespace UnityEngine
         {
             m_positions[index] = position;
         }
+
+        public Vector3 GetPosition(int index)
+        {
+            return m_positions[index];
+        }
     }
 
     public class TextMesh : Component
