@@ -132,7 +132,7 @@ public interface ITableFrameView
     void SetPlayFlag(ushort wTableID, bool bPlaying);
     void SetPassFlag(ushort wTableID, bool bPass);
     IUserItem[] GetUserInfo(ushort wTableID, ushort wChairID);
-    ushort GetNullChairCount(ushort wTableID, ushort wNullChairID);
+    ushort GetNullChairCount(ushort wTableID, ref ushort wNullChairID);
     bool QueryPlayFlag(ushort wTableID);
     bool QueryPassFlag(ushort wTableID);
     GlobalFrame.TagTableState[] GetTableAttrib(ushort wTableID);
@@ -171,8 +171,8 @@ public interface IUserManager
 {
     ushort GetOnLineCount();
     IUserItem EnumUserItem(ushort wEnumIndex);
-    IUserItem SearchUserByUserID(ushort dwUserID);
-    IUserItem SearchUserByGameID(ushort dwUserID);
+    IUserItem SearchUserByUserID(uint dwUserID);
+    IUserItem SearchUserByGameID(uint dwUserID);
 }
 public interface IUserManagerSink
 {
