@@ -65,9 +65,13 @@ public class DrawPath : MonoBehaviour {
         {
             m_LineRenderer = gameObject.AddComponent<LineRenderer>();
         }
-        m_LineRenderer.SetVertexCount(path.Length < 2 ? 0 : m_iSmoothSens * m_iTargetCount + 1);        
+        if (path.Length < 2)
+        {
+            m_LineRenderer.SetVertexCount(0);
+            return;
+        }
+        m_LineRenderer.SetVertexCount(m_iSmoothSens * m_iTargetCount + 1);        
         m_LineRenderer.SetWidth(0.5f, 0.5f);
-        if (path.Length < 2) return;
 
         m_v3Points = PathControlPointGenerator(path);
 
